@@ -1,0 +1,22 @@
+using Android.App;
+using Android.Content;
+using Plugin.CurrentActivity;
+using Plugin.InAppBilling;
+using Android.Net;
+using Android.Content.PM;
+using Android.Preferences;
+using Plugin.LatestVersion;
+using Newtonsoft.Json;
+
+namespace DesignLibrary_Tutorial
+{
+    public enum Language
+    {
+        EN
+    }
+
+    public enum FirebaseAnalyticsEvent
+    {
+        Open, IntentToBuy
+    };
+}

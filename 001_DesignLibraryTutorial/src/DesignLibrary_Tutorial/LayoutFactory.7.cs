@@ -1,0 +1,729 @@
+using Android.App;
+using Android.Content;
+using Android.Content.Res;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.Views;
+using Android.Widget;
+using DesignLibrary_Tutorial.Material;
+using Hockey_Legacy_2;
+using Hockey_Legacy_2.Model;
+using Java.Lang;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Timers;
+using Xamarin.Essentials;
+using static Java.Util.Jar.Attributes;
+
+namespace DesignLibrary_Tutorial
+{
+    public static partial class LayoutFactory
+    {
+        public static List<Player> CpuPlayer { get; set; }
+        public static List<Player> UserPlayer { get; set; }
+        public static List<Pick> UserPick { get; set; }
+        public static List<Pick> CpuPick { get; set; }
+        public static View.IOnLongClickListener OnLongClickListener { get; set; }
+        public static View.IOnClickListener OnClickListener { get; set; }
+
+        public static bool IsEmpty(Team x)
+        {
+            List<Player> Roster = Team.GetFilteredList(x.Roster, Team.ViewMode.SC);
+            return Roster.Count == 0;
+        }
+
+        public static bool IsAlmostEmpty(Team x)
+        {
+            List<Player> Roster = Team.GetFilteredList(x.Roster, Team.ViewMode.SC);
+            return Roster.Count < x.Settings.RosterLimits.MinForward;
+        }
+
+        public static bool AdequateCap(Team t, int playerSalary)
+        {
+            int cr = Team.GetCapRoom(t) / 1000;
+            int projCap = t.ProjectedCap / 1000;
+            int lTireC = League.GameConfig.LuxuryTireC / 1000;
+            bool rosterFull = Team.GetFilteredList(t.Roster, Team.ViewMode.SC).Count == t.Settings.RosterLimits.MaxForward;
+            return (projCap + playerSalary <= lTireC || projCap + playerSalary / 4 <= lTireC) && (cr >= playerSalary || (cr >= playerSalary / 4 && !rosterFull));
+        }
+
+        private static bool CanTradeSalary(List<Player> cpuPlayers, List<Player> userPlayers, List<Pick> userPicks)
+        {
+            int userSalary = userPlayers.Sum(x => x.AAV);
+            int cpuSalary = cpuPlayers.Sum(x => ((x.Contract.Signed) ? x.Contract.Salary : x.MarketValue()));
+            if (TopTeam.Roster.Count == TopTeam.Settings.RosterLimits.MaxForward)
+            {
+                if (cpuSalary > userSalary)
+                {
+                    return false;
+                }
+
+                if (cpuPlayers.Count + CpuPick.Count > 0 && userPicks.Count > 0 && userPlayers.Count == 0)
+                {
+                    return false;
+                }
+                if (cpuPlayers.Count + CpuPick.Count == 0 && userPicks.Count > 0 && userPlayers.Count > 0)
+                {
+                    return false;
+                }
+
+                if (cpuPlayers.Count + CpuPick.Count > 0 && userPicks.Count == 0 && userPlayers.Count > 0)
+                {
+                    return false;
+                }
+
+                if (userPlayers.Count == 0 && userPicks.Count > 0)
+                {
+                    return true;
+                }
+            }
+            else
+            {
+                return true;
+            }
+            return AdequateCap(TopTeam, userSalary - cpuSalary) && AdequateCap(Team, cpuSalary - userSalary);
+        }
+
+        public static bool TradeError(View view)
+        {
+            bool result = true;
+
+            if (CpuPlayer.Count + CpuPick.Count == 0)
+            {
+                Toast.MakeText(view.Context, "Please choose at least 1 player or pick from " + TopTeam.City + " " + TopTeam.Name, ToastLength.Short).Show();
+                result = false;
+            }
+
+            if (UserPlayer.Count + UserPick.Count == 0)
+            {
+                Toast.MakeText(view.Context, "Please choose at least 1 player or pick from " + Team.City + " " + Team.Name, ToastLength.Short).Show();
+                result = false;
+            }
+
+            return result;
+        }
+
+        public static void TradeClearPlayerList(View view, LinearLayout scrollLayout, bool bottom, bool rosterEdition)
+        {
+            if (bottom)
+            {
+                UserPlayer.Clear();
+                UserPick.Clear();
+                for (int i = 0; i < scrollLayout.ChildCount; i++)
+                {
+                    ((ListedCard)scrollLayout.GetChildAt(i)).IsSelected = false;
+                }
+                if (!rosterEdition)
+                {
+                    LayoutInflater layoutInflater = (LayoutInflater)view.Context.GetSystemService(Context.LayoutInflaterService);
+                    ImageView add = new ImageView(LayoutFactory.LaView.Context);
+                    add.SetImageDrawable(view.Context.GetDrawable(Resource.Mipmap.add));
+                    ListedCard addN = new ListedCard(view.Context, "add");
+                    addN.AddView(add);
+                    addN.SetDisplayForm(ListedCard.DisplayForm.List);
+                    addN.BackgroundTintList = new Android.Content.Res.ColorStateList(new int[][] { new int[] { Android.Resource.Attribute.StateEnabled } }, new int[] { HeaderPanel.GetColor(TopTeam, Team, 0) });
+                    scrollLayout.AddView(addN);
+                    addN.Click += delegate
+                    {
+                        MainActivity.SecondaryPageOpen = true;
+                        MainActivity.SetSearchBarVisibility(true);
+                        ClickedIndex = -1;
+                        teamClickedID = TopTeam.ID;
+                        GetTradeList(view, rosterEdition);
+                    };
+                    addN.LongClick += (_, e) =>
+                    {
+                        if (addN.IsPick)
+                        {
+                            TradeRemovePlayer(UserPick, addN);
+                        }
+                        else
+                        {
+                            TradeRemovePlayer(UserPlayer, addN);
+                        }
+                        GetTrade(view, rosterEdition);
+                        TradeUpdateTeamInfo();
+                        TradeUpdateProgressValue(rosterEdition);
+                    };
+                }
+            }
+            else
+            {
+                CpuPlayer.Clear();
+                CpuPick.Clear();
+                for (int i = 0; i < scrollLayout.ChildCount; i++)
+                {
+                    ((ListedCard)scrollLayout.GetChildAt(i)).IsSelected = false;
+                }
+            }
+        }
+
+        public static void TradeUpdateHomeTextViews(LinearLayout container, TextView text, string info, TextView leftArrowText, TextView RightArrowText)
+        {
+            if (TopTeam.ID == 100)
+            {
+                container.Visibility = ViewStates.Invisible;
+                leftArrowText.Visibility = ViewStates.Visible;
+                leftArrowText.Text = "ADD A TEAM";
+                RightArrowText.Visibility = ViewStates.Visible;
+                leftArrowText.LayoutParameters = new LinearLayout.LayoutParams(-1, -1);
+                leftArrowText.SetTextSize(Android.Util.ComplexUnitType.Dip, 15f);
+            }
+            else
+            {
+                container.Visibility = ViewStates.Visible;
+                HeaderPanel.SetRecordView(LaView, text, info, TopTeam.City, TopTeam.Name, TopTeam.ID);
+                leftArrowText.Visibility = ViewStates.Visible;
+                leftArrowText.Text = "<";
+                RightArrowText.Visibility = ViewStates.Visible;
+                RightArrowText.Text = ">";
+                leftArrowText.SetTextSize(Android.Util.ComplexUnitType.Dip, 30f);
+            }
+        }
+
+        public static void TradeUpdateOtherTeamTextViews(LinearLayout container, TextView text, string info, TextView leftArrowText, TextView RightArrowText, LinearLayout valueBar, bool rosterEdition = false)
+        {
+            if (Team.ID == 100)
+            {
+                container.Visibility = ViewStates.Invisible;
+                valueBar.Visibility = ViewStates.Gone;
+                leftArrowText.Visibility = ViewStates.Visible;
+                leftArrowText.Text = "ADD A TEAM";
+                RightArrowText.Visibility = ViewStates.Visible;
+                leftArrowText.LayoutParameters = new LinearLayout.LayoutParams(-1, -1);
+                leftArrowText.SetTextSize(Android.Util.ComplexUnitType.Dip, 15f);
+            }
+            else
+            {
+                container.Visibility = ViewStates.Visible;
+                valueBar.Visibility = (rosterEdition) ? ViewStates.Gone : ViewStates.Visible;
+                HeaderPanel.SetRecordView(LaView, text, info, Team.City, Team.Name, Team.ID);
+                leftArrowText.Visibility = ViewStates.Visible;
+                leftArrowText.Text = "<";
+                RightArrowText.Visibility = ViewStates.Visible;
+                RightArrowText.Text = ">";
+                leftArrowText.SetTextSize(Android.Util.ComplexUnitType.Dip, 30f);
+            }
+        }
+
+        public static void TradeCreateView(FrameLayout laView, View view, LinearLayout scrollHomeLayout, LinearLayout tradeButton, TextView homeTeam, TextView homeLeftArrowText, TextView homeRightArrowText, LinearLayout homeTeamContent, LinearLayout awayTeamContent, LinearLayout scrollAwayLayout, TextView awayTeam, TextView leftArrowText, TextView rightArrowText, LinearLayout valueBar, bool rosterEdition = false)
+        {
+            LayoutInflater layoutInflater = (LayoutInflater)view.Context.GetSystemService(Context.LayoutInflaterService);
+
+            LinearLayout scrollawayView = (LinearLayout)layoutInflater.Inflate(Resource.Layout.Panorama, null) as LinearLayout;
+            LinearLayout scrollhomeView = (LinearLayout)layoutInflater.Inflate(Resource.Layout.Panorama, null) as LinearLayout;
+            scrollhomeView.RemoveAllViews();
+            scrollawayView.RemoveAllViews();
+            scrollAwayLayout.AddView(scrollawayView);
+            scrollHomeLayout.AddView(scrollhomeView);
+
+            TopTeam = Link.UserTeam;
+            if (Team == null)
+            {
+                if (rosterEdition)
+                {
+                    Team = Link.FreeAgentTeam;
+                }
+                else
+                {
+                    Team = Link.TeamList.OrderBy(x => x.City).Where(x => x.ID != TopTeam.ID).First();
+                }
+            }
+
+            HomeTeamInfo = "";
+            AwayTeamInfo = "";
+
+            TradeUpdateOtherTeamTextViews(awayTeamContent, awayTeam, AwayTeamInfo, leftArrowText, rightArrowText, valueBar, rosterEdition);
+            TradeUpdateHomeTeamInfo();
+            TradeUpdateHomeTextViews(homeTeamContent, homeTeam, HomeTeamInfo, homeLeftArrowText, homeRightArrowText);
+
+            TradeClearPlayerList(view, scrollAwayLayout, true, rosterEdition);
+            TradeClearPlayerList(view, scrollHomeLayout, false, rosterEdition);
+
+            foreach (ListedCard l in UserPlayerLC)
+            {
+                l.Click += delegate
+                {
+                    MainActivity.SecondaryPageOpen = true;
+                    MainActivity.SetSearchBarVisibility(true);
+                    ClickedIndex = l.IsAddCard ? -1 : UserPlayerLC.FindIndex(x => x.ID == l.ID);
+                    teamClickedID = TopTeam.ID;
+                    GetTradeList(view, rosterEdition);
+                };
+                l.LongClick += (_, e) =>
+                {
+                    if (l.IsPick)
+                    {
+                        TradeRemovePlayer(UserPick, l);
+                    }
+                    else
+                    {
+                        TradeRemovePlayer(UserPlayer, l);
+                    }
+                    GetTrade(view, rosterEdition);
+                    TradeUpdateTeamInfo();
+                    TradeUpdateProgressValue(rosterEdition);
+                };
+            }
+
+            tradeButton.Click += (object sender, EventArgs e) =>
+            {
+                if (!rosterEdition && TradeError(view))
+                {
+                    if (CpuPlayer.Count + CpuPick.Count > 0 && UserPick.Count + UserPlayer.Count > 0)
+                    {
+                        if (League.Trade(Link.UserTeam, Team, UserPlayer, CpuPlayer, UserPick, CpuPick, null, null))
+                        {
+                            Toast.MakeText(view.Context, "Trade accepted", ToastLength.Short).Show();
+                            TradeClearPlayerList(view, scrollAwayLayout, true, rosterEdition);
+                            TradeClearPlayerList(view, scrollHomeLayout, false, rosterEdition);
+                            TradeUpdateTeamInfo();
+                            TradeUpdateProgressValue(rosterEdition);
+                            if (MainActivity.ActivePage != Enum.Page.Trade)
+                            {
+                                MainActivity.Frag1.Push();
+                                MainActivity.Frag2.Push();
+                            }
+                        }
+                        else if (League.GameConfig.ForceTrade)
+                        {
+                            List<Button> buttons = new List<Button>();
+                            Button dismissButton = new Button(Fragments.Fragment1.LaView.Context);
+                            dismissButton.Text = "DISMISS";
+                            dismissButton.SetTextColor(Link.PrimaryColor);
+                            dismissButton.SetBackgroundColor(Color.White);
+                            GradientDrawable shape = new GradientDrawable();
+                            shape.SetShape(ShapeType.Rectangle);
+                            shape.SetColor(Link.PrimaryColor.ToArgb());
+                            shape.SetCornerRadius(45f);
+                            Button forceButton = new Button(Fragments.Fragment1.LaView.Context);
+                            forceButton.Text = "FORCE TRADE";
+                            forceButton.SetTextColor(Color.White);
+                            forceButton.Background = shape;
+                            buttons.Add(forceButton);
+                            buttons.Add(dismissButton);
+                            FlatDialog forceTradeDialog = new FlatDialog(MainActivity.Instance, view, buttons, "Trade Denied");
+                            try
+                            {
+                                forceTradeDialog.Show();
+                            }
+                            catch (System.Exception)
+                            {
+                                Link.FirebaseHelper.LogException("Cant show forcetrade alert");
+                                Toast.MakeText(view.Context, "Trade denied", ToastLength.Short).Show();
+                            }
+                            forceButton.Click += delegate
+                            {
+                                League.ForceTrade(Link.UserTeam, Team, UserPlayer, CpuPlayer, UserPick, CpuPick, null, null);
+                                forceTradeDialog.Dismiss();
+                                Toast.MakeText(view.Context, "Trade accepted", ToastLength.Short).Show();
+                                TradeClearPlayerList(view, scrollAwayLayout, true, rosterEdition);
+                                TradeClearPlayerList(view, scrollHomeLayout, false, rosterEdition);
+                                TradeUpdateTeamInfo();
+                                TradeUpdateProgressValue(rosterEdition);
+                                if (MainActivity.ActivePage != Enum.Page.Trade)
+                                {
+                                    MainActivity.Frag1.Push();
+                                    MainActivity.Frag2.Push();
+                                }
+                            };
+                            dismissButton.Click += delegate
+                            {
+                                forceTradeDialog.Dismiss();
+                            };
+                        }
+                        else
+                        {
+                            Toast.MakeText(view.Context, "Trade denied", ToastLength.Short).Show();
+                        }
+                    }
+                }
+                else if (rosterEdition && CpuPlayer.Count + CpuPick.Count + UserPlayer.Count + UserPick.Count > 0)
+                {
+                    int topTeamID = TopTeam.ID;
+                    int bottomTeamID = Team.ID;
+                    foreach (Player player in CpuPlayer)
+                    {
+                        RosterMovePlayer(player, topTeamID);
+                    }
+                    foreach (Pick pick in CpuPick)
+                    {
+                        RosterMovePick(pick, topTeamID);
+                    }
+                    foreach (Player player in UserPlayer)
+                    {
+                        RosterMovePlayer(player, bottomTeamID);
+                    }
+                    foreach (Pick pick in UserPick)
+                    {
+                        RosterMovePick(pick, bottomTeamID);
+                    }
+                    Toast.MakeText(view.Context, "Trade confirmed", ToastLength.Short).Show();
+                    TradeClearPlayerList(view, scrollAwayLayout, true, rosterEdition);
+                    TradeClearPlayerList(view, scrollHomeLayout, false, rosterEdition);
+                    TradeUpdateTeamInfo();
+                }
+            };
+
+            homeLeftArrowText.Click += (object sender, EventArgs e) =>
+            {
+                List<Team> activeTeamList = Link.TeamList.OrderBy(x => x.City).ToList();
+                if (rosterEdition)
+                {
+                    activeTeamList.Insert(0, Link.FreeAgentTeam);
+                    activeTeamList = activeTeamList.OrderBy(x => x.City).ToList();
+                }
+                if (TopSelectedTeamIndex > 0)
+                {
+                    TopSelectedTeamIndex--;
+                }
+                else
+                {
+                    TopSelectedTeamIndex = activeTeamList.Count - 1;
+                }
+                if (activeTeamList[TopSelectedTeamIndex].ID == Team.ID)
+                {
+                    TopSelectedTeamIndex--;
+                    if (TopSelectedTeamIndex < 0)
+                    {
+                        TopSelectedTeamIndex = activeTeamList.Count - 1;
+                    }
+                }
+                LastTopTeam = activeTeamList[TopSelectedTeamIndex];
+                TradeUpdateAwayTeamInfo();
+                TradeUpdateHomeTextViews(homeTeamContent, homeTeam, HomeTeamInfo, homeLeftArrowText, homeRightArrowText);
+                TradeClearPlayerList(view, scrollHomeLayout, false, rosterEdition);
+            };
+
+            homeRightArrowText.Click += (object sender, EventArgs e) =>
+            {
+                List<Team> activeTeamList = Link.TeamList.OrderBy(x => x.City).ToList();
+                if (rosterEdition)
+                {
+                    activeTeamList.Insert(0, Link.FreeAgentTeam);
+                    activeTeamList = activeTeamList.OrderBy(x => x.City).ToList();
+                }
+                if (TopSelectedTeamIndex < activeTeamList.Count - 1)
+                {
+                    TopSelectedTeamIndex++;
+                }
+                else
+                {
+                    TopSelectedTeamIndex = 0;
+                }
+                if (activeTeamList[TopSelectedTeamIndex].ID == Team.ID)
+                {
+                    TopSelectedTeamIndex++;
+                    if (TopSelectedTeamIndex > activeTeamList.Count - 1)
+                    {
+                        TopSelectedTeamIndex = 0;
+                    }
+                }
+                LastTopTeam = activeTeamList[TopSelectedTeamIndex];
+                TradeUpdateAwayTeamInfo();
+                TradeUpdateHomeTextViews(homeTeamContent, homeTeam, HomeTeamInfo, homeLeftArrowText, homeRightArrowText);
+                TradeClearPlayerList(view, scrollHomeLayout, false, rosterEdition);
+            };
+
+            rightArrowText.Click += (object sender, EventArgs e) =>
+            {
+                List<Team> activeTeamList = Link.TeamList.OrderBy(x => x.City).ToList();
+                if (rosterEdition)
+                {
+                    activeTeamList.Insert(0, Link.FreeAgentTeam);
+                    activeTeamList = activeTeamList.OrderBy(x => x.City).ToList();
+                }
+                if (selectedTeamIndex < activeTeamList.Count - 1)
+                {
+                    selectedTeamIndex++;
+                }
+                else
+                {
+                    selectedTeamIndex = 0;
+                }
+                if (activeTeamList[selectedTeamIndex].ID == TopTeam.ID)
+                {
+                    selectedTeamIndex++;
+                    if (selectedTeamIndex > activeTeamList.Count - 1)
+                    {
+                        selectedTeamIndex = 0;
+                    }
+                }
+                LastBottomTeam = activeTeamList[selectedTeamIndex];
+                TradeUpdateHomeTeamInfo();
+                TradeUpdateOtherTeamTextViews(awayTeamContent, awayTeam, AwayTeamInfo, leftArrowText, rightArrowText, LayoutFactory.valueBar, rosterEdition);
+                TradeClearPlayerList(view, scrollAwayLayout, true, rosterEdition);
+            };
+
+            leftArrowText.Click += (object sender, EventArgs e) =>
+            {
+                List<Team> activeTeamList = Link.TeamList.OrderBy(x => x.City).ToList();
+                if (rosterEdition)
+                {
+                    activeTeamList.Insert(0, Link.FreeAgentTeam);
+                    activeTeamList = activeTeamList.OrderBy(x => x.City).ToList();
+                }
+                if (selectedTeamIndex > 0)
+                {
+                    selectedTeamIndex--;
+                }
+                else
+                {
+                    selectedTeamIndex = activeTeamList.Count - 1;
+                }
+                if (activeTeamList[selectedTeamIndex].ID == TopTeam.ID)
+                {
+                    selectedTeamIndex--;
+                    if (selectedTeamIndex < 0)
+                    {
+                        selectedTeamIndex = activeTeamList.Count - 1;
+                    }
+                }
+                LastBottomTeam = activeTeamList[selectedTeamIndex];
+                TradeUpdateHomeTeamInfo();
+                TradeUpdateOtherTeamTextViews(awayTeamContent, awayTeam, AwayTeamInfo, leftArrowText, rightArrowText, LayoutFactory.valueBar, rosterEdition);
+                TradeClearPlayerList(view, scrollAwayLayout, true, rosterEdition);
+            };
+        }
+
+        private static void RosterMovePlayer(Player player, int teamID)
+        {
+            Player copy = player.Copy();
+            copy.TeamID = teamID;
+            if (player.TeamID == 100)
+            {
+                player.GetAskContract();
+                copy.Contract = new Contract(teamID, player.AskingContract.Salary, player.AskingContract.Lenght);
+            }
+            if (teamID == 100)
+            {
+                copy.Contract = new Contract(100, 0, 0);
+            }
+            bool isGoalie = copy.Position == Hockey_Legacy_2.Enumerable.Position.G;
+            string text = isGoalie ? ((Goalie)copy).ToText() : ((Skater)copy).ToText();
+            if (copy.Custom)
+            {
+                player.TeamID = teamID;
+                SaveUtil.WriteCustomPlayer("1;" + text);
+                int index = League.CustomPlayer.FindIndex(x => x.ID == copy.ID);
+                if (index < 0)
+                {
+                    League.CustomPlayer.Add(copy);
+                }
+                else
+                {
+                    League.CustomPlayer[index] = copy;
+                }
+            }
+            else
+            {
+                string original = isGoalie
+                    ? Link.GoalieList.First(x => x.ID == copy.ID).ToText()
+                    : Link.SkaterList.First(x => x.ID == copy.ID).ToText();
+                if (original != text)
+                {
+                    SaveUtil.WriteCustomPlayer("2;" + text);
+                    int index = League.EditedPlayer.FindIndex(x => x.ID == copy.ID);
+                    if (index < 0)
+                    {
+                        League.EditedPlayer.Add(copy);
+                    }
+                    else
+                    {
+                        League.EditedPlayer[index] = copy;
+                    }
+                }
+                else
+                {
+                    League.EditedPlayer.RemoveAll(x => x.ID == copy.ID);
+                    SaveUtil.DeleteCustomPlayer(copy.ID);
+                }
+            }
+        }
+
+        private static void RosterMovePick(Pick pick, int ownerID)
+        {
+            Pick copy = pick.Copy();
+            copy.Owner = ownerID;
+            string text = copy.ToText();
+            if (Link.PickList.First(x => x.ID == copy.ID).ToText() != text)
+            {
+                SaveUtil.WriteCustomPick(text);
+                copy.Edited = true;
+                int index = League.EditedPick.FindIndex(x => x.ID == copy.ID);
+                if (index < 0)
+                {
+                    League.EditedPick.Add(copy);
+                }
+                else
+                {
+                    League.EditedPick[index] = copy;
+                }
+            }
+            else
+            {
+                League.EditedPick.RemoveAll(x => x.ID == copy.ID);
+                SaveUtil.DeleteCustomPick(copy.ID);
+            }
+        }
+
+        public static void TradeRemovePlayer(List<Player> list, DesignLibrary_Tutorial.Material.ListedCard c)
+        {
+            int index = 0;
+            if (list.Count(x => x.ID == c.ID) > 0)
+            {
+                index = list.FindIndex(x => x.ID == c.ID);
+                list.RemoveAt(index);
+            }
+            else
+            {
+                list.Add(UserPickToList.Find(x => x.ID == c.ID));
+            }
+        }
+
+        public static void TradeUpdateTeamInfo()
+        {
+            if (Team.ID != 100)
+            {
+                LayoutFactory.AwayTeamInfo = "CAP SPACE " + Team.GetCapRoom(Team).ToString("c0") + " ( Office : " + Team.Office.ToString("c0") + " )";
+            }
+            if (TopTeam.ID != 100)
+            {
+                LayoutFactory.HomeTeamInfo = "CAP SPACE " + Team.GetCapRoom(TopTeam).ToString("c0") + " ( Office : " + TopTeam.Office.ToString("c0") + " )";
+            }
+        }
+
+        public static void TradeUpdateAwayTeamInfo()
+        {
+            if (Team.ID == 100)
+            {
+                AwayTeamInfo = "Any";
+                LayoutFactory.AwayTeamInfo = AwayTeamInfo;
+            }
+            else
+            {
+                AwayTeamInfo = "CAP SPACE " + Team.GetCapRoom(Team).ToString("c0") + " ( Office : " + Team.Office.ToString("c0") + " )";
+            }
+            LayoutFactory.AwayTeamInfo = AwayTeamInfo;
+        }
+
+        public static void TradeUpdateHomeTeamInfo()
+        {
+            HomeTeamInfo = "CAP SPACE " + Team.GetCapRoom(TopTeam).ToString("c0") + " ( Office : " + TopTeam.Office.ToString("c0") + " )";
+        }
+
+        public static void TradeUpdateProgressValue(bool rosterEdition = false)
+        {
+            if (rosterEdition)
+            {
+                valueBar.Visibility = ViewStates.Gone;
+            }
+            else
+            {
+                int userSalary = UserPlayer.Sum(x => x.AAV);
+                int cpuSalary = CpuPlayer.Sum(x => ((x.Contract.Signed) ? x.Contract.Salary : x.MarketValue()));
+                if (CanTradeSalary(CpuPlayer, UserPlayer, UserPick))
+                {
+                    TextView valueText = (TextView)valueBar.GetChildAt(0);
+                    TextView valueBarText = (TextView)valueBar.GetChildAt(2);
+
+                    double damTotal = CpuPlayer.Sum(x => x._LeadershipScore + x._CharismaScore + x._ToughnessScore) + CpuPick.Sum(x => x.Value);
+                    double mangerTotal = UserPlayer.Sum(x => x._LeadershipScore + x._CharismaScore + x._ToughnessScore) + UserPick.Sum(x => x.Value);
+                    damTotal += Team.Money / 100000000;
+                    mangerTotal += TopTeam.Money / 100000000;
+                    Dictionary<int, int> mod = League.GameConfig.TradeModifiers;
+                    int damModi = 0;
+                    int managerModi = 0;
+                    foreach (KeyValuePair<int, int> entry in mod)
+                    {
+                        if (damTotal <= entry.Key)
+                        {
+                            damModi = entry.Value;
+                            break;
+                        }
+                    }
+                    foreach (KeyValuePair<int, int> entry in mod)
+                    {
+                        if (mangerTotal <= entry.Key)
+                        {
+                            managerModi = entry.Value;
+                            break;
+                        }
+                    }
+                    int mangerCost = mangerTotal == 0 ? 35 : mangerTotal <= 25 ? 30 : 20;
+                    int damCost = damTotal == 0 ? 35 : damTotal <= 25 ? 30 : 20;
+
+                    damCost = cpuSalary > userSalary ? damCost - 10 : damCost;
+                    mangerCost = userSalary > cpuSalary ? mangerCost - 10 : mangerCost;
+
+                    damCost = TopTeam.Roster.Count == TopTeam.Settings.RosterLimits.MaxForward ? damCost + 10 : damCost;
+                    mangerCost = TopTeam.Roster.Count == TopTeam.Settings.RosterLimits.MaxForward ? mangerCost : mangerCost + 10;
+
+                    damCost = CpuPlayer.Count + CpuPick.Count == 0 && UserPlayer.Count + UserPick.Count > 0 ? damCost + 5 : damCost;
+                    mangerCost = UserPlayer.Count + UserPick.Count == 0 && CpuPlayer.Count + CpuPick.Count > 0 ? mangerCost + 5 : mangerCost;
+
+                    damCost = CpuPlayer.Count + CpuPick.Count > 0 && UserPlayer.Count + UserPick.Count > 0 ? damCost - 5 : damCost;
+                    mangerCost = UserPlayer.Count + UserPick.Count > 0 && CpuPlayer.Count + CpuPick.Count > 0 ? mangerCost - 5 : mangerCost;
+
+                    damCost -= damModi;
+                    mangerCost -= managerModi;
+
+                    valueText.Text = Player.GetChance(damCost);
+                    if (damCost < 25)
+                    {
+                        valueText.SetBackgroundResource(Resource.Drawable.stats_text_value_elite);
+                        valueText.SetTextColor(Color.Rgb(255, 255, 255));
+                    }
+                    else if (damCost < 30)
+                    {
+                        valueText.SetBackgroundResource(Resource.Drawable.stats_text_value_legacy);
+                        valueText.SetTextColor(Color.Rgb(39, 51, 58));
+                    }
+                    else if (damCost < 35)
+                    {
+                        valueText.SetBackgroundResource(Resource.Drawable.stats_text_value_default);
+                        valueText.SetTextColor(Color.Rgb(76, 96, 108));
+                    }
+                    else
+                    {
+                        valueText.SetBackgroundResource(Resource.Drawable.stats_text_value_default);
+                        valueText.SetTextColor(Color.Rgb(255, 255, 255));
+                    }
+                    valueText.SetTextSize(Android.Util.ComplexUnitType.Sp, 13f);
+
+                    valueBarText.Text = Player.GetChance(mangerCost);
+
+                    if (mangerCost < 25)
+                    {
+                        valueBarText.SetBackgroundResource(Resource.Drawable.stats_text_value_elite);
+                        valueBarText.SetTextColor(Color.Rgb(255, 255, 255));
+                    }
+                    else if (mangerCost < 30)
+                    {
+                        valueBarText.SetBackgroundResource(Resource.Drawable.stats_text_value_legacy);
+                        valueBarText.SetTextColor(Color.Rgb(39, 51, 58));
+                    }
+                    else if (mangerCost < 35)
+                    {
+                        valueBarText.SetBackgroundResource(Resource.Drawable.stats_text_value_default);
+                        valueBarText.SetTextColor(Color.Rgb(76, 96, 108));
+                    }
+                    else
+                    {
+                        valueBarText.SetBackgroundResource(Resource.Drawable.stats_text_value_default);
+                        valueBarText.SetTextColor(Color.Rgb(255, 255, 255));
+                    }
+                    valueBarText.SetTextSize(Android.Util.ComplexUnitType.Sp, 13f);
+                }
+                else
+                {
+                    ((TextView)valueBar.GetChildAt(0)).Text = "NEG";
+                    ((TextView)valueBar.GetChildAt(0)).SetTextColor(Color.Rgb(255, 0, 0));
+                    ((TextView)valueBar.GetChildAt(2)).Text = "NEG";
+                    ((TextView)valueBar.GetChildAt(2)).SetTextColor(Color.Rgb(255, 0, 0));
+                }
+            }
+        }
+    }
+}

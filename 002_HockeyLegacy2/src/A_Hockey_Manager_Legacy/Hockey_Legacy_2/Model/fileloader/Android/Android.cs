@@ -1,0 +1,17 @@
+using System;
+
+namespace Hockey_Legacy_2.Model
+{
+    public class Android : IFileLoader
+    {
+
+        private string location;
+        public string Path()
+        {
+            if (location == null)
+                location = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            return location;
+        }
+
+    }
+}

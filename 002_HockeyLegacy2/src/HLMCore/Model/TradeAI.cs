@@ -1,0 +1,532 @@
+using Hockey_Legacy_2.Enumerable;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Hockey_Legacy_2.Model
+{
+  using Enumerable = System.Linq.Enumerable;
+
+  public partial class TradeAI
+  {
+    public static void SuperFix()
+    {
+      if (TradeList == null)
+        TradeAI.TradeList = new List<TradeOffer>();
+      int signedCount = 0;
+      int cap = 0;
+      List<Player> playerListOne = new List<Player>();
+      List<Player> playerListTwo = new List<Player>();
+      List<Pick> pickListOne = new List<Pick>();
+      List<Pick> pickListTwo = new List<Pick>();
+      List<Goalie> goalieTargets = new List<Goalie>();
+      List<Skater> defenseTargets = new List<Skater>();
+      List<Skater> forwardTargets = new List<Skater>();
+      List<Goalie> surplusGoalies = new List<Goalie>();
+      foreach (Team team in League.TeamList.Where<Team>((Func<Team, bool>)(x => x.ID != League.USER_TEAM)))
+      {
+        team.SetStock();
+        if (team.GoalieList.Count<Goalie>((Func<Goalie, bool>)(x => x.Overall >= 86 && x.Contract != null)) > 1)
+        {
+          surplusGoalies = Enumerable.OrderBy<Goalie, int>(Enumerable.Skip<Goalie>(Enumerable.OrderByDescending<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)team.GoalieList, (Func<Goalie, bool>)(x => x.Overall >= 86 && x.Contract != null)), (Func<Goalie, int>)(x => x.Value)), 1), (Func<Goalie, int>)(x => x.Value)).ToList<Goalie>();
+          for (int index = 0; index < surplusGoalies.Count; ++index)
+          {
+            foreach (Team teamTwo in Enumerable.OrderByDescending<Team, bool>(Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x =>
+            {
+              if (x.ID != team.ID)
+                return x.GoalieList.Count<Goalie>((Func<Goalie, bool>)(y => y.Overall >= 86)) == 0;
+              return false;
+            })), (Func<Team, bool>)(x => x.Conference != team.Conference)).ToList<Team>())
+            {
+              playerListOne.Add((Player)surplusGoalies[index]);
+              if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, teamTwo, TradeType.Salary) && League.Trade(team, teamTwo, playerListOne, playerListTwo, pickListOne, pickListTwo, (TradeItem[])null, (TradeItem[])null))
+              {
+                playerListOne.Clear();
+                break;
+              }
+              playerListTwo.Clear();
+              playerListOne.Clear();
+              pickListTwo.Clear();
+              pickListOne.Clear();
+            }
+          }
+        }
+        if (team.Status == Status.Rebuilding || team.Status == Status.Contender || team.Status == Status.Pretender)
+        {
+          Goalie bestGoalie = Enumerable.First<Goalie>(Enumerable.OrderByDescending<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)team.GoalieList, (Func<Goalie, bool>)(x => x.Contract != null)), (Func<Goalie, int>)(x => x.Overall)));
+          if (bestGoalie.Overall < 83)
+          {
+            List<Goalie> list;
+            if (team.GoalieList.Count<Goalie>((Func<Goalie, bool>)(x => x.Overall >= 83)) > 0)
+            {
+              Goalie ownGoalie = Enumerable.FirstOrDefault<Goalie>(Enumerable.OrderByDescending<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)League.GoalieList, (Func<Goalie, bool>)(x => x.TeamID == team.ID && x.Contract != null && (x.Contract.Lenght == 0 && x.Overall >= 83))), (Func<Goalie, int>)(x => x.Value)));
+              if (ownGoalie != null)
+              {
+                ownGoalie.GetAskContract();
+                if (ownGoalie.AskingContract.Salary <= team.CapSpace && team.CapSpace > 0)
+                {
+                  ownGoalie.Contract = new Contract(team.ID, ownGoalie.AskingContract.Salary, ownGoalie.AskingContract.Lenght, ownGoalie.AskingContract.OneWay);
+                  ownGoalie.TeamID = team.ID;
+                  Console.WriteLine("SUPER FIX OWN GOALIE: " + team.City);
+                  News.AddFA(team, (Player)ownGoalie, ownGoalie.Contract);
+                }
+                else
+                {
+                  int money = 0;
+                  int minMoney = League.MaxSalary;
+                  int bestLength = 0;
+                  for (int lenght = 1; lenght < 9; ++lenght)
+                  {
+                    money = ownGoalie.GetMoneyFromYear(lenght);
+                    if (money < minMoney)
+                    {
+                      minMoney = money;
+                      bestLength = lenght;
+                    }
+                  }
+                  if (minMoney <= team.CapSpace && team.CapSpace > 0)
+                  {
+                    ownGoalie.Contract = new Contract(team.ID, minMoney, bestLength, false, League.Year);
+                    Console.WriteLine("SUPER FIX OWN GOALIE: " + team.City);
+                    News.AddFA(team, (Player)ownGoalie, ownGoalie.Contract);
+                  }
+                  else
+                  {
+                    Skater skater = Enumerable.FirstOrDefault<Skater>(Enumerable.OrderBy<Skater, int>(Enumerable.Where<Skater>((IEnumerable<Skater>)team.SkaterList, (Func<Skater, bool>)(x =>
+                    {
+                      if (x.Contract != null)
+                        return x.Contract.Salary >= minMoney;
+                      return false;
+                    })), (Func<Skater, int>)(x => x.Value)));
+                    if (skater != null)
+                    {
+                      playerListOne.Add((Player)skater);
+                      foreach (Team TeamTwo in Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x => x.CapSpace > 0 && x.CapSpace <= money)).ToList<Team>())
+                      {
+                        if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, TeamTwo, TradeType.Salary) && League.Trade(team, TeamTwo, playerListOne, playerListTwo, pickListOne, pickListTwo, (TradeItem[])null, (TradeItem[])null))
+                        {
+                          playerListTwo.Clear();
+                          break;
+                        }
+                        playerListTwo.Clear();
+                        playerListOne.Clear();
+                        pickListTwo.Clear();
+                        pickListOne.Clear();
+                      }
+                      if (team.CapSpace > 0 && team.CapSpace >= minMoney)
+                      {
+                        ownGoalie.Contract = new Contract(team.ID, minMoney, bestLength, false, League.Year);
+                        News.AddFA(team, (Player)ownGoalie, ownGoalie.Contract);
+                      }
+                    }
+                  }
+                }
+              }
+            }
+            else
+            {
+              foreach (Team Team in Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x =>
+              {
+                if (Enumerable.Count<Goalie>((IEnumerable<Goalie>)x.GoalieList, (Func<Goalie, bool>)(y =>
+                {
+                  if (y.Contract != null && y.Contract.Salary > 0)
+                    return y.Overall >= 83;
+                  return false;
+                })) <= 1)
+                  return false;
+                return true;
+              })))
+              {
+                list = Enumerable.ToList<Goalie>(Enumerable.OrderBy<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)Team.GoalieList, (Func<Goalie, bool>)(y =>
+                {
+                  if (y.Contract != null && y.Contract.Salary > 0)
+                    return y.Overall >= 83;
+                  return false;
+                })), (Func<Goalie, int>)(x => x.Overall)));
+                if (list.Count > 0)
+                {
+                  playerListTwo.Add((Player)list[0]);
+                  if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, Team, TradeType.Minor) && League.Trade(team, Team, playerListOne, playerListTwo, pickListOne, pickListTwo, (TradeItem[])null, (TradeItem[])null))
+                  {
+                    playerListTwo.Clear();
+                    break;
+                  }
+                  playerListTwo.Clear();
+                  playerListOne.Clear();
+                  pickListTwo.Clear();
+                  pickListOne.Clear();
+                }
+              }
+            }
+            team.SetStock();
+          }
+        }
+        playerListTwo.Clear();
+        playerListOne.Clear();
+        pickListTwo.Clear();
+        pickListOne.Clear();
+        if (team.NbAHLDefense > 0)
+        {
+          signedCount = 0;
+          Skater signing = (Skater)null;
+          int defenseNeeded = team.NbAHLDefense;
+          for (int index = 0; index < defenseNeeded; ++index)
+          {
+            if (!Verification.MaxContract(team, 1))
+              break;
+            foreach (Skater freeAgent in Enumerable.ToList<Skater>(Enumerable.Where<Skater>((IEnumerable<Skater>)League.SkaterList, (Func<Skater, bool>)(x =>
+            {
+              if (x.TeamID == 100 && x.Position == Position.D)
+                return x.AskingContract == null;
+              return false;
+            }))))
+              freeAgent.GetAskContract();
+            signing = Enumerable.FirstOrDefault<Skater>(Enumerable.OrderBy<Skater, int>((IEnumerable<Skater>)Enumerable.Where<Skater>((IEnumerable<Skater>)League.SkaterList, (Func<Skater, bool>)(x =>
+            {
+              if (x.TeamID == 100 && x.Position == Position.D && x.Overall >= 77)
+                return x.AskingContract.Salary * 0.9f <= team.CapSpace;
+              return false;
+            })), (Func<Skater, int>)(x => x.Value)));
+            if (signing != null)
+            {
+              signing.Contract = new Contract(team.ID, signing.AskingContract.Salary, 1, true, League.Year);
+              signing.TeamID = team.ID;
+              team.Add((Player)signing, true);
+              ++signedCount;
+              News.AddFA(team, (Player)signing, signing.Contract);
+            }
+            else
+              break;
+          }
+          int defenseLeft = team.NbAHLDefense;
+          if (defenseLeft - signedCount > 0)
+          {
+            cap = (team.NbAHLGoalie + team.NbAHLFoward + team.NbAHLDefense) * 1000000;
+            Skater tradeChip = Enumerable.FirstOrDefault<Skater>(Enumerable.Where<Skater>((IEnumerable<Skater>)Enumerable.OrderBy<Skater, int>((IEnumerable<Skater>)team.SkaterList, (Func<Skater, int>)(x => x.Value)), (Func<Skater, bool>)(x =>
+            {
+              if (x.Contract != null && x.Position != Position.D)
+                return x.Contract.Salary >= cap;
+              return false;
+            })));
+            List<Team> list = new List<Team>();
+            if (tradeChip != null)
+              list = Enumerable.ToList<Team>(Enumerable.ThenBy<Team, bool>(Enumerable.OrderBy<Team, int>(Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x =>
+              {
+                if (x.CapSpace >= tradeChip.Contract.Salary)
+                  return Enumerable.Count<Skater>((IEnumerable<Skater>)x.SkaterList, (Func<Skater, bool>)(y =>
+                  {
+                    if (y.Overall >= 77 && y.Position == Position.D && y.Contract != null)
+                      return y.Contract.Salary > 0;
+                    return false;
+                  })) > 6;
+                return false;
+              })), (Func<Team, int>)(x => x.RosterValue)), (Func<Team, bool>)(x => x.Conference == team.Conference)));
+            if (tradeChip != null && list.Count > 0)
+            {
+              if (cap >= team.CapSpace)
+                playerListOne.Add((Player)tradeChip);
+              for (int index1 = 0; index1 < Enumerable.Count<Team>((IEnumerable<Team>)list) && team.NbAHLDefense > 0; ++index1)
+              {
+                defenseTargets = Enumerable.ToList<Skater>(Enumerable.OrderBy<Skater, int>(Enumerable.Where<Skater>((IEnumerable<Skater>)list[index1].SkaterList, (Func<Skater, bool>)(x =>
+                {
+                  if (x.Overall >= 77 && x.Position == Position.D && x.Contract != null)
+                    return x.Contract.Salary <= team.CapSpace + tradeChip.Contract.Salary;
+                  return false;
+                })), (Func<Skater, int>)(x => x.Value)));
+                for (int index2 = 0; index2 < defenseTargets.Count; ++index2)
+                {
+                  playerListTwo.Add((Player)defenseTargets[index2]);
+                  if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
+                  {
+                    TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
+                    if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, (TradeItem[])null, (TradeItem[])null))
+                    {
+                      playerListTwo.Clear();
+                      break;
+                    }
+                  }
+                  else if (index2 == defenseTargets.Count - 1)
+                  {
+                    playerListTwo.Clear();
+                    if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
+                    {
+                      TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
+                      if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, (TradeItem[])null, (TradeItem[])null))
+                      {
+                        playerListTwo.Clear();
+                        break;
+                      }
+                    }
+                  }
+                  playerListTwo.Clear();
+                }
+                playerListOne.Clear();
+                pickListTwo.Clear();
+                pickListOne.Clear();
+              }
+            }
+          }
+          int defenseShort = team.NbAHLDefense;
+          for (int index = 0; index < defenseShort - signedCount; ++index)
+            League.GeneratePlayerForce(team.ID, Position.D, PlayerType.TWD);
+        }
+        if (team.NbAHLFoward > 0)
+        {
+          signedCount = 0;
+          Skater signing = (Skater)null;
+          int forwardNeeded = team.NbAHLFoward;
+          for (int index = 0; index < forwardNeeded; ++index)
+          {
+            if (!Verification.MaxContract(team, 1))
+              break;
+            foreach (Skater freeAgent in Enumerable.ToList<Skater>(Enumerable.Where<Skater>((IEnumerable<Skater>)League.SkaterList, (Func<Skater, bool>)(x =>
+            {
+              if (x.TeamID == 100 && x.Position != Position.D)
+                return x.AskingContract == null;
+              return false;
+            }))))
+              freeAgent.GetAskContract();
+            signing = Enumerable.FirstOrDefault<Skater>(Enumerable.OrderBy<Skater, int>((IEnumerable<Skater>)Enumerable.Where<Skater>((IEnumerable<Skater>)League.SkaterList, (Func<Skater, bool>)(x =>
+            {
+              if (x.TeamID == 100 && x.Position != Position.D && x.Overall >= 77)
+                return x.AskingContract.Salary * 0.9f <= team.CapSpace;
+              return false;
+            })), (Func<Skater, int>)(x => x.Value)));
+            if (signing != null)
+            {
+              signing.Contract = new Contract(team.ID, signing.AskingContract.Salary, 1, true, League.Year);
+              signing.TeamID = team.ID;
+              team.Add((Player)signing, true);
+              ++signedCount;
+              News.AddFA(team, (Player)signing, signing.Contract);
+            }
+            else
+              break;
+          }
+          int forwardLeft = team.NbAHLFoward;
+          if (forwardLeft - signedCount > 0)
+          {
+            cap = (team.NbAHLGoalie + team.NbAHLFoward + team.NbAHLDefense) * 1000000;
+            Skater tradeChip = Enumerable.FirstOrDefault<Skater>(Enumerable.Where<Skater>((IEnumerable<Skater>)Enumerable.OrderBy<Skater, int>((IEnumerable<Skater>)team.SkaterList, (Func<Skater, int>)(x => x.Value)), (Func<Skater, bool>)(x =>
+            {
+              if (x.Contract != null && x.Position == Position.D)
+                return x.Contract.Salary >= cap;
+              return false;
+            })));
+            List<Team> list = new List<Team>();
+            if (tradeChip != null)
+              list = Enumerable.ToList<Team>(Enumerable.ThenBy<Team, bool>(Enumerable.OrderBy<Team, int>(Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x =>
+              {
+                if (x.CapSpace >= tradeChip.Contract.Salary)
+                  return Enumerable.Count<Skater>((IEnumerable<Skater>)x.SkaterList, (Func<Skater, bool>)(y =>
+                  {
+                    if (y.Overall >= 77 && y.Position != Position.D && y.Contract != null)
+                      return y.Contract.Salary > 0;
+                    return false;
+                  })) > 6;
+                return false;
+              })), (Func<Team, int>)(x => x.RosterValue)), (Func<Team, bool>)(x => x.Conference == team.Conference)));
+            if (tradeChip != null && list.Count > 0)
+            {
+              if (cap >= team.CapSpace)
+                playerListOne.Add((Player)tradeChip);
+              for (int index1 = 0; index1 < Enumerable.Count<Team>((IEnumerable<Team>)list) && team.NbAHLFoward > 0; ++index1)
+              {
+                forwardTargets = Enumerable.ToList<Skater>(Enumerable.OrderBy<Skater, int>(Enumerable.Where<Skater>((IEnumerable<Skater>)list[index1].SkaterList, (Func<Skater, bool>)(x =>
+                {
+                  if (x.Overall >= 77 && x.Position != Position.D && x.Contract != null)
+                    return x.Contract.Salary <= team.CapSpace + tradeChip.Contract.Salary;
+                  return false;
+                })), (Func<Skater, int>)(x => x.Value)));
+                for (int index2 = 0; index2 < forwardTargets.Count; ++index2)
+                {
+                  playerListTwo.Add((Player)forwardTargets[index2]);
+                  if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
+                  {
+                    TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
+                    if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, (TradeItem[])null, (TradeItem[])null))
+                    {
+                      playerListTwo.Clear();
+                      break;
+                    }
+                  }
+                  else if (index2 == forwardTargets.Count - 1)
+                  {
+                    playerListTwo.Clear();
+                    if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
+                    {
+                      TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
+                      if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, (TradeItem[])null, (TradeItem[])null))
+                      {
+                        playerListTwo.Clear();
+                        break;
+                      }
+                    }
+                  }
+                  playerListTwo.Clear();
+                }
+                playerListOne.Clear();
+                pickListTwo.Clear();
+                pickListOne.Clear();
+              }
+            }
+          }
+          int forwardShort = team.NbAHLFoward;
+          for (int index = 0; index < forwardShort - signedCount; ++index)
+            League.GeneratePlayerForce(team.ID, Position.C, PlayerType.TWF);
+        }
+        int goalieNeeded = team.NbAHLGoalie;
+        if (goalieNeeded > 0)
+        {
+          signedCount = 0;
+          Goalie signing = (Goalie)null;
+          int index = 0;
+          while (index < goalieNeeded)
+          {
+            if (!Verification.MaxContract(team, 1))
+              break;
+            foreach (Goalie freeAgent in League.GoalieList.Where<Goalie>((Func<Goalie, bool>)(x =>
+            {
+              if (x.TeamID == 100)
+                return x.AskingContract == null;
+              return false;
+            })).ToList<Goalie>())
+              freeAgent.GetAskContract();
+            signing = Enumerable.FirstOrDefault<Goalie>(Enumerable.OrderBy<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)League.GoalieList, (Func<Goalie, bool>)(x =>
+            {
+              if (x.TeamID == 100 && x.Overall >= 77)
+                return x.AskingContract.Salary * 0.9f <= team.CapSpace;
+              return false;
+            })), (Func<Goalie, int>)(x => x.Value)));
+            if (signing != null)
+            {
+              signing.Contract = new Contract(team.ID, signing.AskingContract.Salary, 1, true, League.Year);
+              signing.TeamID = team.ID;
+              team.Add((Player)signing, true);
+              ++signedCount;
+              News.AddFA(team, (Player)signing, signing.Contract);
+              ++index;
+            }
+            else
+              break;
+          }
+          int goalieLeft = team.NbAHLGoalie;
+          if (goalieLeft - signedCount > 0)
+          {
+            cap = (team.NbAHLGoalie + team.NbAHLFoward + team.NbAHLDefense) * 1000000;
+            Skater skater = Enumerable.FirstOrDefault<Skater>(Enumerable.Where<Skater>((IEnumerable<Skater>)Enumerable.OrderBy<Skater, int>((IEnumerable<Skater>)team.SkaterList, (Func<Skater, int>)(x => x.Value)), (Func<Skater, bool>)(x =>
+            {
+              if (x.Contract != null)
+                return x.Contract.Salary >= cap;
+              return false;
+            })));
+            List<Team> list = new List<Team>();
+            if (skater != null)
+              list = Enumerable.ToList<Team>(Enumerable.ThenBy<Team, bool>(Enumerable.OrderBy<Team, int>(Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x =>
+              {
+                if (x.CapSpace >= skater.Contract.Salary)
+                  return Enumerable.Count<Goalie>((IEnumerable<Goalie>)x.GoalieList, (Func<Goalie, bool>)(y => y.Overall >= 76)) > 2;
+                return false;
+              })), (Func<Team, int>)(x => x.RosterValue)), (Func<Team, bool>)(x => x.Conference == team.Conference)));
+            if (skater != null && list.Count > 0)
+            {
+              if (cap >= team.CapSpace)
+                playerListOne.Add((Player)skater);
+              for (int index1 = 0; index1 < Enumerable.Count<Team>((IEnumerable<Team>)list) && team.NbAHLGoalie > 0; ++index1)
+              {
+                goalieTargets = Enumerable.ToList<Goalie>(Enumerable.OrderBy<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)list[index1].GoalieList, (Func<Goalie, bool>)(x =>
+                {
+                  if (x.Overall >= 76 && x.Contract != null)
+                    return x.Contract.Salary <= team.CapSpace + skater.Contract.Salary;
+                  return false;
+                })), (Func<Goalie, int>)(x => x.Value)));
+                for (int index2 = 0; index2 < goalieTargets.Count; ++index2)
+                {
+                  playerListTwo.Add((Player)goalieTargets[index2]);
+                  if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
+                  {
+                    TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
+                    if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, (TradeItem[])null, (TradeItem[])null))
+                    {
+                      playerListTwo.Clear();
+                      break;
+                    }
+                  }
+                  else if (index2 == goalieTargets.Count - 1)
+                  {
+                    playerListTwo.Clear();
+                    if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
+                    {
+                      TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
+                      if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, (TradeItem[])null, (TradeItem[])null))
+                      {
+                        playerListTwo.Clear();
+                        break;
+                      }
+                    }
+                  }
+                  playerListTwo.Clear();
+                }
+                playerListOne.Clear();
+                pickListTwo.Clear();
+                pickListOne.Clear();
+              }
+            }
+          }
+          int goalieShort = team.NbAHLGoalie;
+          for (int index1 = 0; index1 < goalieShort - signedCount; ++index1)
+            League.GeneratePlayerForce(team.ID, Position.G, PlayerType.DFD);
+        }
+        int goalieCount = team.NbAHLGoalie;
+        for (int index = 0; index < goalieCount; ++index)
+          League.GeneratePlayerForce(team.ID, Position.G, PlayerType.DFD);
+        int defenseCount = team.NbAHLDefense;
+        for (int index = 0; index < defenseCount; ++index)
+          League.GeneratePlayerForce(team.ID, Position.D, PlayerType.TWD);
+        int forwardCount = team.NbAHLFoward;
+        for (int index = 0; index < forwardCount; ++index)
+          League.GeneratePlayerForce(team.ID, Position.C, PlayerType.TWF);
+      }
+      foreach (Team team in Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x =>
+      {
+        if (Enumerable.Count<Goalie>((IEnumerable<Goalie>)x.GoalieList, (Func<Goalie, bool>)(y => y.Contract != null)) <= 8)
+          return false;
+        return x.ID != League.USER_TEAM;
+      })))
+      {
+        Goalie extraGoalie = Enumerable.FirstOrDefault<Goalie>(Enumerable.OrderBy<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)team.GoalieList, (Func<Goalie, bool>)(x =>
+        {
+          if (x.Contract != null && x.Value >= 0)
+            return x.Overall <= 77;
+          return false;
+        })), (Func<Goalie, int>)(x => x.Value)));
+        List<Team> list = Enumerable.ToList<Team>(Enumerable.OrderBy<Team, int>(Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x =>
+        {
+          if (x.ID != team.ID)
+            return Enumerable.Count<Goalie>((IEnumerable<Goalie>)x.GoalieList, (Func<Goalie, bool>)(y => y.Contract != null)) + 2 < 8;
+          return false;
+        })), (Func<Team, int>)(x => x.Random)));
+        if (extraGoalie != null)
+        {
+          foreach (Team teamTwo in list)
+          {
+            playerListTwo.Clear();
+            playerListOne.Clear();
+            pickListTwo.Clear();
+            pickListOne.Clear();
+            playerListOne.Add((Player)extraGoalie);
+            if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, teamTwo, TradeType.Minor))
+            {
+              TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, teamTwo, 2, (TradeItem[])null);
+              if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, (TradeItem[])null, (TradeItem[])null))
+              {
+                playerListTwo.Clear();
+                break;
+              }
+            }
+          }
+        }
+      }
+    }
+  }
+}

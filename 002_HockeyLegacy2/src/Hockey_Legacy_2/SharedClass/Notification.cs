@@ -1,0 +1,16 @@
+namespace Hockey_Legacy_2.Model
+{
+    public enum NotifType
+    {
+        Alert = 0,
+        Trade = 1
+    }
+
+    public enum PlayerTrade
+    {
+        Contract = 0,
+        Salary = 1,
+        Prospect = 2,
+        Player = 3
+    }
+}
