@@ -365,13 +365,13 @@ namespace Hockey_Legacy_2.Model
                             j = 0;
 
                         League.Notifications.Add(new Alert(j, skater, true));
-                        LineUp usertm = League.TeamList.First(x => x.ID == League.USER_TEAM).LineUp;
+                        Lineup usertm = League.TeamList.First(x => x.ID == League.USER_TEAM).LineUp;
                         usertm.ReturnFromInjury(skater);
                     }
                     else
                     {
                         skater.OnRoster = true;
-                        LineUp newteam = League.TeamList.First(x => x.ID == skater.TeamID).LineUp;
+                        Lineup newteam = League.TeamList.First(x => x.ID == skater.TeamID).LineUp;
                         newteam.SetLineUp(true);
                     }
                     
@@ -411,12 +411,12 @@ namespace Hockey_Legacy_2.Model
                             j = 0;
 
                         League.Notifications.Add(new Alert(j, goalie, true));
-                        LineUp usertm = League.TeamList.First(x => x.ID == League.USER_TEAM).LineUp;
+                        Lineup usertm = League.TeamList.First(x => x.ID == League.USER_TEAM).LineUp;
                         usertm.ReturnFromInjury(goalie);
                     }
                     else
                     {
-                        LineUp newteam = League.TeamList.First(x => x.ID == goalie.TeamID).LineUp;
+                        Lineup newteam = League.TeamList.First(x => x.ID == goalie.TeamID).LineUp;
                         newteam.SetLineUp(true);
                     }
                 }

@@ -1,5 +1,4 @@
 using Hockey_Legacy_2.Model;
-using Hockey_Legacy_2.Simulation;
 using System;
 using System.Collections.Generic;
 using System.Linq;

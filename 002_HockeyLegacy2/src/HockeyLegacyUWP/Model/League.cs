@@ -1,5 +1,4 @@
 using Hockey_Legacy_2.Enumerable;
-using Hockey_Legacy_2.Settings;
 using Hockey_Legacy_2.Trophies;
 using System;
 using System.Collections.Generic;

@@ -90,7 +90,8 @@ namespace Hockey_Legacy_2.Enumerable
         High = 2,
         Medium = 3,
         Low = 4,
-        Poor = 5
+        Poor = 5,
+        None = 6
     }
 
     public enum NeedSurplus
@@ -111,7 +112,12 @@ namespace Hockey_Legacy_2.Enumerable
         Depth = 13,
         StartingGoalie = 14,
         BackupGoalie = 15,
-        Null = 16
+        Null = 16,
+        VeryLow = 17,
+        Low = 18,
+        High = 19,
+        VeryHigh = 20,
+        Goal = 21
     }
 
     public enum PlayerType
@@ -125,7 +131,8 @@ namespace Hockey_Legacy_2.Enumerable
         DFD = 6,
         PWF = 7,
         Null = 8,
-        HYB = 9
+        HYB = 9,
+        SKL = 10
     }
 
     public enum Position
@@ -134,7 +141,8 @@ namespace Hockey_Legacy_2.Enumerable
         RW = 1,
         C = 2,
         D = 3,
-        G = 4
+        G = 4,
+        W = 5
     }
 
     public enum Potential
@@ -145,7 +153,8 @@ namespace Hockey_Legacy_2.Enumerable
         Top9 = 3,
         Bottom9 = 4,
         Depth = 5,
-        Minor = 6
+        Minor = 6,
+        Unknown = 7
     }
 
     public enum StandingType
@@ -161,7 +170,11 @@ namespace Hockey_Legacy_2.Enumerable
         Contender = 1,
         Pretender = 2,
         Retooling = 3,
-        Rebuilding = 4
+        Rebuilding = 4,
+        Contending = 5,
+        FightingForPlayoffs = 6,
+        Playoff = 7,
+        Rebuild = 8
     }
 
     public enum TeamResult
@@ -190,5 +203,6 @@ namespace Hockey_Legacy_2.Enumerable
         Normal = 2,
         RFA = 3,
         Minor = 4,
+        Trade = 5,
     }
 }

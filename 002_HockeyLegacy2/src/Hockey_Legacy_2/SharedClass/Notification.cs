@@ -3,7 +3,8 @@ namespace Hockey_Legacy_2.Model
     public enum NotifType
     {
         Alert = 0,
-        Trade = 1
+        Trade = 1,
+        Default = 2
     }
 
     public enum PlayerTrade
@@ -11,6 +12,7 @@ namespace Hockey_Legacy_2.Model
         Contract = 0,
         Salary = 1,
         Prospect = 2,
-        Player = 3
+        Player = 3,
+        Draft = 4
     }
 }

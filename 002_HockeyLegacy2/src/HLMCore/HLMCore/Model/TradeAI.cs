@@ -5,11 +5,8 @@ using System.Linq;
 
 namespace Hockey_Legacy_2.Model
 {
-    public class TradeAI
+    public partial class TradeAI
     {
-        public static float SPARE;
-        public static List<TradeOffer> TradeList { get; set; }
-        public static int DaysWithoutOffer { get; set; }
         public static bool Sell(Player p, Team t, PlayerTrade type, List<Team> banned)
         {
             if (t.ID != League.USER_TEAM)

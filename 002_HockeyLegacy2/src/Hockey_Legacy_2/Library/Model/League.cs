@@ -9,7 +9,7 @@ using System.Globalization;
 
 namespace Hockey_Legacy_2.Model
 {
-    public static class League
+    public static partial class League
     {
         public const int MIN_FOWARD = 12, MIN_DEFENSE = 6, MIN_OVERALL_VALUE = 80, MAX_OVERALL_VALUE = 93, REGRESSION_AGE = 33, ELC_MAX = 925000, ELC_MIN = 700000, FOURTH_LINER_VALUE = 300, MAX_GOALIE = 8, MAX_SHOWN_VALUE = 6000;
 
@@ -56,13 +56,9 @@ namespace Hockey_Legacy_2.Model
         public static int MinGoalieOnRoster { get { return 2; } set { } }
         public static int MaxOnRoster { get { return 23; } set { } }
         public static int MinOnRoster { get { return 20; } set { } }
-        public static int MAX_SCOUT_CAP, YEAR;
         private static int PlayerID { get; set; }
-        public static int USER_TEAM, BASE_CAP;
-        public static string SAVE_NAME;
         public static Day Today { get { return DayList[DayID]; } set { } }
         public static List<Day> DayList { get; set; }
-        public static Random Generator;
         public static int Year { get; set; }
         public static int DayID { get; set; }
         public static List<int> PickValue { get; set; }
@@ -72,7 +68,6 @@ namespace Hockey_Legacy_2.Model
         public static int PlayoffRound { get; set; }
         public static bool LotteryDone { get; set; }
         public static bool DraftDone { get; set; }
-        public static bool PlayoffOver;
         public static List<string[]> ContractAnswer { get; set; }
         public static List<Serie>[] PlayoffsState { get; set; }
         public static Config GameConfig { get; set; }

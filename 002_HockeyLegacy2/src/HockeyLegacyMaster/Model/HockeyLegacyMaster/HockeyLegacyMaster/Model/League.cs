@@ -1,6 +1,5 @@
 using HLMCore.Model;
 using Hockey_Legacy_2;
-using Hockey_Legacy_2.College_Mod.Method;
 using Hockey_Legacy_2.Enumerable;
 using System;
 using System.Collections.Generic;
