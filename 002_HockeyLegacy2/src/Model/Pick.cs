@@ -6,7 +6,7 @@ using Hockey_Legacy_2.Model;
 namespace Hockey_Legacy_2.Model
 {
 	[System.Serializable]
-	public class Pick
+	public partial class Pick
 	{
 		public int Year { get; set; }
 		public int Owner { get; set; }

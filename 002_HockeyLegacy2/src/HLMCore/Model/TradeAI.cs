@@ -39,7 +39,7 @@ namespace Hockey_Legacy_2.Model
             })), (Func<Team, bool>)(x => x.Conference != team.Conference)).ToList<Team>())
             {
               playerListOne.Add((Player)surplusGoalies[index]);
-              if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, teamTwo, TradeType.Salary) && League.Trade(team, teamTwo, playerListOne, playerListTwo, pickListOne, pickListTwo, (TradeItem[])null, (TradeItem[])null))
+              if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, teamTwo, TradeType.Salary) && League.Trade(team, teamTwo, playerListOne, playerListTwo, pickListOne, pickListTwo, null, null))
               {
                 playerListOne.Clear();
                 break;
@@ -103,7 +103,7 @@ namespace Hockey_Legacy_2.Model
                       playerListOne.Add((Player)skater);
                       foreach (Team TeamTwo in Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x => x.CapSpace > 0 && x.CapSpace <= money)).ToList<Team>())
                       {
-                        if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, TeamTwo, TradeType.Salary) && League.Trade(team, TeamTwo, playerListOne, playerListTwo, pickListOne, pickListTwo, (TradeItem[])null, (TradeItem[])null))
+                        if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, TeamTwo, TradeType.Salary) && League.Trade(team, TeamTwo, playerListOne, playerListTwo, pickListOne, pickListTwo, null, null))
                         {
                           playerListTwo.Clear();
                           break;
@@ -146,7 +146,7 @@ namespace Hockey_Legacy_2.Model
                 if (list.Count > 0)
                 {
                   playerListTwo.Add((Player)list[0]);
-                  if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, Team, TradeType.Minor) && League.Trade(team, Team, playerListOne, playerListTwo, pickListOne, pickListTwo, (TradeItem[])null, (TradeItem[])null))
+                  if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, Team, TradeType.Minor) && League.Trade(team, Team, playerListOne, playerListTwo, pickListOne, pickListTwo, null, null))
                   {
                     playerListTwo.Clear();
                     break;
@@ -239,7 +239,7 @@ namespace Hockey_Legacy_2.Model
                   if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
                   {
                     TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
-                    if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, (TradeItem[])null, (TradeItem[])null))
+                    if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, null, null))
                     {
                       playerListTwo.Clear();
                       break;
@@ -251,7 +251,7 @@ namespace Hockey_Legacy_2.Model
                     if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
                     {
                       TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
-                      if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, (TradeItem[])null, (TradeItem[])null))
+                      if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, null, null))
                       {
                         playerListTwo.Clear();
                         break;
@@ -344,7 +344,7 @@ namespace Hockey_Legacy_2.Model
                   if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
                   {
                     TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
-                    if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, (TradeItem[])null, (TradeItem[])null))
+                    if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, null, null))
                     {
                       playerListTwo.Clear();
                       break;
@@ -356,7 +356,7 @@ namespace Hockey_Legacy_2.Model
                     if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
                     {
                       TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
-                      if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, (TradeItem[])null, (TradeItem[])null))
+                      if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, null, null))
                       {
                         playerListTwo.Clear();
                         break;
@@ -446,7 +446,7 @@ namespace Hockey_Legacy_2.Model
                   if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
                   {
                     TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
-                    if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, (TradeItem[])null, (TradeItem[])null))
+                    if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, null, null))
                     {
                       playerListTwo.Clear();
                       break;
@@ -458,7 +458,7 @@ namespace Hockey_Legacy_2.Model
                     if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
                     {
                       TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
-                      if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, (TradeItem[])null, (TradeItem[])null))
+                      if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, null, null))
                       {
                         playerListTwo.Clear();
                         break;
@@ -518,7 +518,7 @@ namespace Hockey_Legacy_2.Model
             if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, teamTwo, TradeType.Minor))
             {
               TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, teamTwo, 2, (TradeItem[])null);
-              if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, (TradeItem[])null, (TradeItem[])null))
+              if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, null, null))
               {
                 playerListTwo.Clear();
                 break;

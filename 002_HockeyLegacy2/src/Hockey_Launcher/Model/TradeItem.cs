@@ -7,7 +7,7 @@ namespace Hockey_Legacy_2.Model
     using Hockey_Legacy_2.Enumerable;
 
     [Serializable]
-    public class TradeItem
+    public partial class TradeItem
     {
         public NeedSurplus Item { get; set; }
         public List<Player> Players { get; set; }

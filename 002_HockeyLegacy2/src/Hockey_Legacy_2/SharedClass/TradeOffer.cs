@@ -6,7 +6,7 @@ using System.Linq;
 namespace Hockey_Legacy_2.Model
 {
     [Serializable]
-    public class TradeOffer
+    public partial class TradeOffer
     {
         public string Id { get; set; }
         public Team TeamOne { get; set; }

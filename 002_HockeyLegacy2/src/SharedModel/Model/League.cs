@@ -281,7 +281,7 @@ namespace Hockey_Legacy_2.Model
             {
                 int index = list[League.Generator.Next(0, list.Count)];
                 list.Remove(index);
-                s = Scout.Generate(++lastId, Motivation.Medium, (Hockey_Legacy_2.Enumerable.Country)index, false);
+                s = HLMCore.Model.Scout.Generate(++lastId, Motivation.Medium, (Hockey_Legacy_2.Enumerable.Country)index, false);
                 s.Salary = s.GetAskingSalary();
                 s.Lenght = s.GetAskingLenght();
 
@@ -292,7 +292,7 @@ namespace Hockey_Legacy_2.Model
             {
                 int index = list[League.Generator.Next(0, list.Count)];
                 list.Remove(index);
-                s = Scout.Generate(++lastId, Motivation.Poor, (Hockey_Legacy_2.Enumerable.Country)index, false);
+                s = HLMCore.Model.Scout.Generate(++lastId, Motivation.Poor, (Hockey_Legacy_2.Enumerable.Country)index, false);
                 s.Salary = s.GetAskingSalary();
                 s.Lenght = s.GetAskingLenght();
 
@@ -303,7 +303,7 @@ namespace Hockey_Legacy_2.Model
             {
                 int index = list[League.Generator.Next(0, list.Count)];
                 list.Remove(index);
-                s = Scout.Generate(++lastId, Motivation.Low, (Hockey_Legacy_2.Enumerable.Country)index, false);
+                s = HLMCore.Model.Scout.Generate(++lastId, Motivation.Low, (Hockey_Legacy_2.Enumerable.Country)index, false);
                 s.Salary = s.GetAskingSalary();
                 s.Lenght = s.GetAskingLenght();
 
@@ -373,7 +373,7 @@ namespace Hockey_Legacy_2.Model
             for (int i = 0; i < 30 - count; i++)
             {
                 int country = League.Generator.Next(0, 6);
-                Scout s = Scout.Generate(ScoutList.Count > 0 ? ScoutList.Max(x => x.Id) + 1 : 0, motivationList[i], (Hockey_Legacy_2.Enumerable.Country)country, true);
+                Scout s = HLMCore.Model.Scout.Generate(ScoutList.Count > 0 ? ScoutList.Max(x => x.Id) + 1 : 0, motivationList[i], (Hockey_Legacy_2.Enumerable.Country)country, true);
 
                 ScoutList.Add(s);
             }

@@ -108,30 +108,30 @@ namespace Hockey_Legacy_2.Model
             List<Team> eco = Standings(StandingType.Wildcard);
             if(eco[0].Stats.Points >= eco[3].Stats.Points)
             {
-                PlayoffList.Add(new Serie(eco[0], eco[7], false, new DateTime(Year, 4, MIN_FOWARD), 1));
-                PlayoffList.Add(new Serie(eco[1], eco[2], false, new DateTime(Year, 4, MIN_FOWARD), 1));
-                PlayoffList.Add(new Serie(eco[3], eco[6], false, new DateTime(Year, 4, 13), 1));
-                PlayoffList.Add(new Serie(eco[4], eco[5], false, new DateTime(Year, 4, 13), 1));
+                PlayoffList.Add(new Serie(eco[0], eco[7], false, new DateTime(Year + 1, 4, MIN_FOWARD), 1));
+                PlayoffList.Add(new Serie(eco[1], eco[2], false, new DateTime(Year + 1, 4, MIN_FOWARD), 1));
+                PlayoffList.Add(new Serie(eco[3], eco[6], false, new DateTime(Year + 1, 4, 13), 1));
+                PlayoffList.Add(new Serie(eco[4], eco[5], false, new DateTime(Year + 1, 4, 13), 1));
             } else
             {
-                PlayoffList.Add(new Serie(eco[0], eco[6], false, new DateTime(Year, 4, MIN_FOWARD), 1));
-                PlayoffList.Add(new Serie(eco[1], eco[2], false, new DateTime(Year, 4, MIN_FOWARD), 1));
-                PlayoffList.Add(new Serie(eco[3], eco[7], false, new DateTime(Year, 4, 13), 1));
-                PlayoffList.Add(new Serie(eco[4], eco[5], false, new DateTime(Year, 4, 13), 1));
+                PlayoffList.Add(new Serie(eco[0], eco[6], false, new DateTime(Year + 1, 4, MIN_FOWARD), 1));
+                PlayoffList.Add(new Serie(eco[1], eco[2], false, new DateTime(Year + 1, 4, MIN_FOWARD), 1));
+                PlayoffList.Add(new Serie(eco[3], eco[7], false, new DateTime(Year + 1, 4, 13), 1));
+                PlayoffList.Add(new Serie(eco[4], eco[5], false, new DateTime(Year + 1, 4, 13), 1));
             }
             
             if(eco[ecoPlayoffTeam].Stats.Points >= eco[3 + ecoPlayoffTeam].Stats.Points)
             {
-                PlayoffList.Add(new Serie(eco[ecoPlayoffTeam], eco[7 + ecoPlayoffTeam], false, new DateTime(Year, 4, MIN_FOWARD), 1));
-                PlayoffList.Add(new Serie(eco[1 + ecoPlayoffTeam], eco[2 + ecoPlayoffTeam], false, new DateTime(Year, 4, MIN_FOWARD), 1));
-                PlayoffList.Add(new Serie(eco[3 + ecoPlayoffTeam], eco[6 + ecoPlayoffTeam], false, new DateTime(Year, 4, 13), 1));
-                PlayoffList.Add(new Serie(eco[4 + ecoPlayoffTeam], eco[5 + ecoPlayoffTeam], false, new DateTime(Year, 4, 13), 1));
+                PlayoffList.Add(new Serie(eco[ecoPlayoffTeam], eco[7 + ecoPlayoffTeam], false, new DateTime(Year + 1, 4, MIN_FOWARD), 1));
+                PlayoffList.Add(new Serie(eco[1 + ecoPlayoffTeam], eco[2 + ecoPlayoffTeam], false, new DateTime(Year + 1, 4, MIN_FOWARD), 1));
+                PlayoffList.Add(new Serie(eco[3 + ecoPlayoffTeam], eco[6 + ecoPlayoffTeam], false, new DateTime(Year + 1, 4, 13), 1));
+                PlayoffList.Add(new Serie(eco[4 + ecoPlayoffTeam], eco[5 + ecoPlayoffTeam], false, new DateTime(Year + 1, 4, 13), 1));
             } else
             {
-                PlayoffList.Add(new Serie(eco[ecoPlayoffTeam], eco[6 + ecoPlayoffTeam], false, new DateTime(Year, 4, MIN_FOWARD), 1));
-                PlayoffList.Add(new Serie(eco[1 + ecoPlayoffTeam], eco[2 + ecoPlayoffTeam], false, new DateTime(Year, 4, MIN_FOWARD), 1));
-                PlayoffList.Add(new Serie(eco[3 + ecoPlayoffTeam], eco[7 + ecoPlayoffTeam], false, new DateTime(Year, 4, 13), 1));
-                PlayoffList.Add(new Serie(eco[4 + ecoPlayoffTeam], eco[5 + ecoPlayoffTeam], false, new DateTime(Year, 4, 13), 1));
+                PlayoffList.Add(new Serie(eco[ecoPlayoffTeam], eco[6 + ecoPlayoffTeam], false, new DateTime(Year + 1, 4, MIN_FOWARD), 1));
+                PlayoffList.Add(new Serie(eco[1 + ecoPlayoffTeam], eco[2 + ecoPlayoffTeam], false, new DateTime(Year + 1, 4, MIN_FOWARD), 1));
+                PlayoffList.Add(new Serie(eco[3 + ecoPlayoffTeam], eco[7 + ecoPlayoffTeam], false, new DateTime(Year + 1, 4, 13), 1));
+                PlayoffList.Add(new Serie(eco[4 + ecoPlayoffTeam], eco[5 + ecoPlayoffTeam], false, new DateTime(Year + 1, 4, 13), 1));
             }
 
         }

@@ -576,7 +576,7 @@ namespace Hockey_Legacy_2.Model
         #endregion
 
         #region Update
-        public void Update(bool faireLineUp)
+        public void Update(bool faireLineUp = true)
         {
             SkaterList = League.SkaterList.Where(x => x.TeamID == TeamID && x.Contract != null && x.Contract.Lenght != 0).ToList();
             GoalieList = League.GoalieList.Where(x => x.TeamID == TeamID && x.Contract != null && x.Contract.Lenght != 0).ToList();

@@ -100,7 +100,7 @@ namespace Hockey_Legacy_2.Model
             AddDay(0);
             LoadPlayers2();
             LoadRookies();
-            Hockey_Legacy_2.RookieFactory.NameFileInit();
+            Hockey_Legacy_2.Model.RookieFactory.NameFileInit();
             if (CustomRookie != null)
             {
                 foreach (Rookie j in CustomRookie)
@@ -612,7 +612,7 @@ namespace Hockey_Legacy_2.Model
             {
                 defense = Convert.ToInt16(jeton[13]);
             }
-            var player = new Hockey_Legacy_2.Rookie(id, fname, lname, position, handed, potential, motivation, pType, overall, defense, country, Convert.ToInt16(number), city, prospectClass, new DateTime(year, month, day), seed, height, League.Generator.Next(1, 100));
+            var player = new Hockey_Legacy_2.Model.Rookie(id, fname, lname, position, handed, potential, motivation, pType, overall, defense, country, Convert.ToInt16(number), city, prospectClass, new DateTime(year, month, day), seed, height, League.Generator.Next(1, 100));
             return player;
         }
     }

@@ -2,7 +2,7 @@ using System;
 
 namespace Hockey_Legacy_2.Model
 {
-    public class IOS : IFileLoader
+    public partial class IOS : AssetFileLoader, IFileLoader
     {
 
         public string Path()

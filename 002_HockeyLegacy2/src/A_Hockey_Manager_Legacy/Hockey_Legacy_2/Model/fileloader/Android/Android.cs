@@ -2,7 +2,7 @@ using System;
 
 namespace Hockey_Legacy_2.Model
 {
-    public class Android : IFileLoader
+    public partial class Android : AssetFileLoader, IFileLoader
     {
 
         private string location;

@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+
+namespace Hockey_Legacy_2.Model
+{
+    [Serializable]
+    public class Alert
+    {
+        public int DayID { get; set; }
+        public Player Player { get; set; }
+        public Contract Contract { get; set; }
+        public bool IsContract { get; set; }
+        public bool IsInjury { get; set; }
+        public bool IsInjuryHealty { get; set; }
+        public bool IsTrade { get; set; }
+        public Team AwayTeam { get; set; }
+        public List<Player> UserPlayer { get; set; }
+        public List<Player> AwayPlayer { get; set; }
+        public List<Pick> UserPick { get; set; }
+        public List<Pick> AwayPick { get; set; }
+
+        public Alert(int dayID, Player player, bool healthy)
+        {
+            DayID = dayID;
+            Player = player;
+            IsInjury = true;
+            IsInjuryHealty = healthy;
+        }
+
+        public Alert(int dayID, Player player, Contract offerSheet)
+        {
+            DayID = dayID;
+            Player = player;
+            Contract = offerSheet;
+            IsContract = true;
+        }
+
+        public Alert(int dayID, List<Player> userPlayer, List<Player> awayPlayer, List<Pick> userPick, List<Pick> awayPick, Team awayTeam)
+        {
+            DayID = dayID;
+            UserPlayer = new List<Player>(userPlayer);
+            AwayPlayer = new List<Player>(awayPlayer);
+            UserPick = new List<Pick>(userPick);
+            AwayPick = new List<Pick>(awayPick);
+            AwayTeam = awayTeam;
+            IsTrade = true;
+        }
+    }
+}
