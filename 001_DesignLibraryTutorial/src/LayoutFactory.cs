@@ -10,7 +10,6 @@ using Android.Widget;
 using Android.App;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Media;
 using DesignLibrary_Tutorial.ListViews;
 using DesignLibrary_Tutorial.Material;
 using Hockey_Legacy_2.Model;

@@ -48,7 +48,9 @@ namespace DesignLibrary_Tutorial
             SalaryYear,
             PlusMinus,
             Projection,
-            Motivation
+            Motivation,
+            Overall,
+            Position
         }
         public enum Page
         {

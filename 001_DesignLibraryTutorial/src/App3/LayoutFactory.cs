@@ -1,13 +1,8 @@
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
-using Android.Hardware;
-using Android.Media;
-using Android.Preferences;
-using Android.Telephony;
 using Android.Views;
 using Android.Views.InputMethods;
-using Android.Webkit;
 using Android.Widget;
 using DesignLibrary_Tutorial.Fragments;
 using DesignLibrary_Tutorial.ListViews;

@@ -27,7 +27,7 @@ namespace DesignLibrary_Tutorial
             float density = view.Context.Resources.DisplayMetrics.Density;
             var newsLayout = view.FindViewById<LinearLayout>(Resource.Id.messageLayout1);
             MainActivity.FAB.Animate().ScaleX(0).ScaleY(0).SetDuration(0).Start();
-            List<string[]> news = News.GetNews().ToList();
+            List<string[]> news = Hockey_Legacy_2.Model.News.GetNews().ToList();
             news.Reverse();
 
             LinearLayout noNews = new LinearLayout(view.Context);

@@ -4,7 +4,6 @@ using Plugin.CurrentActivity;
 using Plugin.InAppBilling;
 using Android.Net;
 using Android.Content.PM;
-using Android.Preferences;
 using Plugin.LatestVersion;
 using Newtonsoft.Json;
 
@@ -12,7 +11,8 @@ namespace DesignLibrary_Tutorial
 {
     public enum Language
     {
-        EN
+        EN,
+        English = EN
     }
 
     public enum FirebaseAnalyticsEvent

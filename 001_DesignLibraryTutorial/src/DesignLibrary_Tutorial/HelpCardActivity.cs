@@ -13,7 +13,6 @@ using Android.Graphics.Drawables;
 using DesignLibrary_Tutorial.Material;
 using Hockey_Legacy_2.Model;
 using Android.Util;
-using Android.Provider;
 using Android.Support.V7.App;
 
 namespace DesignLibrary_Tutorial

@@ -13,7 +13,6 @@ using DesignLibrary_Tutorial.Material;
 
 using Hockey_Legacy_2;
 using Hockey_Legacy_2.Model;
-using Hockey_Legacy_2.Model.Interact;
 using Plugin.CurrentActivity;
 
 namespace DesignLibrary_Tutorial

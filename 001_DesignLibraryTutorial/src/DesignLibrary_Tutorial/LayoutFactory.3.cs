@@ -1,18 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Android.Annotation;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
-using Android.Media;
 using Android.Net;
 using Android.OS;
-using Android.Preferences;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using DesignLibrary_Tutorial.Adapters;
 using DesignLibrary_Tutorial.Helpers;
 using DesignLibrary_Tutorial.Material;
 using Hockey_Legacy_2.Model;
@@ -387,7 +383,7 @@ namespace DesignLibrary_Tutorial
 			{
 				if (holder.Id[e] > 0)
 				{
-					Intent intent1 = new Intent(view.Context, typeof(Activities.PlayerCardActivity));
+					Intent intent1 = new Intent(view.Context, typeof(PlayerCardActivity));
 					intent1.PutExtra("0", holder.Id[e].ToString());
 					intent1.PutExtra("1", holder.GetItem(e)[3] == "G"
 					                       ? Enumerable.First(LayoutFactory.PlayerStatsStatus, x => x == true) ? "1" : "6"
@@ -400,7 +396,7 @@ namespace DesignLibrary_Tutorial
 			{
 				if (holder.Id[e] > 0)
 				{
-					Intent intent1 = new Intent(view.Context, typeof(Activities.PlayerCardActivity));
+					Intent intent1 = new Intent(view.Context, typeof(PlayerCardActivity));
 					intent1.PutExtra("0", holder.Id[e].ToString());
 					intent1.PutExtra("1", holder.GetItem(e)[3] == "G"
 					                       ? Enumerable.First(LayoutFactory.PlayerStatsStatus, x => x == true) ? "1" : "6"

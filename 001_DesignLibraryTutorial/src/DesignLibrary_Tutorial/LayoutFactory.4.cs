@@ -19,57 +19,29 @@ using static DesignLibrary_Tutorial.MainActivity;
 using Android.Net;
 using Color = Android.Graphics.Color;
 using Android.Support.V4.App;
-using Java.Util;
-using Android.Telephony;
-using static Android.Provider.Telephony;
-using DesignLibrary_Tutorial.Data;
 using Android.Support.V4.Content;
 using Android.Support.V7.App;
 using Android.Views.InputMethods;
-using Android.Icu.Util;
 using Android.Animation;
-using Android.Support.Design.Internal;
 using System.ComponentModel;
 using static DesignLibrary_Tutorial.Fragments.Fragment1;
 using Android.Support.V4.View;
 using Android.Support.Design.Widget;
 using Android.Graphics.Drawables;
-using Android.Text.Format;
-using static Hockey_Legacy_2.Model.Enum.Zone;
-using Android.BillingClient.Api;
 
 using Firebase.Storage;
-using Android.Gms.Tasks;
 using Firebase;
 using Plugin.CurrentActivity;
-using Firebase.Firestore;
 using Java.Lang;
-using Android.Support.V4.Provider;
-using FirebaseHelper;
 using Exception = System.Exception;
-using Firebase.Messaging;
-using Android.Media;
-using Android.Gms.Tasks;
 using Newtonsoft.Json;
 using System.Net.Http;
 using Android.Gms.Ads;
-using Android.Gms.Tasks;
-using System.Runtime.Remoting.Lifetime;
-using Com.Yalantis.Ucrop;
 using Net.ArcanaStudio.ColorPicker;
 using Android.Support.Design.Widget;
 using Android.Support.V4.Widget;
-using Firebase.Firestore;
-using Android.Provider;
-using Android.BillingClient.Api;
 using Plugin.InAppBilling;
-using static Android.Webkit.WebSettings;
-using Tooltip;
 using Android.Support.V7.Widget;
-using Android.Gms.Extensions;
-using Android.Graphics.Drawables.Shapes;
-using static Android.Telecom.CallAudioState;
-using static DesignLibrary_Tutorial.Dashes;
 
 namespace DesignLibrary_Tutorial
 {
@@ -257,7 +229,7 @@ namespace DesignLibrary_Tutorial
         public static MenuCard GetProCard { get; set; }
         public static Banner Banner { get; set; }
         public static void GetMainMenu(View view) {
-            Link.FirebaseHelper.Log(FirebaseHelper.Enum.Page.Menu, "SWITCH", "");
+            Link.FirebaseHelper.Log(Enum.Page.Menu, "SWITCH", "");
 
             CheckPro();
 
@@ -428,11 +400,11 @@ namespace DesignLibrary_Tutorial
             }
 
             manageRoster.Layout.Click += delegate {
-                MainActivity.PageSwitch(FirebaseHelper.Enum.Page.RosterManagement, "Roster", ViewStates.Gone, null, ViewStates.Gone);
+                MainActivity.PageSwitch(Enum.Page.RosterManagement, "Roster", ViewStates.Gone, null, ViewStates.Gone);
             };
 
             newCareer.Layout.Click += delegate {
-                MainActivity.PageSwitch(FirebaseHelper.Enum.Page.TeamSelection, "Select Your Team", ViewStates.Gone, null, ViewStates.Gone);
+                MainActivity.PageSwitch(Enum.Page.TeamSelection, "Select Your Team", ViewStates.Gone, null, ViewStates.Gone);
             };
 
             rateUs.Layout.Click += delegate {
@@ -440,12 +412,12 @@ namespace DesignLibrary_Tutorial
             };
 
             loadCareer.Layout.Click += delegate {
-                MainActivity.PageSwitch(FirebaseHelper.Enum.Page.LoadSave, "LOAD", ViewStates.Gone, null, ViewStates.Gone);
+                MainActivity.PageSwitch(Enum.Page.LoadSave, "LOAD", ViewStates.Gone, null, ViewStates.Gone);
             };
 
             GetProCard.Layout.Click += delegate {
                 ProFromMainMenu = true;
-                MainActivity.PageSwitch(FirebaseHelper.Enum.Page.Pro, "HLM Pro", ViewStates.Gone, null, ViewStates.Gone);
+                MainActivity.PageSwitch(Enum.Page.Pro, "HLM Pro", ViewStates.Gone, null, ViewStates.Gone);
             };
 
 

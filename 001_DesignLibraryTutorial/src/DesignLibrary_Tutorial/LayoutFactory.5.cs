@@ -4,7 +4,6 @@ using Android.App;
 using Android.Content;
 using Android.Gms.Ads;
 using Android.Graphics;
-using Android.Media;
 using Android.Support.V4.Content;
 using Android.Support.V7.Widget;
 using Android.Text;
@@ -16,11 +15,10 @@ using DesignLibrary_Tutorial.Fragments;
 using DesignLibrary_Tutorial.Helpers;
 using DesignLibrary_Tutorial.Material;
 using DesignLibrary_Tutorial.Views;
-using static DesignLibrary_Tutorial.Link;
-using Enum = DesignLibrary_Tutorial.Helpers.Enum;
+using static HLMCore.Link;
+using Enum = DesignLibrary_Tutorial.Enum;
 using static DesignLibrary_Tutorial.Fragments.Fragment1;
 using Android.Net;
-using static DesignLibrary_Tutorial.Helpers.Helper;
 using Newtonsoft.Json;
 using Plugin.CurrentActivity;
 
@@ -261,7 +259,7 @@ namespace DesignLibrary_Tutorial
 
         public static bool AdSuccess { get; set; }
 
-        public static int GetBanner(Context ctx, LinearLayout layout, int adIndex)
+        public static int GetBanner(Context ctx, LinearLayout layout, int adIndex = 0)
         {
             if (MainActivity.Pro && !MainActivity.ForceAds)
             {

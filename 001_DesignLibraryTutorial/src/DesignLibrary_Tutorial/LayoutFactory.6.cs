@@ -14,8 +14,6 @@ using Android.Support.Design.Widget;
 
 using Android.Support.Design;
 using Android.Text;
-using DesignLibrary_Tutorial.Adapter;
-using DesignLibrary_Tutorial.Button;
 using DesignLibrary_Tutorial.Material;
 using DesignLibrary_Tutorial.Views;
 using Firebase.Storage;
@@ -174,7 +172,7 @@ namespace DesignLibrary_Tutorial
             createPlayer.Build(layout);
         }
 
-        public static void GetCreatePlayer(Android.Views.View view, Player p, Rookie r, bool inGame)
+        public static void GetCreatePlayer(Android.Views.View view, Player p, Rookie r = null, bool inGame = false)
         {
 
             MainActivity.SecondaryPageOpen = false;
@@ -351,7 +349,7 @@ namespace DesignLibrary_Tutorial
             return logo;
         }
 
-        public static ImageView ImageViewBuilder(Context context, int id, ViewGroup.LayoutParams param, bool small)
+        public static ImageView ImageViewBuilder(Context context, int id, ViewGroup.LayoutParams param, bool small = false)
         {
 
             ImageView logo = new ImageView(context);

@@ -14,16 +14,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Timers;
 using Xamarin.Essentials;
-using static Java.Util.Jar.Attributes;
 
 namespace DesignLibrary_Tutorial
 {
     public static partial class LayoutFactory
     {
-        public static List<Player> CpuPlayer { get; set; }
-        public static List<Player> UserPlayer { get; set; }
-        public static List<Pick> UserPick { get; set; }
-        public static List<Pick> CpuPick { get; set; }
         public static View.IOnLongClickListener OnLongClickListener { get; set; }
         public static View.IOnClickListener OnClickListener { get; set; }
 
@@ -85,7 +80,7 @@ namespace DesignLibrary_Tutorial
             return AdequateCap(TopTeam, userSalary - cpuSalary) && AdequateCap(Team, cpuSalary - userSalary);
         }
 
-        public static bool TradeError(View view)
+        public static bool TradeEmptyError(View view)
         {
             bool result = true;
 
@@ -104,7 +99,7 @@ namespace DesignLibrary_Tutorial
             return result;
         }
 
-        public static void TradeClearPlayerList(View view, LinearLayout scrollLayout, bool bottom, bool rosterEdition)
+        public static void TradeResetPlayerList(View view, LinearLayout scrollLayout, bool bottom, bool rosterEdition)
         {
             if (bottom)
             {
@@ -117,7 +112,7 @@ namespace DesignLibrary_Tutorial
                 if (!rosterEdition)
                 {
                     LayoutInflater layoutInflater = (LayoutInflater)view.Context.GetSystemService(Context.LayoutInflaterService);
-                    ImageView add = new ImageView(LayoutFactory.LaView.Context);
+                    ImageView add = new ImageView(Fragments.Fragment1.LaView.Context);
                     add.SetImageDrawable(view.Context.GetDrawable(Resource.Mipmap.add));
                     ListedCard addN = new ListedCard(view.Context, "add");
                     addN.AddView(add);
@@ -173,7 +168,7 @@ namespace DesignLibrary_Tutorial
             else
             {
                 container.Visibility = ViewStates.Visible;
-                HeaderPanel.SetRecordView(LaView, text, info, TopTeam.City, TopTeam.Name, TopTeam.ID);
+                HeaderPanel.SetRecordView(Fragments.Fragment1.LaView, text, info, TopTeam.City, TopTeam.Name, TopTeam.ID);
                 leftArrowText.Visibility = ViewStates.Visible;
                 leftArrowText.Text = "<";
                 RightArrowText.Visibility = ViewStates.Visible;
@@ -198,7 +193,7 @@ namespace DesignLibrary_Tutorial
             {
                 container.Visibility = ViewStates.Visible;
                 valueBar.Visibility = (rosterEdition) ? ViewStates.Gone : ViewStates.Visible;
-                HeaderPanel.SetRecordView(LaView, text, info, Team.City, Team.Name, Team.ID);
+                HeaderPanel.SetRecordView(Fragments.Fragment1.LaView, text, info, Team.City, Team.Name, Team.ID);
                 leftArrowText.Visibility = ViewStates.Visible;
                 leftArrowText.Text = "<";
                 RightArrowText.Visibility = ViewStates.Visible;
@@ -231,10 +226,10 @@ namespace DesignLibrary_Tutorial
                 }
             }
 
-            HomeTeamInfo = "";
-            AwayTeamInfo = "";
+            HomeTeamInfo.Text = "";
+            AwayTeamInfo.Text = "";
 
-            TradeUpdateOtherTeamTextViews(awayTeamContent, awayTeam, AwayTeamInfo, leftArrowText, rightArrowText, valueBar, rosterEdition);
+            TradeUpdateOtherTeamTextViews(awayTeamContent, awayTeam, AwayTeamInfo.Text, leftArrowText, rightArrowText, valueBar, rosterEdition);
             TradeUpdateHomeTeamInfo();
             TradeUpdateHomeTextViews(homeTeamContent, homeTeam, HomeTeamInfo, homeLeftArrowText, homeRightArrowText);
 
@@ -568,7 +563,7 @@ namespace DesignLibrary_Tutorial
             }
         }
 
-        public static void TradeRemovePlayer(List<Player> list, DesignLibrary_Tutorial.Material.ListedCard c)
+        public static void TradeTogglePlayer(List<Player> list, DesignLibrary_Tutorial.Material.ListedCard c)
         {
             int index = 0;
             if (list.Count(x => x.ID == c.ID) > 0)
@@ -582,38 +577,38 @@ namespace DesignLibrary_Tutorial
             }
         }
 
-        public static void TradeUpdateTeamInfo()
+        public static void TradeUpdateTeamCapInfo()
         {
             if (Team.ID != 100)
             {
-                LayoutFactory.AwayTeamInfo = "CAP SPACE " + Team.GetCapRoom(Team).ToString("c0") + " ( Office : " + Team.Office.ToString("c0") + " )";
+                LayoutFactory.AwayTeamInfo.Text = "CAP SPACE " + Team.GetCapRoom(Team).ToString("c0") + " ( Office : " + Team.Office.ToString("c0") + " )";
             }
             if (TopTeam.ID != 100)
             {
-                LayoutFactory.HomeTeamInfo = "CAP SPACE " + Team.GetCapRoom(TopTeam).ToString("c0") + " ( Office : " + TopTeam.Office.ToString("c0") + " )";
+                LayoutFactory.HomeTeamInfo.Text = "CAP SPACE " + Team.GetCapRoom(TopTeam).ToString("c0") + " ( Office : " + TopTeam.Office.ToString("c0") + " )";
             }
         }
 
-        public static void TradeUpdateAwayTeamInfo()
+        public static void TradeUpdateAwayTeamCapInfo()
         {
             if (Team.ID == 100)
             {
-                AwayTeamInfo = "Any";
+                AwayTeamInfo.Text = "Any";
                 LayoutFactory.AwayTeamInfo = AwayTeamInfo;
             }
             else
             {
-                AwayTeamInfo = "CAP SPACE " + Team.GetCapRoom(Team).ToString("c0") + " ( Office : " + Team.Office.ToString("c0") + " )";
+                AwayTeamInfo.Text = "CAP SPACE " + Team.GetCapRoom(Team).ToString("c0") + " ( Office : " + Team.Office.ToString("c0") + " )";
             }
             LayoutFactory.AwayTeamInfo = AwayTeamInfo;
         }
 
-        public static void TradeUpdateHomeTeamInfo()
+        public static void TradeUpdateHomeTeamCapInfo()
         {
-            HomeTeamInfo = "CAP SPACE " + Team.GetCapRoom(TopTeam).ToString("c0") + " ( Office : " + TopTeam.Office.ToString("c0") + " )";
+            HomeTeamInfo.Text = "CAP SPACE " + Team.GetCapRoom(TopTeam).ToString("c0") + " ( Office : " + TopTeam.Office.ToString("c0") + " )";
         }
 
-        public static void TradeUpdateProgressValue(bool rosterEdition = false)
+        public static void TradeUpdateValueBar(bool rosterEdition = false)
         {
             if (rosterEdition)
             {

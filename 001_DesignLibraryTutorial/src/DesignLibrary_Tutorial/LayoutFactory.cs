@@ -2,35 +2,25 @@ using System;
 using Android.App;
 using Android.Graphics;
 using Android.OS;
-using Sloth;
 using Android.Support.V7.Widget;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Hockey_Legacy_2.Model;
-using Java.Util;
 using Newtonsoft.Json;
 using static Android.Support.V7.Widget.SearchView;
-using Settings = Hockey_Legacy_2.Model.Settings;
 using System.Collections.Generic;
-using Android.Support.V7.Widget.Helper;
 using Android.Support.V7.App;
 using System.Linq;
 using DesignLibrary_Tutorial.Material;
 
-using Hockey_Legacy_2.Controller;
 using Android.Content;
 
 namespace DesignLibrary_Tutorial
 {
     public static partial class LayoutFactory
     {
-        public static ResponsiveDataTable RosterMoveDataTable;
         public static Team Team;
-        private static TextView RosterRoster;
-        private static TextView RosterIconRoster;
-        private static TextView MoneyRoster;
-        private static TextView MoneyIconRoster;
         private static Team TopTeam;
         private static TextView HomeTeamInfo;
         private static TextView AwayTeamInfo;

@@ -15,14 +15,10 @@ using Plugin.CurrentActivity;
 using Android.Support.V7.Widget;
 using HLMCore;
 using System.Linq;
-using Java.Util.Concurrent;
-using Java.Util.Concurrent.Atomic;
 using Xamarin.Essentials;
 using Plugin.InAppBilling;
-using SimpleSecurity;
 using Plugin.InAppBilling.Abstractions;
 using Android.Gms.Ads;
-using Android.Support.V7.CardView;
 using System.Net.Mail;
 using System.Net;
 using static Android.Views.View;
@@ -41,17 +37,13 @@ using DesignLibrary_Tutorial.Fragments;
 using Android.Graphics.Drawables;
 using Environment = System.Environment;
 using Net.ArcanaStudio.ColorPicker;
-using Android.Support.Multidex;
-using Android.Support.V7.View.Menu;
 using Plugin.LatestVersion;
 using System.Text.RegularExpressions;
-using Android.InputMethodServices;
 using Android.Content.PM;
-using Android.Provider;
-using Enum = HLMCore.Enum;
+using Enum = DesignLibrary_Tutorial.Enum;
 
 namespace DesignLibrary_Tutorial {
-    [Activity(ScreenOrientation = ScreenOrientation.Portrait, Name = "calribex.hockeylegacymanager.x20.MainActivity", Theme = "@style/Theme.DesignDemo")]
+    [Activity(MainLauncher = true, ScreenOrientation = ScreenOrientation.Portrait, Name = "calribex.hockeylegacymanager.x20.MainActivity", Theme = "@style/Theme.DesignDemo")]
     public partial class MainActivity : AppCompatActivity, ViewTreeObserver.IOnScrollChangedListener, IOnColorChangedListener {
 
         //Variables

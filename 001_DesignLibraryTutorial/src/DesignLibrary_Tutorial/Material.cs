@@ -11,7 +11,7 @@ namespace DesignLibrary_Tutorial.Material
 
     public enum TeamStandingType
     {
-        WildCard, Conference, League, Null
+        WildCard, Conference, League, Null, Division
     }
     #endregion
 }

@@ -5,28 +5,16 @@ using Android.Widget;
 using DesignLibrary_Tutorial.ListViews;
 using DesignLibrary_Tutorial.Material;
 using Hockey_Legacy_2.Model;
-using Link;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Playoff = DesignLibrary_Tutorial.Views.Playoff;
 using Newtonsoft.Json;
-using DesignLibrary_Tutorial.Support;
 using System.Globalization;
 using Android.Support.V4.Widget;
 using Com.Tooltip;
 using Color = Android.Graphics.Color;
-using Hockey_Legacy_2.Support;
-using String = Hockey_Legacy_2.Model.String;
-using Hockey_Legacy_2.Model.Helper;
-using static Hockey_Legacy_2.Support.Global;
 using DesignLibrary_Tutorial.Views;
-using Simulation = Hockey_Legacy_2.Model.Simulation;
-using Calendar = DesignLibrary_Tutorial.Views.Calendar;
-using Contract = DesignLibrary_Tutorial.Views.Contract;
-using static Link.LanguageHelper;
 using Object = Java.Lang.Object;
-using Format = Hockey_Legacy_2.Format;
 using Android.OS;
 using File = System.IO.File;
 using Environment = System.Environment;
@@ -42,9 +30,9 @@ namespace DesignLibrary_Tutorial
 
         private static void SimActionButton_Click(object sender, EventArgs e)
         {
-            if (SimActionButton == null) FirebaseHelper.Log(MainActivity.ActivePage, "SimActionButton_Click", "SimActionButton is null");
-            if (SimActionButton.Button == null) FirebaseHelper.Log(MainActivity.ActivePage, "SimActionButton_Click", "SimActionButton.Button is null");
-            if (SimActionButton.Button.Text == null) FirebaseHelper.Log(MainActivity.ActivePage, "SimActionButton_Click", "SimActionButton.Button.Text is null");
+            if (SimActionButton == null) Link.FirebaseHelper.Log(MainActivity.ActivePage, "SimActionButton_Click", "SimActionButton is null");
+            if (SimActionButton.Button == null) Link.FirebaseHelper.Log(MainActivity.ActivePage, "SimActionButton_Click", "SimActionButton.Button is null");
+            if (SimActionButton.Button.Text == null) Link.FirebaseHelper.Log(MainActivity.ActivePage, "SimActionButton_Click", "SimActionButton.Button.Text is null");
             if (SimActionButton.Button.Text == "GO TO TRADE")
             {
                 MainActivity.DismissBottomSheet();
@@ -91,7 +79,7 @@ namespace DesignLibrary_Tutorial
             SimButton.Enable();
             if (MainActivity.BottomSheetFragment.Dialog != null) MainActivity.BottomSheetFragment.Dialog.SetCanceledOnTouchOutside(!true);
 
-            if (MainActivity.ActivePage == Enum.Page.Home)
+            if (MainActivity.ActivePage == Enum.Page.Office)
             {
                 PauseSim = false;
                 if (SimButton.Button.Text == "SIM DAY")
@@ -111,7 +99,7 @@ namespace DesignLibrary_Tutorial
             {
                 PauseSim = true;
                 if (CalendarGrid != null) CalendarGrid.Enabled = true;
-                if (CalendarTeamStats != null) CalendarTeamStats.Text = UserTeam.Stats.Fiche;
+                if (CalendarTeamStats != null) CalendarTeamStats.Text = Link.UserTeam.Stats.Fiche;
                 SimButton.Button.Text = "STOPPING...";
                 MainActivity.DismissBottomSheet();
             }
@@ -239,7 +227,7 @@ namespace DesignLibrary_Tutorial
                 ScoutingDataTable = null;
                 MyScout = null;
             }
-            if (!(MainActivity.ActivePage == Enum.Page.Home))
+            if (!(MainActivity.ActivePage == Enum.Page.Office))
             {
                 OfficeView = null;
             }

@@ -6,7 +6,7 @@ using Android.Widget;
 
 namespace DesignLibrary_Tutorial.Helpers
 {
-    public class StringList
+    public partial class StringList
     {
         public GravityFlags[] ContentGravity { get; set; }
 

@@ -5,25 +5,18 @@ using Hockey_Legacy_2.Model;
 using Hockey_Legacy_2.Trophies;
 using DesignLibrary_Tutorial.Material;
 using DesignLibrary_Tutorial.Helpers;
-using DesignLibrary_Tutorial.Account;
-using StringPlanning;
-using DesignLibrary_Tutorial.ViewPagerAdapters;
 using Android.Content;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.OS;
 using Android.App;
-using Android.Bluetooth;
-using StringCollection;
-using StringOccurrence;
 using Hockey_Legacy_2;
 using Android.Graphics;
 using Android.Gms.Ads;
 using TabLayout = Android.Support.Design.Widget.TabLayout;
 using Android.Graphics.Drawables;
 using Firebase.Analytics;
-using Android.Provider;
 using Firebase.Storage;
 using Android.Net;
 
@@ -129,9 +122,9 @@ namespace DesignLibrary_Tutorial
             PlayerStatsDataTable.ItemLongClick += (r, x) =>
             {
                 if (PlayerStatsActivePosition[0])
-                    GetPlayerFinder(view, new Player(Link.GetSkater(x)));
+                    GetPlayerFinder(view, Link.GetSkater(x));
                 else
-                    GetPlayerFinder(view, new Player(Link.GetGoalie(x)));
+                    GetPlayerFinder(view, Link.GetGoalie(x));
             };
 
             PlayerStatsDataTable.ItemClick += (r, x) =>

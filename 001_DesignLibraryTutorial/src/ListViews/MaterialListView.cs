@@ -1,6 +1,5 @@
 using Android.App;
 using Android.Content;
-using Android.Media;
 using Android.OS;
 using Android.Runtime;
 using Android.Util;
@@ -11,10 +10,7 @@ using Android.Support.Design.Widget;
 using Android.Support.V7.Widget;
 using Android.Support.V7.App;
 using Android.Support.V4.App;
-using Android.Support.Design.Internal;
 using Java.Lang;
-using DesignLibrary_Tutorial.SpannableStrings;
-using Org.Json;
 using System.Collections.Generic;
 using Hockey_Legacy_2;
 using Hockey_Legacy_2.Enumerable;
@@ -22,7 +18,6 @@ using System.Linq;
 using Newtonsoft.Json;
 using DesignLibrary_Tutorial.Material;
 using Hockey_Legacy_2.Model;
-using Android.Support.Annotation;
 
 namespace DesignLibrary_Tutorial.ListViews
 {
@@ -114,7 +109,7 @@ namespace DesignLibrary_Tutorial.ListViews
                 {
                     row = PlayerLayout(row);
                 }
-                else if (type == Enum.DataTableType.Retiring)
+                else if (type == Enum.DataTableType.Retirement)
                 {
                     row = RetirementLayout(row);
                 }
@@ -165,7 +160,7 @@ namespace DesignLibrary_Tutorial.ListViews
             {
                 Player(row, position);
             }
-            else if (type == Enum.DataTableType.Retiring)
+            else if (type == Enum.DataTableType.Retirement)
             {
                 Retirement(row, position);
             }

@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Widget;
-using Link = DesignLibrary_Tutorial.App_Singleton.Singleton;
+using Link = HLMCore.Link;
 
 namespace DesignLibrary_Tutorial.Material
 {

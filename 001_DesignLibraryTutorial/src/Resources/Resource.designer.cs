@@ -8,6 +8,142 @@ namespace DesignLibrary_Tutorial {
 	/// </summary>
 	public partial class Resource {
 		
+		public class Attribute {
+			
+			public const int cardViewStyle = 2130771968;
+			
+			public const int flatCard = 2130771969;
+			
+			public const int HLMCard = 2130771970;
+			
+			public const int HLMOutlineCard = 2130771971;
+			
+			public const int itemBox = 2130771972;
+			
+			static Attribute()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Attribute()
+			{
+			}
+		}
+		
+		public class Drawable {
+			
+			public const int bannernewport8 = 2130837504;
+			
+			public const int block = 2130837505;
+			
+			public const int blockcanada = 2130837506;
+			
+			public const int blockczech = 2130837507;
+			
+			public const int blockfinland = 2130837508;
+			
+			public const int blockrussia = 2130837509;
+			
+			public const int blockswede = 2130837510;
+			
+			public const int blocksweden = 2130837511;
+			
+			public const int blockusa = 2130837512;
+			
+			public const int bronze = 2130837513;
+			
+			public const int bust = 2130837514;
+			
+			public const int circleC = 2130837515;
+			
+			public const int circleCPlus = 2130837516;
+			
+			public const int circleD = 2130837517;
+			
+			public const int circleE = 2130837518;
+			
+			public const int circleF = 2130837519;
+			
+			public const int circleUnrated = 2130837520;
+			
+			public const int cover = 2130837521;
+			
+			public const int custom_injured = 2130837522;
+			
+			public const int gold = 2130837523;
+			
+			public const int gradient1 = 2130837524;
+			
+			public const int ic_dashboard_black_24dp = 2130837525;
+			
+			public const int ic_gavel_black_24dp = 2130837526;
+			
+			public const int ic_layers_clear_black_24dp = 2130837527;
+			
+			public const int ic_loop_black_24dp = 2130837528;
+			
+			public const int ic_menu = 2130837529;
+			
+			public const int ic_notifications_black_24dp = 2130837530;
+			
+			public const int ic_perm_contact_calendar_black_24dp = 2130837531;
+			
+			public const int ic_speed_black_24dp = 2130837532;
+			
+			public const int ic_swap_horizontal_circle_black_24dp = 2130837533;
+			
+			public const int ic_tradeoffer = 2130837534;
+			
+			public const int icon = 2130837535;
+			
+			public const int icon_act_contract = 2130837536;
+			
+			public const int icon_act_draft = 2130837537;
+			
+			public const int icon_act_fa = 2130837538;
+			
+			public const int icon_act_lottery = 2130837539;
+			
+			public const int icon_act_retire = 2130837540;
+			
+			public const int icon_act_scouting = 2130837541;
+			
+			public const int layouttransparent = 2130837542;
+			
+			public const int loadgameicon = 2130837543;
+			
+			public const int newgameicon = 2130837544;
+			
+			public const int platinum = 2130837545;
+			
+			public const int proicon = 2130837546;
+			
+			public const int rateusicon = 2130837547;
+			
+			public const int rosterButtonIcon = 2130837548;
+			
+			public const int silhouette = 2130837549;
+			
+			public const int silver = 2130837550;
+			
+			public const int stats_text_value_default = 2130837551;
+			
+			public const int stats_text_value_elite = 2130837552;
+			
+			public const int stats_text_value_legacy = 2130837553;
+			
+			public const int steel = 2130837554;
+			
+			static Drawable()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Drawable()
+			{
+			}
+		}
+		
 		public class Id {
 			
 			public const int ALT = 2131492926;
@@ -16,7 +152,53 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int CardActivityLinearLayout = 2131493025;
 			
+			public const int ColItem1 = 2131493157;
+			
+			public const int ColItem10 = 2131493158;
+			
+			public const int ColItem11 = 2131493159;
+			
+			public const int ColItem12 = 2131493160;
+			
+			public const int ColItem13 = 2131493161;
+			
+			public const int ColItem2 = 2131493162;
+			
+			public const int ColItem3 = 2131493163;
+			
+			public const int ColItem4 = 2131493164;
+			
+			public const int ColItem5 = 2131493165;
+			
+			public const int ColItem6 = 2131493166;
+			
+			public const int ColItem7 = 2131493167;
+			
+			public const int ColItem8 = 2131493168;
+			
+			public const int ColItem9 = 2131493169;
+			
 			public const int FUNCTION = 2131492928;
+			
+			public const int ForegroundHolder = 2131493170;
+			
+			public const int ForegroundHolder1 = 2131493171;
+			
+			public const int Fragment1 = 2131493172;
+			
+			public const int FragmentLinear1 = 2131493173;
+			
+			public const int FragmentLinear2 = 2131493174;
+			
+			public const int FragmentLineup1 = 2131493175;
+			
+			public const int FragmentLineup2 = 2131493176;
+			
+			public const int FragmentLineup3 = 2131493177;
+			
+			public const int Here = 2131493178;
+			
+			public const int LogoLayout = 2131493179;
 			
 			public const int META = 2131492929;
 			
@@ -50,6 +232,10 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int action_help = 2131493123;
 			
+			public const int action_hlmogul_help = 2131493180;
+			
+			public const int action_hlmogul_share = 2131493181;
+			
 			public const int action_image = 2131493092;
 			
 			public const int action_menu_divider = 2131492867;
@@ -61,6 +247,8 @@ namespace DesignLibrary_Tutorial {
 			public const int action_mode_bar_stub = 2131493000;
 			
 			public const int action_mode_close_button = 2131492973;
+			
+			public const int action_searchbox = 2131493182;
 			
 			public const int action_settings = 2131493156;
 			
@@ -82,13 +270,21 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int always = 2131492932;
 			
+			public const int app_bar = 2131493183;
+			
+			public const int app_bar_layout = 2131493184;
+			
 			public const int appbar = 2131493020;
+			
+			public const int appbarlayout = 2131493185;
 			
 			public const int @async = 2131492961;
 			
 			public const int auto = 2131492903;
 			
 			public const int avatar = 2131493072;
+			
+			public const int backdrop = 2131493186;
 			
 			public const int beginning = 2131492923;
 			
@@ -99,6 +295,12 @@ namespace DesignLibrary_Tutorial {
 			public const int buttonPanel = 2131492980;
 			
 			public const int cancel_action = 2131493095;
+			
+			public const int cardList1 = 2131493187;
+			
+			public const int cardList3 = 2131493188;
+			
+			public const int card_content = 2131493189;
 			
 			public const int center = 2131492944;
 			
@@ -144,9 +346,19 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int collapseActionView = 2131492933;
 			
+			public const int collapsing = 2131493190;
+			
+			public const int collapsingToolbarLayout = 2131493191;
+			
 			public const int collapsing_toolbar = 2131493021;
 			
+			public const int columnTeams = 2131493192;
+			
 			public const int container = 2131493045;
+			
+			public const int contentLinear3 = 2131493193;
+			
+			public const int contentLinearHorizontal1 = 2131493194;
 			
 			public const int contentPanel = 2131492983;
 			
@@ -190,9 +402,13 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int design_navigation_view = 2131493052;
 			
+			public const int dice = 2131493195;
+			
 			public const int disableHome = 2131492909;
 			
 			public const int drawer_layout = 2131493087;
+			
+			public const int drawerlayout = 2131493196;
 			
 			public const int edit_query = 2131493006;
 			
@@ -212,23 +428,49 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int fab = 2131493071;
 			
+			public const int fabie = 2131493197;
+			
+			public const int fav = 2131493198;
+			
 			public const int fill = 2131492955;
 			
 			public const int fill_horizontal = 2131492956;
 			
 			public const int fill_vertical = 2131492947;
 			
+			public const int filter = 2131493199;
+			
+			public const int filteredContent = 2131493200;
+			
 			public const int @fixed = 2131492959;
 			
 			public const int forever = 2131492963;
 			
+			public const int frag1 = 2131493201;
+			
+			public const int frag1_content = 2131493202;
+			
 			public const int frag1_scroll = 2131493058;
 			
+			public const int fragment1 = 2131493203;
+			
+			public const int fragment1_viewGroup = 2131493204;
+			
+			public const int fragmentContainer2 = 2131493205;
+			
+			public const int fragmentContainer3 = 2131493206;
+			
+			public const int fragmentLayout = 2131493207;
+			
 			public const int game = 2131493031;
+			
+			public const int game_layout = 2131493208;
 			
 			public const int ghost_view = 2131492874;
 			
 			public const int gridView = 2131493036;
+			
+			public const int header = 2131493209;
 			
 			public const int headerLayout = 2131493022;
 			
@@ -237,6 +479,8 @@ namespace DesignLibrary_Tutorial {
 			public const int home = 2131492869;
 			
 			public const int homeAsUp = 2131492910;
+			
+			public const int homeContent = 2131493210;
 			
 			public const int icon = 2131492979;
 			
@@ -256,6 +500,8 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int info = 2131493104;
 			
+			public const int insideLineup = 2131493211;
+			
 			public const int italic = 2131492964;
 			
 			public const int item_touch_helper_previous_elevation = 2131492864;
@@ -274,6 +520,12 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int line3 = 2131492888;
 			
+			public const int lineContainer2 = 2131493212;
+			
+			public const int linearFragment1 = 2131493213;
+			
+			public const int linearFragment3 = 2131493214;
+			
 			public const int linearLayout = 2131493059;
 			
 			public const int linearLayout2 = 2131493061;
@@ -291,6 +543,14 @@ namespace DesignLibrary_Tutorial {
 			public const int listMode = 2131492906;
 			
 			public const int list_item = 2131492978;
+			
+			public const int ll1 = 2131493215;
+			
+			public const int ll3 = 2131493216;
+			
+			public const int mainContent = 2131493217;
+			
+			public const int mainLayout = 2131493218;
 			
 			public const int main_content = 2131493019;
 			
@@ -366,6 +626,10 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int message = 2131493117;
 			
+			public const int messageLayout1 = 2131493219;
+			
+			public const int mfragment3Container = 2131493220;
+			
 			public const int middle = 2131492925;
 			
 			public const int mini = 2131492958;
@@ -373,6 +637,76 @@ namespace DesignLibrary_Tutorial {
 			public const int modalSheetLayout = 2131493089;
 			
 			public const int multiply = 2131492916;
+			
+			public const int myFrame = 2131493221;
+			
+			public const int myNestedScrollView = 2131493222;
+			
+			public const int myTeamView = 2131493223;
+			
+			public const int nav_drawer_FA = 2131493224;
+			
+			public const int nav_drawer_about = 2131493225;
+			
+			public const int nav_drawer_draft = 2131493226;
+			
+			public const int nav_drawer_exit = 2131493227;
+			
+			public const int nav_drawer_hof = 2131493228;
+			
+			public const int nav_drawer_leadingDefenders = 2131493229;
+			
+			public const int nav_drawer_leadingGoalies = 2131493230;
+			
+			public const int nav_drawer_leadingScorers = 2131493231;
+			
+			public const int nav_drawer_lottery = 2131493232;
+			
+			public const int nav_drawer_news = 2131493233;
+			
+			public const int nav_drawer_players = 2131493234;
+			
+			public const int nav_drawer_registers = 2131493235;
+			
+			public const int nav_drawer_reporthistory = 2131493236;
+			
+			public const int nav_drawer_reset_team = 2131493237;
+			
+			public const int nav_drawer_retirement = 2131493238;
+			
+			public const int nav_drawer_schedule = 2131493239;
+			
+			public const int nav_drawer_setRosters = 2131493240;
+			
+			public const int nav_drawer_setteams = 2131493241;
+			
+			public const int nav_drawer_staff = 2131493242;
+			
+			public const int nav_drawer_teams = 2131493243;
+			
+			public const int nav_drawer_tournament = 2131493244;
+			
+			public const int nav_drawer_trade = 2131493245;
+			
+			public const int nav_drawer_tryout = 2131493246;
+			
+			public const int nav_etl = 2131493247;
+			
+			public const int nav_etl_schedule = 2131493248;
+			
+			public const int nav_media = 2131493249;
+			
+			public const int nav_reports = 2131493250;
+			
+			public const int nav_reset_team = 2131493251;
+			
+			public const int nav_reset_team_open = 2131493252;
+			
+			public const int nav_save = 2131493253;
+			
+			public const int nav_sponsor = 2131493254;
+			
+			public const int nav_transfer = 2131493255;
 			
 			public const int nav_view = 2131493088;
 			
@@ -384,11 +718,17 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int normal = 2131492907;
 			
+			public const int normalContent = 2131493256;
+			
 			public const int notification_background = 2131493106;
 			
 			public const int notification_main_column = 2131493100;
 			
 			public const int notification_main_column_container = 2131493099;
+			
+			public const int offContent = 2131493257;
+			
+			public const int officeMainLayout = 2131493258;
 			
 			public const int parallax = 2131492951;
 			
@@ -402,6 +742,8 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int preset = 2131492970;
 			
+			public const int primaryCoordinatorLayout = 2131493259;
+			
 			public const int progressBarStyled = 2131493116;
 			
 			public const int progressRotate = 2131493119;
@@ -409,6 +751,8 @@ namespace DesignLibrary_Tutorial {
 			public const int progress_circular = 2131492870;
 			
 			public const int progress_horizontal = 2131492871;
+			
+			public const int quickNaviguationLayout = 2131493260;
 			
 			public const int radio = 2131492997;
 			
@@ -439,6 +783,8 @@ namespace DesignLibrary_Tutorial {
 			public const int scrollView = 2131492985;
 			
 			public const int scrollable = 2131492960;
+			
+			public const int search = 2131493261;
 			
 			public const int searchBar = 2131493067;
 			
@@ -516,6 +862,10 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int switchWidget = 2131493115;
 			
+			public const int tab1LL = 2131493262;
+			
+			public const int tab3LL = 2131493263;
+			
 			public const int tabMode = 2131492908;
 			
 			public const int tabs = 2131493069;
@@ -552,13 +902,25 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int title_template = 2131492991;
 			
+			public const int tool_bar = 2131493264;
+			
 			public const int toolbar = 2131493024;
+			
+			public const int toolbarHeader = 2131493265;
+			
+			public const int toolbar_layout = 2131493266;
 			
 			public const int top = 2131492938;
 			
 			public const int topPanel = 2131492990;
 			
+			public const int topteam_layout = 2131493267;
+			
 			public const int touch_outside = 2131493047;
+			
+			public const int trade = 2131493268;
+			
+			public const int trade2 = 2131493269;
 			
 			public const int transition_current_scene = 2131492879;
 			
@@ -581,6 +943,8 @@ namespace DesignLibrary_Tutorial {
 			public const int uniform = 2131492921;
 			
 			public const int up = 2131492873;
+			
+			public const int upperContainer = 2131493270;
 			
 			public const int useLogo = 2131492914;
 			
@@ -696,6 +1060,8 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int Activity_Detail = 2130903066;
 			
+			public const int activity_main = 2130903132;
+			
 			public const int calendar_view = 2130903067;
 			
 			public const int cpv_color_item_circle = 2130903068;
@@ -713,6 +1079,8 @@ namespace DesignLibrary_Tutorial {
 			public const int cpv_preference_square = 2130903074;
 			
 			public const int cpv_preference_square_large = 2130903075;
+			
+			public const int custom_progressbar = 2130903133;
 			
 			public const int design_bottom_navigation_item = 2130903076;
 			
@@ -742,6 +1110,8 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int design_text_input_password_icon = 2130903089;
 			
+			public const int divider = 2130903134;
+			
 			public const int ErrorPage = 2130903090;
 			
 			public const int Fragment1 = 2130903091;
@@ -749,6 +1119,10 @@ namespace DesignLibrary_Tutorial {
 			public const int Fragment2 = 2130903092;
 			
 			public const int Fragment3 = 2130903093;
+			
+			public const int GameActivityView = 2130903135;
+			
+			public const int help_card = 2130903136;
 			
 			public const int include_list_viewpager = 2130903094;
 			
@@ -759,6 +1133,8 @@ namespace DesignLibrary_Tutorial {
 			public const int Main = 2130903097;
 			
 			public const int modal_bottom_sheet = 2130903098;
+			
+			public const int moreInfo_header = 2130903137;
 			
 			public const int nav_header = 2130903099;
 			
@@ -792,6 +1168,16 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int notification_template_part_time = 2130903114;
 			
+			public const int Page1 = 2130903138;
+			
+			public const int Page2 = 2130903139;
+			
+			public const int Page3 = 2130903140;
+			
+			public const int Panorama = 2130903141;
+			
+			public const int PlayerActivity = 2130903142;
+			
 			public const int preference = 2130903115;
 			
 			public const int preference_category = 2130903116;
@@ -816,6 +1202,12 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int recycler_view = 2130903126;
 			
+			public const int RecyclerView = 2130903143;
+			
+			public const int ResponsibleListItem = 2130903144;
+			
+			public const int rookiecardactivity = 2130903145;
+			
 			public const int select_dialog_item_material = 2130903127;
 			
 			public const int select_dialog_multichoice_material = 2130903128;
@@ -823,6 +1215,8 @@ namespace DesignLibrary_Tutorial {
 			public const int select_dialog_singlechoice_material = 2130903129;
 			
 			public const int support_simple_spinner_dropdown_item = 2130903130;
+			
+			public const int TabCardLayout = 2130903146;
 			
 			public const int tooltip = 2130903131;
 			
@@ -840,6 +1234,8 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int action_menu = 2131623936;
 			
+			public const int action_search = 2131623939;
+			
 			public const int drawer_view = 2131623937;
 			
 			public const int sample_actions = 2131623938;
@@ -850,6 +1246,20 @@ namespace DesignLibrary_Tutorial {
 			}
 			
 			private Menu()
+			{
+			}
+		}
+		
+		public class Mipmap {
+			
+			public const int @add = 2130968576;
+			
+			static Mipmap()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Mipmap()
 			{
 			}
 		}

@@ -10,7 +10,6 @@ using DesignLibrary_Tutorial.Material;
 using Hockey_Legacy_2;
 using Hockey_Legacy_2.Model;
 using Net.ArcanaStudio.ColorPicker;
-using static Hockey_Legacy_2.Content;
 using static System.Net.Mime.MediaTypeNames;
 
 namespace DesignLibrary_Tutorial

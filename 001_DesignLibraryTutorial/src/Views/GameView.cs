@@ -8,7 +8,6 @@ using DesignLibrary_Tutorial;
 using DesignLibrary_Tutorial.Material;
 using Hockey_Legacy_2.Enumerable;
 using Hockey_Legacy_2.Model;
-using Link;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -622,7 +621,7 @@ namespace DesignLibrary_Tutorial.Views
 
                 GradientDrawable shape = new GradientDrawable();
                 shape.SetShape(ShapeType.Rectangle);
-                shape.SetColor((Android.Graphics.Color)Link.Link.GetTeamColor(s.TeamID)[1]);
+                shape.SetColor((Android.Graphics.Color)Link.GetTeamColor(s.TeamID)[1]);
                 shape.SetCornerRadius(100);
                 shape.SetStroke(Convert.ToInt32(1 * DP), ColorStateList.ValueOf(new Android.Graphics.Color(0, 0, 0, 12)));
                 logoLayoutBorder.SetBackgroundDrawable(shape);
@@ -1317,7 +1316,7 @@ namespace DesignLibrary_Tutorial.Views
 
             GradientDrawable shape = new GradientDrawable();
             shape.SetShape(ShapeType.Rectangle);
-            shape.SetColor((Android.Graphics.Color)Link.Link.GetTeamColor(home ?  Game.Home.ID : Game.Away.ID)[1]);
+            shape.SetColor((Android.Graphics.Color)Link.GetTeamColor(home ?  Game.Home.ID : Game.Away.ID)[1]);
             shape.SetCornerRadius(100);
             shape.SetStroke(Convert.ToInt32(1 * DP), ColorStateList.ValueOf(new Android.Graphics.Color(0,0,0,12)));
             logoLayoutBorder.SetBackgroundDrawable(shape);
@@ -1457,12 +1456,12 @@ namespace DesignLibrary_Tutorial.Views
 
             GradientDrawable shape = new GradientDrawable();
             shape.SetShape(ShapeType.Rectangle);
-            shape.SetColor((Android.Graphics.Color)Link.Link.GetTeamColor(League.TeamList.First(x => x.OriginalShortCity == data[3]).ID)[1]);
+            shape.SetColor((Android.Graphics.Color)Link.GetTeamColor(League.TeamList.First(x => x.OriginalShortCity == data[3]).ID)[1]);
             shape.SetCornerRadius(100);
             shape.SetStroke(Convert.ToInt32(1 * DP), ColorStateList.ValueOf(new Android.Graphics.Color(0, 0, 0, 12)));
             logoLayoutBorder.SetBackgroundDrawable(shape);
 
-            ImageView logoImage = LayoutFactory.ImageViewBuilder(View.Context, Link.Link.TeamList.First(x => x.OriginalShortCity == data[3]).ID, new LinearLayout.LayoutParams(80, 80), false);
+            ImageView logoImage = LayoutFactory.ImageViewBuilder(View.Context, Link.TeamList.First(x => x.OriginalShortCity == data[3]).ID, new LinearLayout.LayoutParams(80, 80), false);
             logoLayoutBorder.AddView(logoImage);
 
             borderLayout.AddView(logoLayoutBorder);
@@ -1967,7 +1966,7 @@ namespace DesignLibrary_Tutorial.Views
 
             HomeTeamLogoLayout = new LinearLayout(Context);
 
-            HomeTeamLogoLayout.SetBackgroundColor(Link.Link.GetTeamColor(Game.Home.ID)[1]);
+            HomeTeamLogoLayout.SetBackgroundColor(Link.GetTeamColor(Game.Home.ID)[1]);
 
             HomeTeamLogoLayout.SetGravity(GravityFlags.Center);
 
@@ -2093,7 +2092,7 @@ namespace DesignLibrary_Tutorial.Views
 
             AwayTeamLogoLayout = new LinearLayout(Context);
 
-            AwayTeamLogoLayout.SetBackgroundColor(Link.Link.GetTeamColor(Game.Away.ID)[1]);
+            AwayTeamLogoLayout.SetBackgroundColor(Link.GetTeamColor(Game.Away.ID)[1]);
 
             AwayTeamLogoLayout.SetGravity(GravityFlags.Center);
 
@@ -2140,7 +2139,7 @@ namespace DesignLibrary_Tutorial.Views
 
             playbyplayBottom.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, Convert.ToInt32(6 * DP));
 
-            playbyplayBottom.SetBackgroundColor(Link.Link.PrimaryColor);
+            playbyplayBottom.SetBackgroundColor(Link.PrimaryColor);
 
             playbyplayBottom.Visibility = ViewStates.Invisible;
 
@@ -2173,7 +2172,7 @@ namespace DesignLibrary_Tutorial.Views
 
             boxScoreBottom.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, Convert.ToInt32(6 * DP));
 
-            boxScoreBottom.SetBackgroundColor(Link.Link.PrimaryColor);
+            boxScoreBottom.SetBackgroundColor(Link.PrimaryColor);
 
             boxScoreBottom.Visibility = ViewStates.Visible;
 
@@ -2205,7 +2204,7 @@ namespace DesignLibrary_Tutorial.Views
 
             teamBottom.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, Convert.ToInt32(6 * DP));
 
-            teamBottom.SetBackgroundColor(Link.Link.PrimaryColor);
+            teamBottom.SetBackgroundColor(Link.PrimaryColor);
 
             teamBottom.Visibility = ViewStates.Invisible;
 
@@ -2293,7 +2292,7 @@ namespace DesignLibrary_Tutorial.Views
 
             OneBottom.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, Convert.ToInt32(4 * DP));
 
-            OneBottom.SetBackgroundColor(Link.Link.PrimaryColor);
+            OneBottom.SetBackgroundColor(Link.PrimaryColor);
 
             TabOne.AddView(periodOneText);
 
@@ -2323,7 +2322,7 @@ namespace DesignLibrary_Tutorial.Views
 
             TwoBottom.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, Convert.ToInt32(4 * DP));
 
-            TwoBottom.SetBackgroundColor(Link.Link.PrimaryColor);
+            TwoBottom.SetBackgroundColor(Link.PrimaryColor);
 
             TwoBottom.Visibility = ViewStates.Invisible;
 
@@ -2355,7 +2354,7 @@ namespace DesignLibrary_Tutorial.Views
 
             ThreeBottom.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, Convert.ToInt32(4 * DP));
 
-            ThreeBottom.SetBackgroundColor(Link.Link.PrimaryColor);
+            ThreeBottom.SetBackgroundColor(Link.PrimaryColor);
 
             ThreeBottom.Visibility = ViewStates.Invisible;
 
@@ -2387,7 +2386,7 @@ namespace DesignLibrary_Tutorial.Views
 
             OtBottom.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, Convert.ToInt32(6 * DP));
 
-            OtBottom.SetBackgroundColor(Link.Link.PrimaryColor);
+            OtBottom.SetBackgroundColor(Link.PrimaryColor);
 
             OtBottom.Visibility = ViewStates.Invisible;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Hockey_Legacy_2.Model
 {
@@ -18,6 +19,14 @@ namespace Hockey_Legacy_2.Model
         public List<Player> AwayPlayer { get; set; }
         public List<Pick> UserPick { get; set; }
         public List<Pick> AwayPick { get; set; }
+        // The offer sheet shown again a week later, when the decision is due
+        public bool Recall { get; set; }
+
+        // Compensation picks frozen while an offer sheet waits for the user's answer
+        public static List<Pick> PickContract
+        {
+            get { return League.PickList == null ? new List<Pick>() : League.PickList.Where(x => !x.Tradeable).ToList(); }
+        }
 
         public Alert(int dayID, Player player, bool healthy)
         {
@@ -44,6 +53,20 @@ namespace Hockey_Legacy_2.Model
             AwayPick = new List<Pick>(awayPick);
             AwayTeam = awayTeam;
             IsTrade = true;
+        }
+
+        // Still applies: the players and picks are where they were when it was raised
+        public bool IsValid()
+        {
+            if (IsTrade)
+            {
+                return AwayTeam != null
+                    && UserPlayer.All(x => x.TeamID == League.USER_TEAM) && AwayPlayer.All(x => x.TeamID == AwayTeam.ID)
+                    && UserPick.All(x => x.Owner == League.USER_TEAM) && AwayPick.All(x => x.Owner == AwayTeam.ID);
+            }
+            if (IsContract)
+                return Player != null && Player.TeamID == League.USER_TEAM;
+            return Player != null;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Hockey_Legacy_2.Model
 {
@@ -31,6 +32,22 @@ namespace Hockey_Legacy_2.Model
         public int DayTime { get; set; }
         public bool ForceSign { get; set; }
         public float SalaryIncrease { get; set; } = 1.0f;
+        public bool FullCalendar { get; set; }
+        public bool SeenFullCalendar { get; set; }
+        public string SeenUpdate { get; set; }
+
+        // Payroll past which a team can't take on salary (the hard cap)
+        public int LuxuryTireC { get { return League.HardCap; } }
+
+        // Trade cost taken off by the value a side puts in: the first bracket at or above the value applies
+        public Dictionary<int, int> TradeModifiers
+        {
+            get
+            {
+                int step = (int)Math.Round(TradeDifficulty * 10) - 10;
+                return new Dictionary<int, int> { { 10, -step }, { 25, 2 - step }, { 50, 5 - step }, { int.MaxValue, 8 - step } };
+            }
+        }
 
         public Config(float tradeDifficulty, bool autoSave, int autoSaveFrequency, bool enableNews, bool enableStats,
             bool abbreviation, bool generatedNames, bool staffCapDisabled, bool injury, int injuryFrequency,
@@ -73,6 +90,9 @@ namespace Hockey_Legacy_2.Model
                   c.AutoSignOwnFreeAgent, c.AutoSignFreeAgent, c.DefaultRoster, c.CustomPlayer, c.DayTime, c.ForceSign)
         {
             SalaryIncrease = c.SalaryIncrease;
+            FullCalendar = c.FullCalendar;
+            SeenFullCalendar = c.SeenFullCalendar;
+            SeenUpdate = c.SeenUpdate;
         }
     }
 }

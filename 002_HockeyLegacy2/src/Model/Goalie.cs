@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Hockey_Legacy_2.Enumerable;
 using Hockey_Legacy_2.Trophies;
 
@@ -67,6 +68,29 @@ namespace Hockey_Legacy_2.Model
                 SetStats(false);
             if (YearPOStats == null || YearPOStats.Year != League.Year || YearPOStats.Team != TeamCity)
                 SetStats(true);
+        }
+
+        // This season, every team he played for
+        public GoalieStats GetThisYearStats()
+        {
+            List<GoalieStats> rows = CareerStats?.Where(x => x.Year == League.Year).ToList();
+            if (rows == null || rows.Count == 0)
+                return null;
+            return new GoalieStats(rows.Sum(x => x.GamePlayed), rows.Sum(x => x.Win), rows.Sum(x => x.OTL), rows.Sum(x => x.Loss), rows.Sum(x => x.TOI), rows.Sum(x => x.GoalAgainst), League.Year, TeamCity)
+            {
+                Save = rows.Sum(x => x.Save),
+                Shutout = rows.Sum(x => x.Shutout)
+            };
+        }
+
+        public string ToText()
+        {
+            return ToText(OOffense, OOffense);
+        }
+
+        protected override int GamesPlayedBefore(int year)
+        {
+            return CareerStats == null ? 0 : CareerStats.Where(x => x.Year < year).Sum(x => x.GamePlayed);
         }
 
         protected override void CopyStats()

@@ -18,6 +18,7 @@ namespace Hockey_Legacy_2.Model
         public string Team { get; set; }
 
         public int ShotAgainst { get { return Save + GoalAgainst; } }
+        public int Shot { get { return ShotAgainst; } }
 
         public float GAA
         {

@@ -28,9 +28,12 @@ namespace Hockey_Legacy_2.Model
         public float InjuryResistance { get; set; }
         public float PointRecrue { get; set; }
         public float PointScout { get; set; }
+        public Contract Contract { get; set; }
+        // Weeks a scout of the user spent on him, and the highest tier his scouts can reach in his region
+        public int ScoutWeek { get; private set; }
+        public int TierLimit { get; private set; }
 
         private int Number { get; set; }
-        private Contract Contract { get; set; }
         private int Seed { get; set; }
 
         public Rookie(int id, string firstName, string lastName, Position position, Handed handed, Potential potential, Motivation motivation, PlayerType playerType, int offense, int defense, int number, Contract contract, DateTime birthday, int height, int weight, string country, DraftClass draftClass, float injuryResistance, int seed)
@@ -89,6 +92,63 @@ namespace Hockey_Legacy_2.Model
             PointRecrue = (Enum.GetValues(typeof(DraftClass)).Length - (int)DraftClass) * 100 + Seed;
             PointScout = Math.Max(0, PointRecrue + League.Generator.Next(-150, 151));
         }
+
+        public int Age { get { return League.Year - Birthday.Year; } }
+        public int OOffense { get { return Offense; } }
+        public int ODefense { get { return Defense; } }
+        public string ShortFirstName { get { return string.IsNullOrEmpty(FirstName) ? "" : FirstName[0] + ". "; } }
+
+        public int Overall
+        {
+            get
+            {
+                if (Position == Position.G)
+                    return Offense;
+                float offenseWeight = Position == Position.D ? 0.25f : 0.75f;
+                return (int)Math.Round(Offense * offenseWeight + Defense * (1 - offenseWeight));
+            }
+        }
+
+        public string GetPotentialString()
+        {
+            return Conv.ToPotentialString(Potential, Position);
+        }
+
+        #region Scouting
+        // 0 (unknown) to 5: a tier every four weeks of scouting, up to what the scout's knowledge of the region allows
+        public int Tier { get { return Math.Min(TierLimit, ScoutWeek / 4); } }
+
+        // A ten points window holding the rating, the same for him every time
+        public int OffenseRange { get { return Math.Max(0, Offense - Seed % 11); } }
+        public int DefenseRange { get { return Math.Max(0, Defense - Seed / 11 % 11); } }
+
+        // What the user's scouting shows of him, -1 while still hidden
+        public int VisibleHandeness { get { return Tier >= 1 ? (int)Handed : -1; } }
+        public int VisiblePlayerType { get { return Tier >= 1 ? (int)PlayerType : -1; } }
+        public int VisibleOffense { get { return Tier >= 2 ? Offense : -1; } }
+        public int VisibleDefense { get { return Tier >= 2 ? Defense : -1; } }
+        public int VisibleMotivation { get { return Tier >= 3 ? (int)Motivation : -1; } }
+        public int VisibleInjury { get { return Tier >= 4 ? (int)InjuryResistance : -1; } }
+
+        public int VisibleProjectionOverall
+        {
+            get
+            {
+                if (Tier < 5)
+                    return -1;
+                int[] minimum = Player.TierMinimumOf(Position);
+                return (int)Potential < minimum.Length ? Math.Max(Overall, minimum[(int)Potential]) : Overall;
+            }
+        }
+
+        // A week of scouting by a scout whose familiarity with his region is the given level
+        public void Scouted(Motivation familiarity)
+        {
+            ScoutWeek++;
+            int limit = familiarity <= Motivation.High ? 5 : familiarity <= Motivation.Low ? 4 : 3;
+            TierLimit = Math.Max(TierLimit, limit);
+        }
+        #endregion
 
         public Rookie Copy()
         {

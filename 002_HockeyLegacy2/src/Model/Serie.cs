@@ -62,7 +62,12 @@ namespace Hockey_Legacy_2.Model
             CompileWinner();
         }
 
-        private void CompileWinner()
+        public int GameSum()
+        {
+            return Win[0] + Win[1];
+        }
+
+        public void CompileWinner()
         {
             Win[0] = Games.Count(x => x.Simmed && x.Winner != null && x.Winner.ID == Higher.ID);
             Win[1] = Games.Count(x => x.Simmed && x.Winner != null && x.Winner.ID == Lower.ID);

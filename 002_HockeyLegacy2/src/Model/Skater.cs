@@ -24,7 +24,7 @@ namespace Hockey_Legacy_2.Model
             LineUpPosition = new int[] { 2, 0, 0 };
         }
 
-        public int Defense { get { return ODefense + Augmentation; } }
+        public override int Defense { get { return ODefense + Augmentation; } }
         public int POffense { get { return Offense + Form; } }
         public int PDefense { get { return Defense + Form; } }
 
@@ -107,6 +107,23 @@ namespace Hockey_Legacy_2.Model
             {
                 TimeOnIce = rows.Sum(x => x.TimeOnIce)
             };
+        }
+
+        // Average time on ice per game, time in seconds
+        public string GetAverageTOI(int timeOnIce, int gamePlayed)
+        {
+            int seconds = gamePlayed > 0 ? timeOnIce / gamePlayed : 0;
+            return seconds / 60 + ":" + (seconds % 60).ToString("00");
+        }
+
+        public string ToText()
+        {
+            return ToText(OOffense, ODefense);
+        }
+
+        protected override int GamesPlayedBefore(int year)
+        {
+            return CareerStats == null ? 0 : CareerStats.Where(x => x.Year < year).Sum(x => x.GamePlayed);
         }
 
         public int GetCareerGoalsCount(bool playoff)

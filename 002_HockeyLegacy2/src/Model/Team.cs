@@ -59,6 +59,11 @@ namespace Hockey_Legacy_2.Model
         public List<TradeItem> ListSurplus { get; set; }
         public ContractAI.CapSituation CapSituation { get; set; }
 
+        // Player IDs wearing the C and the two A, -1 when none is named
+        public int Captain { get; set; }
+        public int AlternateOne { get; set; }
+        public int AlternateTwo { get; set; }
+
         public Team(int id, string city, string shortCity, string color, bool playoff, List<Skater> skaters, List<Goalie> goalies,
             TeamStats stats, List<Trophy> trophies, int capSpaceInf, int budget)
         {
@@ -84,6 +89,7 @@ namespace Hockey_Legacy_2.Model
             Status = Status.Pretender;
             CapSituation = ContractAI.CapSituation.Medium;
             LineUp = new Lineup(id, false);
+            Captain = AlternateOne = AlternateTwo = -1;
         }
 
         // Without an explicit division the teams are split in four equal divisions in loading order.
@@ -99,6 +105,7 @@ namespace Hockey_Legacy_2.Model
         }
 
         public int Conference { get { return Division / 2; } }
+        public int DivisionID { get { return Division; } }
         public bool IsUser { get { return ID == League.USER_TEAM; } }
         public int Random { get { return League.Generator.Next(); } }
 
@@ -109,6 +116,53 @@ namespace Hockey_Legacy_2.Model
         public int NumberContract { get { return Signed().Count(); } }
         public int NumberOnRoster { get { return Signed().Count(x => x.OnRoster); } }
         public int RosterValue { get { return Signed().Sum(x => x.Value); } }
+        public List<Player> Roster { get { return Signed().Where(x => x.OnRoster).ToList(); } }
+
+        // Cap hit already committed for next season
+        public int ProjectedCap { get { return Signed().Where(x => x.Contract.Lenght > 1).Sum(x => x.Contract.Salary) + DeadCapSpace.Where(x => x.Lenght > 1).Sum(x => x.Salary); } }
+        public int LastCapSpend { get { return CapSpend; } }
+        public int Money { get { return Budget * 1000000; } }
+        // What the budget leaves once players and scouts are paid
+        public int Office { get { return Money - CapSpend - ScoutSalary(); } }
+        public TeamSettings Settings { get { return new TeamSettings(); } }
+
+        public int[] PrimaryColor { get { return CustomPrimaryColor ?? BaseColor(); } }
+        public int[] SecondaryColor { get { return CustomSecondaryColor ?? BaseColor().Select(x => x * 7 / 10).ToArray(); } }
+        public int[] ComplementaryColor { get { return CustomComplementaryColor ?? BaseColor().Select(x => 255 - x).ToArray(); } }
+
+        public int Offense
+        {
+            get
+            {
+                List<int> best = Signed().Where(x => x.Position != Position.D && x.Position != Position.G).Select(x => x.Offense).OrderByDescending(x => x).Take(League.MIN_FOWARD).ToList();
+                return best.Count == 0 ? 0 : (int)best.Average();
+            }
+        }
+
+        public int Defense
+        {
+            get
+            {
+                List<int> best = Signed().Where(x => x.Position == Position.D).Select(x => x.Defense).OrderByDescending(x => x).Take(League.MIN_DEFENSE).ToList();
+                return best.Count == 0 ? 0 : (int)best.Average();
+            }
+        }
+
+        public int Goaltending
+        {
+            get { return Signed().Where(x => x.Position == Position.G).Select(x => x.Overall).DefaultIfEmpty(0).Max(); }
+        }
+
+        // Clinched: fewer than five teams of the conference can still reach its points, so it can't miss the playoffs
+        public bool Clinch
+        {
+            get
+            {
+                if (League.TeamList == null || Stats == null || Stats.GamePlayed == 0)
+                    return false;
+                return League.TeamList.Count(x => x != this && x.Conference == Conference && x.Stats.Points + 2 * x.GamesLeft() >= Stats.Points) < 5;
+            }
+        }
 
         public int UntilAHLFoward { get { return NhlReady(x => x.Position != Position.D && x.Position != Position.G, NHL_SKATER) - League.MIN_FOWARD; } }
         public int UntilAHLDefense { get { return NhlReady(x => x.Position == Position.D, NHL_SKATER) - League.MIN_DEFENSE; } }
@@ -135,6 +189,32 @@ namespace Hockey_Legacy_2.Model
         {
             return SkaterList.Cast<Player>().Concat(GoalieList)
                 .Where(x => x.TeamID == ID && x.Contract != null && !x.Contract.IsExpired && !x.Contract.Temporary);
+        }
+
+        private int GamesLeft()
+        {
+            return League.GameList == null ? 0 : League.GameList.Count(x => !x.Playoff && !x.Simmed && (x.Home.ID == ID || x.Away.ID == ID));
+        }
+
+        private int[] BaseColor()
+        {
+            string hex = (Color ?? string.Empty).TrimStart('#');
+            int rgb;
+            if (hex.Length != 6 || !int.TryParse(hex, System.Globalization.NumberStyles.HexNumber, null, out rgb))
+                rgb = 0x808080;
+            return new[] { (rgb >> 16) & 0xFF, (rgb >> 8) & 0xFF, rgb & 0xFF };
+        }
+
+        public static int GetCapRoom(Team t)
+        {
+            return t.CapSpace;
+        }
+
+        public static List<Player> GetFilteredList(List<Player> players, ViewMode mode)
+        {
+            if (mode == ViewMode.SC)
+                return players.Where(x => x.Contract != null && x.Contract.Signed).ToList();
+            return players.ToList();
         }
 
         private int NhlReady(Func<Player, bool> position, int overall)
@@ -206,6 +286,18 @@ namespace Hockey_Legacy_2.Model
         public void AddScout(Scout s)
         {
             ScoutList.Add(s);
+        }
+
+        // Scouts scouting a region
+        public int NbScout(Country region)
+        {
+            return ScoutList.Count(x => x.Employed && x.AssignementRegion == region);
+        }
+
+        // Scout payroll, with the contracts of fired scouts still paid
+        public int ScoutSalary()
+        {
+            return ScoutList.Where(x => x.Employed).Sum(x => x.Salary) + DeadScoutContract.Sum(x => x.Salary);
         }
 
         public void GenerateNumber()
@@ -335,11 +427,68 @@ namespace Hockey_Legacy_2.Model
             List<Pick> compensation = offering == null ? null : League.RFACompensation(offer.Salary, offer.Lenght, offering);
             foreach (Pick pick in compensation ?? new List<Pick>())
                 pick.Tradeable = false;
+            // If he asks to be reminded the decision is due a week later
+            int recall = Math.Min(day + 7, League.DayList.Count - 1);
+            if (recall > day)
+                League.Notifications.Add(new Alert(recall, p, offer) { Recall = true });
+        }
+
+        // Keep the player at the offered terms, or let him go for the compensation picks
+        public void MatchOfferSheet(bool match, Player p)
+        {
+            Alert alert = League.Notifications.FirstOrDefault(x => x.IsContract && x.Player.ID == p.ID);
+            if (alert == null)
+                return;
+            Contract offer = alert.Contract;
+            RemoveOfferSheet(p);
+            Team offering = League.TeamList.FirstOrDefault(x => x.ID == offer.TeamID);
+            List<Pick> compensation = offering == null ? null : League.RFACompensation(offer.Salary, offer.Lenght, offering);
+            foreach (Pick pick in compensation ?? new List<Pick>())
+                pick.Tradeable = true;
+            if (match || offering == null)
+            {
+                p.Contract = new Contract(ID, offer.RealSalary, offer.Lenght) { YearSigned = League.Year, OneWay = offer.OneWay };
+                p.SetHadContract();
+                LineUp.Update(true);
+                return;
+            }
+            p.Contract = offer;
+            p.SetHadContract();
+            foreach (Pick pick in compensation ?? new List<Pick>())
+            {
+                offering.Remove(pick);
+                Add(pick);
+            }
+            offering.Add(p);
+            LineUp.Update(true);
+        }
+
+        public void RemoveOfferSheet(Player p)
+        {
+            League.Notifications.RemoveAll(x => x.IsContract && x.Player.ID == p.ID);
+            p.Offers.RemoveAll(x => x.TeamID != ID);
         }
 
         public void Save()
         {
             LineUp.Save();
+        }
+
+        public enum ViewMode
+        {
+            All,
+            SC
+        }
+
+        public class TeamSettings
+        {
+            public RosterLimit RosterLimits { get { return new RosterLimit(); } }
+        }
+
+        public class RosterLimit
+        {
+            public int MinForward { get { return League.MIN_FOWARD; } }
+            public int MaxForward { get { return League.MaxOnRoster; } }
         }
 
         public void Load()

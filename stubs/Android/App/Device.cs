@@ -235,6 +235,7 @@ namespace Android.App
             previous?.PerformPause();
             var activity = (Activity)Activator.CreateInstance(intent.Component);
             activity.Intent = intent;
+            activity.Title = intent.Component.GetCustomAttribute<ActivityAttribute>()?.Label;
             stack.Add(new Record { Activity = activity, Caller = caller, RequestCode = requestCode });
             activity.PerformCreate(null);
             activity.PerformStart();

@@ -30,7 +30,7 @@ namespace Android.App
 
         // What the device reads: the title set on the dialog and the view it shows (null until one is set).
         public string TitleText { get; protected set; }
-        public View ContentView => ((ViewGroup)Window.FindViewById(Window.IdAndroidContent))?.GetChildAt(0);
+        public View ContentView => Window.ContentParent.GetChildAt(0);
 
         public event EventHandler DismissEvent;
 

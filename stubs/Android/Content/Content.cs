@@ -26,6 +26,8 @@ namespace Android.Content
         public abstract ContentResolver ContentResolver { get; }
         public abstract Java.Lang.Object GetSystemService(string name);
         public abstract void StartActivity(Intent intent);
+
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) => Resources.GetDrawable(id);
     }
 
     public class ContextWrapper : Context
@@ -104,6 +106,7 @@ namespace Android.Content
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
 
         public Intent PutExtra(string name, string value) { extras.PutString(name, value); return this; }
+        public Intent PutExtra(string name, string[] value) { extras.Put(name, value); return this; }
         public Intent PutExtra(string name, IParcelable value) { extras.Put(name, value); return this; }
         public string GetStringExtra(string name) => extras.GetString(name);
 

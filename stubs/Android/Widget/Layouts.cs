@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's Android.Widget layouts and simple widgets (LinearLayout, FrameLayout, RelativeLayout, ScrollView, HorizontalScrollView, RadioGroup, Space, ImageView, ProgressBar, SeekBar): they keep their children, layout params and values; nothing is measured or drawn.
+// Stand-in for Mono.Android's Android.Widget layouts and simple widgets (LinearLayout, FrameLayout, RelativeLayout, ScrollView, HorizontalScrollView, RadioGroup, Space, DatePicker, ImageView, ProgressBar, SeekBar): they keep their children, layout params and values; nothing is measured or drawn.
 using System;
 using Android.Content;
 using Android.Content.Res;
@@ -218,6 +218,11 @@ namespace Android.Widget
     {
         public Space(Context context) : base(context) { Visibility = ViewStates.Invisible; }
         public Space(Context context, IAttributeSet attrs) : this(context) { }
+    }
+
+    public class DatePicker : FrameLayout
+    {
+        public DatePicker(Context context) : base(context) { }
     }
 
     public class ImageView : View

@@ -10,12 +10,9 @@ using Android.Views;
 using Android.Widget;
 using static Android.Support.V7.Widget.PopupMenu;
 using Plugin.CurrentActivity;
-using Android.Hardware.Camera2;
-using Hockey_Legacy_2.Helper;
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using Android.Annotation;
 
 namespace DesignLibrary_Tutorial.Material
 {

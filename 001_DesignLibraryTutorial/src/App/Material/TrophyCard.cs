@@ -12,7 +12,6 @@ using Android.Views;
 using Android.Widget;
 using DesignLibrary_Tutorial;
 using DesignLibrary_Tutorial.Material;
-using Hockey_Legacy_2.Helper;
 using Hockey_Legacy_2.Model;
 using Hockey_Legacy_2.Trophies;
 using System;

@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using DesignLibrary_Tutorial.ListViews;
 using DesignLibrary_Tutorial.Material;
-using DesignLibrary_Tutorial.NavigationDrawer;
 using Hockey_Legacy_2.Model;
 using System;
 using System.Collections.Generic;

@@ -18,7 +18,6 @@ using Hockey_Legacy_2.Model;
 using Android.Graphics.Drawables;
 using Android.Graphics;
 using Hockey_Legacy_2;
-using DesignLibrary_Tutorial.Adapters;
 using Android.Support.V7.Widget;
 
 namespace DesignLibrary_Tutorial

@@ -146,7 +146,7 @@ namespace DesignLibrary_Tutorial.Material
             var LinearLayout = new LinearLayout(Context)
             {
                 Orientation = Android.Widget.Orientation.Vertical,
-                LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, Height)
+                LayoutParameters = new LinearLayout.LayoutParams(Android.Widget.LinearLayout.LayoutParams.MatchParent, Height)
             };
             HeaderLayout = new LinearLayout(Context)
             {
@@ -445,7 +445,7 @@ namespace DesignLibrary_Tutorial.Material
         {
             Func<string[], object> condition = null;
                      
-            if (order == Enum.Order.Default)
+            if (order == Enum.Order.Name)
                 condition = x => x[index].Contains(".") ? x[index].Split(".")[1] : x[index];
             else if (order == Enum.Order.SalaryYear)
                 condition = (Func<string[], object>)(x => x[index] == "$M" || x[index] == "Unsigned" || x[index] == "UFA" || x[index] == "RFA" || x[index] == "RFA | QO" || x[index] == "1 x $M"

@@ -1,11 +1,9 @@
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Media;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
-using DesignLibrary_Tutorial.FirebaseAuth;
 using DesignLibrary_Tutorial.Material;
 using Hockey_Legacy_2;
 using Hockey_Legacy_2.Model;

@@ -7,7 +7,6 @@ using Hockey_Legacy_2.Model;
 using Android.Support.V4.App;
 using Android.Support.Design.Widget;
 using Android.Widget;
-using Java.Util;
 using Android.Graphics.Drawables;
 using Xamarin.Essentials;
 using Android.Graphics;
@@ -874,10 +873,10 @@ namespace DesignLibrary_Tutorial
                         if (LayoutFactory.IsContractUserTeam)
                         {
                             int i = LayoutFactory.ContractResponsiveDataTable.Holder.Id.IndexOf(Player.ID);
-                            LayoutFactory.ContractResponsiveDataTable.Holder.ChipFilter[1][1][i] = Color.ParseColor("#FFA726");
+                            ((List<Color>)LayoutFactory.ContractResponsiveDataTable.Holder.ChipFilter[1][1])[i] = Color.ParseColor("#FFA726");
 
                             i = LayoutFactory.ContractResponsiveDataTable.Holder.IdOriginal.IndexOf(Player.ID);
-                            LayoutFactory.ContractResponsiveDataTable.Holder.Chip[1][1][i] = Color.ParseColor("#FFA726");
+                            ((List<Color>)LayoutFactory.ContractResponsiveDataTable.Holder.Chip[1][1])[i] = Color.ParseColor("#FFA726");
                         }
 
                         LayoutFactory.ContractResponsiveDataTable.Update();

@@ -3,8 +3,6 @@ namespace DesignLibrary_Tutorial
     using Android.App;
     using Android.Content;
     using Android.Gms.Ads;
-    using Android.Gms.Ads.InitializationStatus;
-    using Android.Gms.Ads.Mediation;
     using Android.Graphics;
     using Android.OS;
     using Android.Runtime;
@@ -15,7 +13,6 @@ namespace DesignLibrary_Tutorial
     using Android.Views;
     using Android.Views.Animations;
     using Android.Widget;
-    using DesignLibrary_Tutorial.Adapters;
     using DesignLibrary_Tutorial.Helpers;
     using DesignLibrary_Tutorial.Material;
     using Hockey_Legacy_2.Model;
@@ -96,12 +93,12 @@ namespace DesignLibrary_Tutorial
             }
             else
             {
-                skaterList = Model.League.GetCustomSkaterList().Where(x => x.TeamID == team.ID).OrderByDescending(x => x.Value).ToList();
-                goalieList = Model.League.GetCustomGoalieList().Where(x => x.TeamID == team.ID).OrderByDescending(x => x.Value).ToList();
+                skaterList = League.GetCustomSkaterList().Where(x => x.TeamID == team.ID).OrderByDescending(x => x.Value).ToList();
+                goalieList = League.GetCustomGoalieList().Where(x => x.TeamID == team.ID).OrderByDescending(x => x.Value).ToList();
 
                 if(teamClickedID != 100)
                 {
-                    pickList = Model.League.GetCustomPickList().Where(x => x.Owner == team.ID).OrderBy(x => x.Year).ThenBy(x => x.Round).ThenByDescending(x => x.Value).ToList();
+                    pickList = League.GetCustomPickList().Where(x => x.Owner == team.ID).OrderBy(x => x.Year).ThenBy(x => x.Round).ThenByDescending(x => x.Value).ToList();
                 }
             }
             LinearLayout LL = new LinearLayout(view.Context);
@@ -110,7 +107,7 @@ namespace DesignLibrary_Tutorial
             // Define the String[].
             List<string[]> text = new List<string[]>();
             List<int> idText = new List<int>();
-            List<Android.Graphics.Color> colorText = new List<Android.Graphics.Color>();
+            List<global::Android.Graphics.Color> colorText = new List<global::Android.Graphics.Color>();
 
             // Create all the components.
             TradeDataTable = new ResponsiveDataTable(view.Context);
@@ -142,7 +139,7 @@ namespace DesignLibrary_Tutorial
             // Fill the pick values.
             foreach (Pick pick in pickList)
             {
-                if (Model.League.Today.Draft && pick.Year == Model.League.Year + 1)
+                if (League.Today.Draft && pick.Year == League.Year + 1)
                 {
                     text.Add(new string[] { " " + Link.TeamList.First(x => x.ID == pick.Original).City, pick.Value.ToString(), pick.Year.ToString(), pick.Round + " (" + pick.Total + ")", "", "", "", "", "" });
                 }
@@ -150,7 +147,7 @@ namespace DesignLibrary_Tutorial
                 {
                     text.Add(new string[] { " " + Link.TeamList.First(x => x.ID == pick.Original).City, pick.Value.ToString(), pick.Year.ToString(), pick.Round.ToString(), "", "", "", "", "" });
                 }
-                colorText.Add(Android.Graphics.Color.HotPink);
+                colorText.Add(global::Android.Graphics.Color.HotPink);
                 
                 idText.Add(pick.ID);
             }
@@ -161,7 +158,7 @@ namespace DesignLibrary_Tutorial
                 GravityFlags.Center, GravityFlags.Center, GravityFlags.Center };
 
             // If the card value is not visible, remove it from the Trade Page.
-            if(MainActivity.ActivePage != Enum.Page.RosterEdit && Model.League.GameConfig.HideTradeValue)
+            if(MainActivity.ActivePage != Enum.Page.RosterEdit && League.GameConfig.HideTradeValue)
             {
                 TradeDataTable.Header = new string[] { " NAME", "", "POS", "TYPE", "AGE", "OVR", "POTENTIAL", "YR", "SALARY" };
                 TradeDataTable.Width = new int[] { 115, 0, 35, 45, 35, 35, 100, 35, 100 };

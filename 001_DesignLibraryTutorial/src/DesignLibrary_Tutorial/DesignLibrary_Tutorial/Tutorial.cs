@@ -11,7 +11,6 @@ using Android.Widget;
 using System;
 using Hockey_Legacy_2.Model;
 
-using Android.Media;
 using Android.Support.V4.Content;
 using System.Collections.Generic;
 using System.Linq;

@@ -30,7 +30,7 @@ namespace DesignLibrary_Tutorial
             var d = view.Context.Resources.DisplayMetrics.Density;
             Config config = null;
 
-            if (MainActivity.ActivePage == Hockey_Legacy_2.Model.Enum.Page.TeamSelection)
+            if (MainActivity.ActivePage == Enum.Page.TeamSelection)
             {
                 var teamProperties = Link.GetTeamColor(Link.GetTeam(team).ID);
                 Link.ComplementaryColor = teamProperties[0];
@@ -44,7 +44,7 @@ namespace DesignLibrary_Tutorial
                 }
                 config = Link.GeneralGameConfig;
             }
-            else if (MainActivity.ActivePage == Hockey_Legacy_2.Model.Enum.Page.Options)
+            else if (MainActivity.ActivePage == Enum.Page.Options)
             {
                 config = Hockey_Legacy_2.Model.League.GameConfig;
             }
@@ -63,7 +63,7 @@ namespace DesignLibrary_Tutorial
 
             string[] menus = { "General", "Performance", "Roster", "Notification", "Trade", "Free Agency", "Injuries" };
 
-            if (MainActivity.ActivePage != Hockey_Legacy_2.Model.Enum.Page.TeamSelection)
+            if (MainActivity.ActivePage != Enum.Page.TeamSelection)
             {
                 menus = new[] { "General", "Notification", "Trade", "Free Agency", "Injuries", "Change Team" };
             }
@@ -231,7 +231,7 @@ namespace DesignLibrary_Tutorial
             newStart.SetTextColor(Android.Graphics.Color.White);
             newStart.SetBackgroundColor(Link.PrimaryColor);
 
-            if (MainActivity.ActivePage == Hockey_Legacy_2.Model.Enum.Page.TeamSelection)
+            if (MainActivity.ActivePage == Enum.Page.TeamSelection)
             {
                 newStart.Build(btl);
                 MenuContainer.AddView(btl);
@@ -253,7 +253,7 @@ namespace DesignLibrary_Tutorial
 
                 Link.NewSave(team, config);
 
-                MainActivity.PageSwitch(Hockey_Legacy_2.Model.Enum.Page.Office, "Office");
+                MainActivity.PageSwitch(Enum.Page.Office, "Office");
                 MainActivity.ResetNavVisibility();
                 ProgressDialogHide();
 
@@ -337,7 +337,7 @@ namespace DesignLibrary_Tutorial
 
             //General Abbreviation
             SettingItem abbreviation = new SettingItem(view, "Abbreviation", "Replace player names with their abbreviation", true);
-            if(MainActivity.ActivePage == Hockey_Legacy_2.Model.Enum.Page.TeamSelection)
+            if(MainActivity.ActivePage == Enum.Page.TeamSelection)
             {
                 abbreviation.Build(GeneralSettings, config.Abbreviation);
                 abbreviation.Switch.Click += (sender, e) =>
@@ -353,7 +353,7 @@ namespace DesignLibrary_Tutorial
 
             //General Names
             SettingItem generatedNames = new SettingItem(view, "Generated Names", "Use random names", true);
-            if (MainActivity.ActivePage == Hockey_Legacy_2.Model.Enum.Page.TeamSelection)
+            if (MainActivity.ActivePage == Enum.Page.TeamSelection)
             {
                 generatedNames.Build(GeneralSettings, config.GeneratedNames);
                 generatedNames.Switch.Click += (sender, e) =>
@@ -459,7 +459,7 @@ namespace DesignLibrary_Tutorial
 
 
             SettingItem news = new SettingItem(view, "Enable News", "Enable or disable news", true);
-            if (MainActivity.ActivePage == Hockey_Legacy_2.Model.Enum.Page.TeamSelection)
+            if (MainActivity.ActivePage == Enum.Page.TeamSelection)
             {
                 news.Build(PerformanceSettings, config.EnableNews);
                 news.Switch.Click += (sender, e) =>
@@ -475,7 +475,7 @@ namespace DesignLibrary_Tutorial
 
             //Performance Stats
             SettingItem stats = new SettingItem(view, "Enable Existing Stats", "Enable or disable existing player statistics", true);
-            if (MainActivity.ActivePage == Hockey_Legacy_2.Model.Enum.Page.TeamSelection)
+            if (MainActivity.ActivePage == Enum.Page.TeamSelection)
             {
                 stats.Build(PerformanceSettings, config.EnableStats);
                 stats.Switch.Click += (sender, e) =>
@@ -503,7 +503,7 @@ namespace DesignLibrary_Tutorial
 
             //Roster Default
             var defRoster = new SettingItem(view, "Default Roster" + suffix, "Use the default roster", true);
-            if (MainActivity.ActivePage == Hockey_Legacy_2.Model.Enum.Page.TeamSelection)
+            if (MainActivity.ActivePage == Enum.Page.TeamSelection)
             {
                 defRoster.Build(RosterSettings, config.DefaultRoster);
                 defRoster.Switch.Enabled = MainActivity.Pro;
@@ -524,7 +524,7 @@ namespace DesignLibrary_Tutorial
 
             //Roster Create
             var createPlayer = new SettingItem(view, "Created Players" + suffix, "Use created players", true);
-            if(MainActivity.ActivePage == Hockey_Legacy_2.Model.Enum.Page.TeamSelection)
+            if(MainActivity.ActivePage == Enum.Page.TeamSelection)
             {
                 createPlayer.Build(RosterSettings, config.CustomPlayer);
                 createPlayer.Switch.Enabled = MainActivity.Pro;

@@ -9,13 +9,12 @@ using Android.Widget;
 using Hockey_Legacy_2.Model;
 using Hockey_Legacy_2.Enumerable;
 
-using Enum = DesignLibrary_Tutorial.Material.Enum;
+using Enum = DesignLibrary_Tutorial.Enum;
 using Android.Views;
 using Android.Graphics;
 using DesignLibrary_Tutorial.Material;
 using Android.Support.V7.Widget;
 using DesignLibrary_Tutorial.Fragments;
-using Android.Provider;
 using Newtonsoft.Json;
 using Android.Views.Animations;
 using Android.Graphics.Drawables;

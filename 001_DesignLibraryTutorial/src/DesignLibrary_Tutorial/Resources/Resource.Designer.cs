@@ -12,6 +12,51 @@ namespace DesignLibrary_Tutorial {
 		
 		public partial class Style {
 			
+			// aapt resource value: 0x7f0b0000
+			public const int Base_TextAppearance_AppCompat_Widget_ActionBar_Title = 2131427328;
+			
+			// aapt resource value: 0x7f0b0001
+			public const int CardExpand = 2131427329;
+			
+			// aapt resource value: 0x7f0b0002
+			public const int CardView = 2131427330;
+			
+			// aapt resource value: 0x7f0b0003
+			public const int custom_card_two_view = 2131427331;
+			
+			// aapt resource value: 0x7f0b0004
+			public const int DialogHeading = 2131427332;
+			
+			// aapt resource value: 0x7f0b0005
+			public const int DoneNotDoneCard = 2131427333;
+			
+			// aapt resource value: 0x7f0b0006
+			public const int ForecastCard = 2131427334;
+			
+			// aapt resource value: 0x7f0b0007
+			public const int Fullscreen = 2131427335;
+			
+			// aapt resource value: 0x7f0b0008
+			public const int InternalCard = 2131427336;
+			
+			// aapt resource value: 0x7f0b0009
+			public const int ItemForecast = 2131427337;
+			
+			// aapt resource value: 0x7f0b000a
+			public const int RippleEffect = 2131427338;
+			
+			// aapt resource value: 0x7f0b000b
+			public const int TextAppearance_AppCompat_Medium = 2131427339;
+			
+			// aapt resource value: 0x7f0b000c
+			public const int TextAppearance_AppCompat_Title = 2131427340;
+			
+			// aapt resource value: 0x7f0b000d
+			public const int Title = 2131427341;
+			
+			// aapt resource value: 0x7f0b000e
+			public const int Widget_MaterialComponents_CardView = 2131427342;
+			
 			static Style() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

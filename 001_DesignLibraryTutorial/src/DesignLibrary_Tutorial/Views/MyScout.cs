@@ -20,18 +20,12 @@ using DesignLibrary_Tutorial.Material;
 using DesignLibrary_Tutorial.Helpers;
 using Hockey_Legacy_2.Model;
 using static HLMCore.Link;
-using Hockey_Legacy_2.Controller.Event;
 using Hockey_Legacy_2.Enumerable;
 using DesignLibrary_Tutorial.Helpers;
 using Hockey_Legacy_2;
 using Plugin.InAppBilling;
-using Android.Provider;
-using static DesignLibrary_Tutorial.Views.Link;
 using HLMCore;
 using HLMCore.Model;
-using Hockey_Legacy_2.Model.SubController.New;
-using Hockey_Legacy_2.Controller.Imports;
-using Hockey_Legacy_2.Model.DumpData;
 using static Hockey_Legacy_2.Model.League;
 
 namespace DesignLibrary_Tutorial.Views
@@ -76,7 +70,7 @@ namespace DesignLibrary_Tutorial.Views
             }
         }
 
-        public void BuildMyScout(bool freeagent)
+        public void BuildMyScout(bool freeagent = false)
         {
             LayoutFactory.ClearFragment1(View);
 

@@ -145,9 +145,9 @@ namespace DesignLibrary_Tutorial.Views
             {
                 GradientDrawable gradientElement = new GradientDrawable();
                 gradientElement.SetShape(ShapeType.Rectangle);
-                gradientElement.SetColor(Android.Graphics.Color.White);
+                gradientElement.SetColor(global::Android.Graphics.Color.White);
                 gradientElement.SetCornerRadius(4 * DP);
-                gradientElement.SetStroke(Convert.ToInt32(1 * DP), Android.Content.Res.ColorStateList.ValueOf(new Color(0, 0, 0, 12)));
+                gradientElement.SetStroke(Convert.ToInt32(1 * DP), global::Android.Content.Res.ColorStateList.ValueOf(new Color(0, 0, 0, 12)));
 
                 LinearLayout cardLayout = new LinearLayout(Context);
                 cardLayout.Orientation = Orientation.Vertical;
@@ -331,7 +331,7 @@ namespace DesignLibrary_Tutorial.Views
             int counter = 0;
             List<string[]> list = new List<string[]>();
             List<int> idList = new List<int>();
-            List<Android.Net.Uri> uriList = new List<Android.Net.Uri>();
+            List<global::Android.Net.Uri> uriList = new List<global::Android.Net.Uri>();
 
             ResponsiveDataTable rdt = new ResponsiveDataTable(Context);
             rdt.TextSize = 12;

@@ -1,17 +1,14 @@
 using Android.Widget;
 using Android.Views;
 using Android.Graphics;
-using HockeyLegacyManager;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Hockey_Legacy_2.Model;
 using Plugin.CurrentActivity;
 using Android.Support.V7.App;
-using DesignLibrary_Tutorial.Backdrop;
 using DesignLibrary_Tutorial.Fragments;
 using Hockey_Legacy_2;
 using Net.ArcanaStudio.ColorPicker;
-using Hockey_Legacy_2.Helpers;
 
 namespace DesignLibrary_Tutorial
 {
@@ -81,7 +78,7 @@ namespace DesignLibrary_Tutorial
                    (ActivePage == Enum.Page.Pro && LayoutFactory.ProFromMainMenu);
         }
 
-        public static void PageSwitch(Enum.Page page, string toolbarText, ViewStates visibility, string[] fragmentNames, ViewStates fabVisibility, bool searchBar)
+        public static void PageSwitch(Enum.Page page, string toolbarText, ViewStates visibility = ViewStates.Gone, string[] fragmentNames = null, ViewStates fabVisibility = ViewStates.Gone, bool searchBar = false)
         {
             if (ViewPager == null) Link.FirebaseHelper.Log("PageSwitch viewpager is null");
             if (FAB == null) Link.FirebaseHelper.Log("PageSwitch FAB is null");

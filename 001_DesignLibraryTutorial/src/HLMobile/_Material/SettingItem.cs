@@ -6,10 +6,6 @@ using Android.Graphics;
 using Android.Content;
 using Android.Net;
 using Android.Views.Animations;
-using Android.Support.V4.Content.Res;
-using Android.Support.V4.Graphics.Drawable;
-using Android.Support.Design.Card;
-using Android.Text.Style;
 using Android.Text;
 using Android.Animation;
 

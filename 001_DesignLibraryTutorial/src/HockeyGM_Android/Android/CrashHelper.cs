@@ -1,6 +1,5 @@
 using System;
 using Android.App;
-using Tooltip;
 using Hockey_Legacy_2.Model;
 using Xamarin.Essentials;
 

@@ -13,7 +13,6 @@ using Android.Views;
 using Android.Widget;
 using static Android.Support.Design.Widget.BottomSheetBehavior;
 using Hockey_Legacy_2.Model;
-using static DesignLibrary_Tutorial.IDCategory;
 using Android.Graphics;
 using Android.Util;
 using static Android.App.ActionBar;
@@ -22,10 +21,6 @@ using Java.Lang;
 using MenuItem = Android.Views.IMenuItem;
 using Uri = Android.Net.Uri;
 using DesignLibrary_Tutorial.ListViews;
-using DesignLibrary_Tutorial.ListViews.Roster;
-using DesignLibrary_Tutorial.ListViews.Standing;
-using DesignLibrary_Tutorial.ListViews.Nation;
-using DesignLibrary_Tutorial.ListViews.Ranking;
 
 namespace DesignLibrary_Tutorial
 {

@@ -9,7 +9,7 @@ using Plugin.CurrentActivity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static DesignLibrary_Tutorial.Link;
+using static HLMCore.Link;
 
 namespace DesignLibrary_Tutorial
 {

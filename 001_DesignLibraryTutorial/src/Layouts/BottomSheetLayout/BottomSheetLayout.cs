@@ -9,7 +9,7 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using DesignLibrary_Tutorial.Material;
-using Enum = Hockey_Legacy_2.Enum;
+using Enum = DesignLibrary_Tutorial.Enum;
 using String = System.String;
 
 namespace DesignLibrary_Tutorial
@@ -225,7 +225,7 @@ namespace DesignLibrary_Tutorial
                 }
                 
 
-                SimButton = new MaterialButton(MainActivity.ActivePage == Hockey_Legacy_2.Enum.Page.Office ? "officeSheetSim(" + d.Date.ToString("dd MMMM yyyy").ToUpper() + ")" : "calendarSheetSim(" + d.Date.ToString("dd MMMM yyyy").ToUpper() + ")", view.Context);
+                SimButton = new MaterialButton(MainActivity.ActivePage == Enum.Page.Office ? "officeSheetSim(" + d.Date.ToString("dd MMMM yyyy").ToUpper() + ")" : "calendarSheetSim(" + d.Date.ToString("dd MMMM yyyy").ToUpper() + ")", view.Context);
                 SimButton.SetText("SIM TO " + d.Date.ToString("dd MMMM yyyy").ToUpper());
                 SimButton.SetBackgroundColor(Link.PrimaryColor);
                 SimButton.SetTextColor(Color.White);
@@ -245,7 +245,7 @@ namespace DesignLibrary_Tutorial
                 {
                     if (game != null)
                     {
-                        FromOffice = MainActivity.ActivePage == Hockey_Legacy_2.Enum.Page.Office;
+                        FromOffice = MainActivity.ActivePage == Enum.Page.Office;
                         if (Link.UserTeam.CapSpace < 0)
                         {
                             OfficeSimNoCap();
@@ -258,7 +258,7 @@ namespace DesignLibrary_Tutorial
                         {
                             PlayByPlayGame = game;
                             
-                            MainActivity.PageSwitch(Hockey_Legacy_2.Enum.Page.PlayByPlay, game.Home.City + " vs " + game.Away.City, ViewStates.Gone, null, ViewStates.Gone, false);
+                            MainActivity.PageSwitch(Enum.Page.PlayByPlay, game.Home.City + " vs " + game.Away.City, ViewStates.Gone, null, ViewStates.Gone, false);
                             MainActivity.DismissBottomSheet();
                             
                         }
@@ -432,7 +432,7 @@ namespace DesignLibrary_Tutorial
                 {
                     SimActionButton.Button.Click += SimActionButton_Click;
                 }
-                if (MainActivity.ActivePage != Hockey_Legacy_2.Enum.Page.Office && ForceSimText)
+                if (MainActivity.ActivePage != Enum.Page.Office && ForceSimText)
                 {
                     SimBottomSheetText();
                     ForceSimText = false;
@@ -491,7 +491,7 @@ namespace DesignLibrary_Tutorial
                 MainActivity.DismissBottomSheet();
                 ProgressDialogShow("Loading in Progress...");
                 await System.Threading.Tasks.Task.Delay(100);
-                MainActivity.PageSwitch(Hockey_Legacy_2.Enum.Page.Calendar, "Calendar", ViewStates.Gone, null, ViewStates.Gone, false);
+                MainActivity.PageSwitch(Enum.Page.Calendar, "Calendar", ViewStates.Gone, null, ViewStates.Gone, false);
                 ProgressDialogHide();
             };
 

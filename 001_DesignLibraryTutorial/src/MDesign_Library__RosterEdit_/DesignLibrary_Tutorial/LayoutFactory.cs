@@ -21,7 +21,7 @@ using Android.Gms.Ads;
 using static Android.Views.View;
 using Android.Graphics.Drawables;
 using Xamarin.Essentials;
-using static Hockey_Legacy_2.Model.Link;
+using static HLMCore.Link;
 using Plugin.InAppBilling;
 
 namespace DesignLibrary_Tutorial

@@ -199,7 +199,7 @@ namespace Hockey_Legacy_2.Model
                     float[] gdff = new float[] { 1.3f, 1.2f, 1f, 0.6f, 0.35f };
                     for (int i = 0; i < bias.Length; i++)
                     {
-                        bias[i] = Convert.ToInt32(bias[i] * gdff[Conv.ToInt(p.Motivation)]);
+                        bias[i] = Convert.ToInt32(bias[i] * gdff[Conv.ToInt(p.Motivation) - 1]);
                     }
                     if (Generator.Next(0, 100) <= bias[age - 1])
                     {
@@ -584,7 +584,7 @@ namespace Hockey_Legacy_2.Model
                 {
                     final += Generator.Next(1, 4);
                 }
-                final = Convert.ToInt16(final * gd[Conv.ToInt(p.Motivation)]);
+                final = Convert.ToInt16(final * gd[Conv.ToInt(p.Motivation) - 1]);
                 score = final;
             }
             return score;

@@ -38,6 +38,12 @@ namespace HLMCore.Model
             Date = date;
         }
 
+        // Days left before he is back
+        public int GetTimeLeft(DateTime today)
+        {
+            return Math.Max(0, (Date.Date.AddDays(Recovery) - today.Date).Days);
+        }
+
         public bool IsRecovered(DateTime today)
         {
             return today.Date >= Date.Date.AddDays(Recovery);

@@ -19,6 +19,10 @@ namespace HLMCore.Model
         public int PoGoal { get; set; }
         public int PoAssist { get; set; }
 
+        public int Points { get { return Goal + Assist; } }
+        public int PoPoints { get { return PoGoal + PoAssist; } }
+        public string ShortName { get { return (string.IsNullOrEmpty(Firstname) ? "" : Firstname[0] + ". ") + Lastname; } }
+
         public Retired(int id, string firstname, string lastname, Position position, string country, int gamePlayed, int goal, int assist, int poGamePlayed, int poGoal, int poAssist)
         {
             Id = id;

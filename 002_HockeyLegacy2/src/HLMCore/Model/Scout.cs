@@ -19,14 +19,21 @@ namespace HLMCore.Model
         public int AskingSalary { get; set; }
         public float[] Region { get; set; }
         public List<int> Prospect { get; set; }
+        // Where he comes from, the region he knows best when hired
+        public Country Country { get; private set; }
+        public Country? AssignementRegion { get; private set; }
+        public int AssignementLenght { get; private set; }
 
         private int BirthYear { get; set; }
-        private Country AssignementRegion { get; set; }
-        private int AssignementLenght { get; set; }
 
-        private int Age
+        public int Age
         {
             get { return League.Year - BirthYear; }
+        }
+
+        public bool Employed
+        {
+            get { return Salary > 0 && Lenght > 0; }
         }
 
         private Scout(int id, string firstname, string lastname, int birthYear, float[] region)
@@ -54,6 +61,7 @@ namespace HLMCore.Model
             region[Array.IndexOf(RegionOrder, favoriteRegion)] = best;
 
             Scout scout = new Scout(id, names[0], names[1], League.Year - League.Generator.Next(30, 66), region);
+            scout.Country = favoriteRegion;
             if (freeAgent)
                 scout.GetAskingSalary();
             return scout;
@@ -103,6 +111,11 @@ namespace HLMCore.Model
             return Array.IndexOf(RegionOrder, c);
         }
 
+        public Country GetCountryFromIndex(int index)
+        {
+            return RegionOrder[index];
+        }
+
         public List<Country> GetOrderedRegionFamiliarity()
         {
             return RegionOrder.OrderByDescending(x => Region[GetRegionIndex(x)]).ToList();
@@ -140,6 +153,33 @@ namespace HLMCore.Model
             return 1;
         }
 
+        // The user's offer: he signs for his asking length when paid at least what he asks
+        public bool Hire(int salary)
+        {
+            if (salary < GetAskingSalary())
+                return false;
+            Team team = League.TeamList.First(x => x.ID == League.USER_TEAM);
+            Salary = salary;
+            Lenght = GetAskingLenght();
+            AskingSalary = 0;
+            if (!team.ScoutList.Contains(this))
+                team.AddScout(this);
+            return true;
+        }
+
+        // Let go: his salary stays on the books until his contract runs out
+        public void Fire()
+        {
+            Team team = League.TeamList.First(x => x.ID == League.USER_TEAM);
+            if (Salary > 0 && Lenght > 0)
+                team.DeadScoutContract.Add(new Contract(team.ID, Salary, Lenght));
+            team.ScoutList.Remove(this);
+            Salary = 0;
+            Lenght = 0;
+            ClearAssignement();
+            GetAskingSalary();
+        }
+
         public bool IsRetiring()
         {
             if (Age >= 70)
@@ -164,6 +204,7 @@ namespace HLMCore.Model
 
         public void ClearAssignement()
         {
+            AssignementRegion = null;
             AssignementLenght = 0;
             Prospect.Clear();
         }
@@ -173,7 +214,7 @@ namespace HLMCore.Model
             if (AssignementLenght <= 0)
                 return;
 
-            int index = GetRegionIndex(AssignementRegion);
+            int index = GetRegionIndex(AssignementRegion.Value);
             Region[index] = Math.Min(1f, Region[index] + League.SCOUT_WEEK_BOOST);
 
             float accuracy = 0.05f + 0.15f * Region[index];
@@ -181,7 +222,10 @@ namespace HLMCore.Model
             {
                 Rookie rookie = League.RookieList.FirstOrDefault(x => x.ID == id);
                 if (rookie != null)
+                {
                     rookie.PointScout += (rookie.PointRecrue - rookie.PointScout) * accuracy;
+                    rookie.Scouted(GetRegionEnum(Region[GetRegionIndex(rookie.PlayingCountry)]));
+                }
             }
 
             AssignementLenght--;

@@ -247,7 +247,7 @@ namespace Hockey_Legacy_2.Model
         public static bool ForceTrade(Team t1, Team t2,
             List<Player> t1p, List<Player> t2p,
             List<Pick> t1pi, List<Pick> t2pi,
-            List<int> retain, Need n)
+            List<int> retain = null, Need n = null)
         {
             bool isAccept = false;
 

@@ -5,7 +5,7 @@ using Hockey_Legacy_2.Enumerable;
 namespace Hockey_Legacy_2.Model
 {
     [Serializable()]
-    public class Contract
+    public partial class Contract
     {
         public float PointFA { get; set; }
         public int Salary {

@@ -15,6 +15,11 @@ namespace Hockey_Legacy_2.Enumerable
         FIN = 3,
         SWE = 4,
         CZE = 5,
+        Canada = CAN,
+        Russia = RUS,
+        Finland = FIN,
+        Sweden = SWE,
+        Czech = CZE
     }
 
     public enum DraftClass
@@ -36,7 +41,9 @@ namespace Hockey_Legacy_2.Enumerable
     public enum Handed
     {
         L = 0,
-        R = 1
+        R = 1,
+        Left = L,
+        Right = R
     }
 
     public enum HistoryTransaction
@@ -46,7 +53,8 @@ namespace Hockey_Legacy_2.Enumerable
         Sign = 2,
         Buyout = 3,
         Retirement = 4,
-        Awards = 5
+        Awards = 5,
+        Drafted = Draft
     }
 
     public enum InjuryType
@@ -91,7 +99,16 @@ namespace Hockey_Legacy_2.Enumerable
         Medium = 3,
         Low = 4,
         Poor = 5,
-        None = 6
+        None = 6,
+        // The same levels under the other names the app gives them (a balanced player, the colour scale of its value bars and season results)
+        Balanced = Medium,
+        Neutral = Medium,
+        Normal = Elite,
+        WIN = High,
+        DROP = Medium,
+        LOSE = Low,
+        FinalLoss = Low,
+        NoChance = Medium
     }
 
     public enum NeedSurplus
@@ -132,7 +149,15 @@ namespace Hockey_Legacy_2.Enumerable
         PWF = 7,
         Null = 8,
         HYB = 9,
-        SKL = 10
+        SKL = 10,
+        TwoWayForward = TWF,
+        Sniper = SNP,
+        Playmaker = PLM,
+        Enforcer = ENF,
+        TwoWayDefenseman = TWD,
+        OffensiveDefenseman = OFD,
+        DefensiveDefenseman = DFD,
+        PowerForward = PWF
     }
 
     public enum Position
@@ -142,7 +167,15 @@ namespace Hockey_Legacy_2.Enumerable
         C = 2,
         D = 3,
         G = 4,
-        W = 5
+        W = 5,
+        LeftWing = LW,
+        RightWing = RW,
+        Center = C,
+        Defense = D,
+        Defenseman = D,
+        Dee = D,
+        Goalie = G,
+        Goalkeeper = G
     }
 
     public enum Potential
@@ -154,14 +187,20 @@ namespace Hockey_Legacy_2.Enumerable
         Bottom9 = 4,
         Depth = 5,
         Minor = 6,
-        Unknown = 7
+        Unknown = 7,
+        // A goalie's tiers
+        Starter = Top6,
+        LowStarter = Top9,
+        Backup = Bottom9
     }
 
     public enum StandingType
     {
         League = 0,
         Wildcard = 1,
-        Division = 2
+        Division = 2,
+        Points = League,
+        PointsWLOT = League
     }
 
     public enum Status
@@ -185,7 +224,13 @@ namespace Hockey_Legacy_2.Enumerable
         SecondRound = 3,
         ThirdRound = 4,
         Final = 5,
-        Champion = 6
+        Champion = 6,
+        PresidentTrophy = 7,
+        DidNotPlayoff = Out,
+        FirstRoundLoser = FirstRound,
+        SecondRoundLoser = SecondRound,
+        ConferenceFinalLoser = ThirdRound,
+        FinalLoser = Final
     }
 
     public enum TeamStatus

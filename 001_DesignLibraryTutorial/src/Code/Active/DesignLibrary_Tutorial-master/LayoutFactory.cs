@@ -148,7 +148,7 @@ namespace DesignLibrary_Tutorial
                         ImageHelper.PutImageIntoFirebaseStorage(dataIntent.Intent, Link.UserTeam.ID.ToString());
                         newLogo.SetImageURI(dataIntent.Intent.Data);
                     };
-                    PhotoHelper.TakePhotoAction(Link.Current, MainActivity.instance, args);
+                    PhotoHelper.TakePhotoAction(Link.Current, MainActivity.Instance, args);
                 };
                 newLogoParent.AddView(addLogo);
 

@@ -12,14 +12,10 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using DesignLibrary_Tutorial.Fragments;
 using DesignLibrary_Tutorial.Material;
-using DesignLibrary_Tutorial.NineOldAndroids.Animation;
-using DesignLibrary_Tutorial.Tools;
 using DesignLibrary_Tutorial.Views;
 using Firebase.Analytics;
 using Hockey_Legacy_2;
 using Hockey_Legacy_2.Model;
-using Hockey_Legacy_2.Tools;
-using Hockey_Legacy_2.Views;
 using Xamarin.Essentials;
 
 namespace DesignLibrary_Tutorial

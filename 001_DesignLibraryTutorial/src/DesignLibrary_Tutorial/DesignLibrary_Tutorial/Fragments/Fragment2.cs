@@ -8,7 +8,6 @@ using Android.Support.V7.App;
 using Android.Support.V4.Widget;
 using Toolbar = Android.Support.V7.Widget.Toolbar;
 using Android.Support.Design.Widget;
-using Java.Util;
 using Android.Graphics;
 using Java.Lang;
 using Android.Content;

@@ -15,7 +15,7 @@ namespace DesignLibrary_Tutorial.ListViews {
   internal class NewsListView : BaseAdapter<string[]> {
     public List<string[]> mItems;
     protected Context mContext;
-    private News N;
+    private Material.News N;
     private Resources Resources;
     public List<string[]> Data { get; set; }
     public override string[] this[int position] { get { return mItems[position]; } }
@@ -40,7 +40,7 @@ namespace DesignLibrary_Tutorial.ListViews {
         team = Link.TeamList.First(x => x.City==mItems[position][3]).ShortCity;
 
       if (mItems[position][0] != "Game") 
-        N = new News(mContext, (LinearLayout)row, team, mItems[position][3], mItems[position][0], mItems[position][2], mItems[position][1], League.Generator.Next(100, 300));
+        N = new Material.News(mContext, (LinearLayout)row, team, mItems[position][3], mItems[position][0], mItems[position][2], mItems[position][1], League.Generator.Next(100, 300));
 
       return row;
     }

@@ -7,7 +7,7 @@ using System;
 
 namespace DesignLibrary_Tutorial.Material
 {
-    class LinearProgressBar
+    partial class LinearProgressBar
     {
         TextView Left { get; set; }
         TextView Right { get; set; }

@@ -207,7 +207,7 @@ namespace DesignLibrary_Tutorial.Material
             }
         }
 
-        public void ScrollDown(int speed)
+        public void ScrollDown(int speed = 300)
         {
             IsFrontTop = false;
 

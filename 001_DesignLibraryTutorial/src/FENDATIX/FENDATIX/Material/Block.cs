@@ -42,7 +42,7 @@ namespace DesignLibrary_Tutorial.Material
         #endregion
 
         #region Constructors
-        public Block (Context context,LinearLayout layout,string text) :base(context,layout)
+        public Block (Context context,LinearLayout layout,string text = "") :base(context,layout)
         {
             TextView = new TextView(Context);
             TextView.Text = text;

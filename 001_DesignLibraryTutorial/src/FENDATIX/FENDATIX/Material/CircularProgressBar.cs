@@ -12,7 +12,7 @@ using Android.Widget;
 
 namespace DesignLibrary_Tutorial.Material
 {
-    public class CircularProgressBar
+    public partial class CircularProgressBar
     {
         #region Properties
         public float DP { get; set; }

@@ -10,7 +10,7 @@ using Android.Support.V7.Widget;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using DesignLibrary_Tutorial.Enum;
+using static DesignLibrary_Tutorial.Enum;
 using DesignLibrary_Tutorial.ListViews;
 using Hockey_Legacy_2.Model;
 using static Hockey_Legacy_2.Model.Skater;

@@ -9,7 +9,7 @@ using System.Globalization;
 using Android.Graphics;
 using Android.Content;
 using DesignLibrary_Tutorial.ListViews;
-using Enum;
+using static DesignLibrary_Tutorial.Enum;
 using Com.Tooltip;
 
 namespace DesignLibrary_Tutorial.Material
@@ -242,7 +242,7 @@ namespace DesignLibrary_Tutorial.Material
 			MainActivity.CrashHelper.LastClickedButton = "MDT " + MainActivity.ActivePage + " " + index;
             MaterialListView sla = (MaterialListView)ListView.Adapter;
             List<string[]> newDataX = null;
-            if (order == Order.Alphabetical)
+            if (order == Order.Name)
             {
                 if (orderedArray[index] == true)
                     newDataX = sla.mItems.OrderByDescending(x => x[index].Remove(0, 3)).ToList();

@@ -4,7 +4,6 @@ using System.Linq;
 using Android.OS;
 using Android.Content;
 using Android.App;
-using Android.Gestures;
 using Android.Graphics;
 using Hockey_Legacy_2.Model;
 using Java.Lang;

@@ -7,7 +7,6 @@ using Android.Content.Res;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
-using Android.Provider;
 using Android.Runtime;
 using Android.Support.Design.Widget;
 using Android.Support.V4.App;
@@ -15,10 +14,7 @@ using Android.Support.V4.View;
 using Android.Support.V4.Widget;
 using Android.Support.V7.App;
 using Android.Support.V7.Widget;
-using Android.Support.V7.Widget.Helper;
 using Android.Text;
-using Android.Text.Method;
-using Android.Text.Style;
 using Android.Util;
 using Android.Views;
 using Android.Views.Animations;
@@ -26,10 +22,8 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using DesignLibrary_Tutorial.Fragments;
 using Hockey_Legacy_2.Model;
-using Hockey_Legacy_2.Model.Rosters;
 using Net.ArcanaStudio.ColorPicker;
 using Newtonsoft.Json;
-using Tooltip;
 using Newtonsoft.Json.Linq;
 using Plugin.CurrentActivity;
 using Plugin.InAppBilling;
@@ -267,22 +261,22 @@ namespace DesignLibrary_Tutorial
             {
                 case "Office":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Office, "Office", ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.Office, "Office", ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Calendar":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Calendar, "Calendar", ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.Calendar, "Calendar", ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Lineup":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Lineup, page, ViewStates.Visible, new string[] { "Offense", "Defense", "View Line" }, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.Lineup, page, ViewStates.Visible, new string[] { "Offense", "Defense", "View Line" }, ViewStates.Gone, false);
                         break;
                     }
                 case "Roster Move":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.RosterMove, page, ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.RosterMove, page, ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Trade":
@@ -290,120 +284,120 @@ namespace DesignLibrary_Tutorial
                         LayoutFactory.selectedTeamIndex = 0;
                         LayoutFactory.LastBottomTeam = null;
                         LayoutFactory.LastTopTeam = null;
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Trade, page, ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.Trade, page, ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Prospects":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Scouting, page, ViewStates.Gone, null, ViewStates.Gone, true);
+                        PageSwitch(Enum.Page.Scouting, page, ViewStates.Gone, null, ViewStates.Gone, true);
                         break;
                     }
                 case "Scouting Staff":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.MyScout, page, ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.MyScout, page, ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Team Standing":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.TeamStanding, page, ViewStates.Visible, new string[] { "Wild Card", "Division", "League" }, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.TeamStanding, page, ViewStates.Visible, new string[] { "Wild Card", "Division", "League" }, ViewStates.Gone, false);
                         break;
                     }
                 case "Player Stats":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.PlayerStats, page, ViewStates.Gone, null, ViewStates.Gone, true);
+                        PageSwitch(Enum.Page.PlayerStats, page, ViewStates.Gone, null, ViewStates.Gone, true);
                         break;
                     }
                 case "Playoffs Stats":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.PlayoffStats, page, ViewStates.Gone, null, ViewStates.Gone, true);
+                        PageSwitch(Enum.Page.PlayoffStats, page, ViewStates.Gone, null, ViewStates.Gone, true);
                         break;
                     }
                 case "Awards":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Trophy, page, ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.Trophy, page, ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Player Search":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Search, page, ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.Search, page, ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Draft History":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.DraftHistory, page, ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.DraftHistory, page, ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Records":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Records, page, ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.Records, page, ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Jerseys and Captains":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.PlayerNumber, page, ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.PlayerNumber, page, ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Watchlist":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Watchlist, page, ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.Watchlist, page, ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Injury Reserve":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.InjuryReserve, page, ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.InjuryReserve, page, ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Contract":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Contract, page, ViewStates.Gone, null, ViewStates.Gone, true);
+                        PageSwitch(Enum.Page.Contract, page, ViewStates.Gone, null, ViewStates.Gone, true);
                         break;
                     }
                 case "Free Agency":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.FreeAgent, page, ViewStates.Gone, null, ViewStates.Gone, true);
+                        PageSwitch(Enum.Page.FreeAgent, page, ViewStates.Gone, null, ViewStates.Gone, true);
                         break;
                     }
                 case "Lottery":
                     {
                         SetDrawerState(true);
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Lottery, page, ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.Lottery, page, ViewStates.Gone, null, ViewStates.Gone, false);
                         SetNavVisibility();
                         break;
                     }
                 case "Draft":
                     {
                         SetDrawerState(false);
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Draft, (League.Year + 1) + " Draft", ViewStates.Visible, new string[] { "SELECTION", "DRAFT BOARD", "TRADE" }, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.Draft, (League.Year + 1) + " Draft", ViewStates.Visible, new string[] { "SELECTION", "DRAFT BOARD", "TRADE" }, ViewStates.Gone, false);
                         break;
                     }
                 case "Playoffs":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Playoffs, "Playoffs", ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.Playoffs, "Playoffs", ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "News":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.News, "News", ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.News, "News", ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Partners":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Partners, "Partners", ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.Partners, "Partners", ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Options":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Options, "Options", ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.Options, "Options", ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "Retirement":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Retirement, "Retirement", ViewStates.Gone, null, ViewStates.Gone, true);
+                        PageSwitch(Enum.Page.Retirement, "Retirement", ViewStates.Gone, null, ViewStates.Gone, true);
                         break;
                     }
                 case "Player Edit":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.InGameRosterEdition, "Player Edit", ViewStates.Gone, null, ViewStates.Gone, true);
+                        PageSwitch(Enum.Page.InGameRosterEdition, "Player Edit", ViewStates.Gone, null, ViewStates.Gone, true);
                         break;
                     }
                 case "HLM20 On Reddit!":
@@ -415,11 +409,11 @@ namespace DesignLibrary_Tutorial
                     }
                 case "Exit":
                     {
-                        if (ActivePage == Hockey_Legacy_2.Enum.Page.Lottery)
+                        if (ActivePage == Enum.Page.Lottery)
                         {
                             LayoutFactory.GetExitLotteryDialog(CrossCurrentActivity.Current.Activity, Window.DecorView).Show();
                         }
-                        else if (ActivePage == Hockey_Legacy_2.Enum.Page.PlayByPlay && !LayoutFactory.LastGameView.Simmed)
+                        else if (ActivePage == Enum.Page.PlayByPlay && !LayoutFactory.LastGameView.Simmed)
                         {
                             LayoutFactory.GetPlayByPlayExitDialog(CrossCurrentActivity.Current.Activity, Window.DecorView).Show();
                         }
@@ -450,12 +444,12 @@ namespace DesignLibrary_Tutorial
                 case "Pro":
                     {
                         LayoutFactory.ProFromMainMenu = false;
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.Pro, "HLM Pro", ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.Pro, "HLM Pro", ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
                 case "About":
                     {
-                        PageSwitch(Hockey_Legacy_2.Enum.Page.About, "About", ViewStates.Gone, null, ViewStates.Gone, false);
+                        PageSwitch(Enum.Page.About, "About", ViewStates.Gone, null, ViewStates.Gone, false);
                         break;
                     }
             }

@@ -77,6 +77,7 @@ namespace Hockey_Legacy_2.Model
         public static void NewGame(int teamId, Config config)
         {
             USER_TEAM = teamId;
+            GeneratedTeamID = teamId;
             GameConfig = new Config(config);
             DraftDone = false;
             LotteryDone = false;

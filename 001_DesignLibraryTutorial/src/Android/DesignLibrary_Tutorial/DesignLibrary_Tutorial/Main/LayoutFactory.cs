@@ -20,16 +20,9 @@ using Newtonsoft.Json;
 using Plugin.CurrentActivity;
 using Plugin.InAppBilling;
 using DesignLibrary_Tutorial.ListViews;
-using DesignLibrary_Tutorial.Resources.values;
-using TransitionDrawable = Android.Graphics.Drawables.TransitionDrawable;
 using Android.Text;
-using DesignLibrary_Tutorial.Material.TableDataGen;
 using Android.Graphics.Drawables;
-using Android.Support.Transitions;
 using DesignLibrary_Tutorial.Views;
-using static Hockey_Legacy_2.Utility;
-using static Hockey_Legacy_2.Model.General;
-using Color4 = DesignLibrary_Tutorial.Resources.values.Color;
 
 namespace DesignLibrary_Tutorial
 {

@@ -10,8 +10,8 @@ using Android.Widget;
 using Hockey_Legacy_2.Enumerable;
 using Hockey_Legacy_2.Model;
 
-using Link = DesignLibrary_Tutorial.LayoutFactory.LayoutLink;
-using Enum = DesignLibrary_Tutorial.LayoutFactory.LayoutEnum;
+using Link = HLMCore.Link;
+using Enum = DesignLibrary_Tutorial.Enum;
 
 using DesignLibrary_Tutorial.Helpers;
 using DesignLibrary_Tutorial.Material;
@@ -27,13 +27,8 @@ namespace DesignLibrary_Tutorial
         static TextView MoneyIconRoster;
 
         public static ResponsiveDataTable RosterMoveDataTable;
-        public static bool[] RosterMoveActivePosition;
-        static Chip[] RosterMoveChips;
 
         static Backdrop RosterMoveBackDrop { get; set; }
-        static int RosterMoveId;
-
-        static Player[] PlayerArray;
 
         static bool RosterMoveError(View view)
         {

@@ -15,8 +15,6 @@ using DesignLibrary_Tutorial.Material;
 using Hockey_Legacy_2.Enumerable;
 using Hockey_Legacy_2.Model;
 using HLMCore.Model;
-using Java.Util;
-using Java.Util.Logging;
 using Plugin.InAppBilling;
 using Xamarin.Essentials;
 

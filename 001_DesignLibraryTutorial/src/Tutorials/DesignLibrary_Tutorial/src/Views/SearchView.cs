@@ -10,7 +10,7 @@ using Plugin.CurrentActivity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Hockey_Legacy_2.Enumerable;
+using Hockey_Legacy_2.Enumerable;
 using Menu = DesignLibrary_Tutorial.Material.Menu;
 
 namespace DesignLibrary_Tutorial.Views

@@ -10,11 +10,8 @@ using Hockey_Legacy_2.Model;
 using Plugin.CurrentActivity;
 using Android.Graphics.Drawables;
 using Android.Net;
-using Android.Provider;
 using Android.Content;
 using Android.Util;
-using Android.Database.Sqlite;
-using Android.Database;
 using Plugin.InAppBilling;
 
 namespace DesignLibrary_Tutorial

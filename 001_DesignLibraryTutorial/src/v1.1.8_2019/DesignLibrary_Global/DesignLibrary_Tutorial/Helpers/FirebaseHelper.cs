@@ -6,13 +6,11 @@ using System.Threading.Tasks;
 using Android.Content;
 using System.IO;
 using System.Linq;
-using Hockey_Legacy_2.Model.League;
+using static Hockey_Legacy_2.Model.League;
 using System.Text;
 using Android.OS;
-using Android.Gms.Extensions;
 using Hockey_Legacy_2.Model;
 using Firebase.Analytics;
-using Fabric.Answers;
 using Crashlytics;
 
 namespace DesignLibrary_Tutorial

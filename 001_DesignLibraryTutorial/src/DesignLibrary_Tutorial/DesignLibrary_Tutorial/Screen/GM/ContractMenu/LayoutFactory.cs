@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using DesignLibrary_Tutorial.Helpers;
 using DesignLibrary_Tutorial.Material;
-using DesignLibrary_Tutorial.Effects;
 using Hockey_Legacy_2.Enumerable;
 using Hockey_Legacy_2.Model;
 using System.Collections.Generic;

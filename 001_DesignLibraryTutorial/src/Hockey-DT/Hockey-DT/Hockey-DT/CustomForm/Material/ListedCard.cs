@@ -3,21 +3,17 @@ using System.Linq;
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Provider;
 using Android.Support.Design;
 using Android.Text;
-using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
-using DesignLibrary_Tutorial._CustomForm;
-using DesignLibrary_Tutorial.SQLite;
 using Hockey_Legacy_2;
 using Hockey_Legacy_2.Model;
 using static Android.Widget.GridLayout;
 
 namespace DesignLibrary_Tutorial.Material
 {
-    public class ListedCard : Component
+    public partial class ListedCard : Component
     {
 
         #region Local Variables
