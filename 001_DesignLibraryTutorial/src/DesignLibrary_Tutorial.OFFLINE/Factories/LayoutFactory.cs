@@ -156,7 +156,7 @@ namespace DesignLibrary_Tutorial
             {
                 parent.AddView(CreateTeamHolder(cardList[i], rosterEdition, view, isUser, isTop));
             }
-            if (!isUser && CpuTeam.GetID() == Link.UserTeamID)
+            if (!isUser && Team.ID == Link.UserTeamID)
             {
                 CpuPick.Clear();
                 CpuPlayer.Clear();
