@@ -24,10 +24,15 @@ namespace AndroidDevice
 
         public DeviceSession() : this(FindLauncher()) { }
 
-        public DeviceSession(Type launcher)
+        public DeviceSession(Type launcher, string storage = null)
         {
             Launcher = launcher ?? throw new ArgumentNullException(nameof(launcher));
+            Storage = storage ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".androiddevice");
         }
+
+        // The device's storage: the app's files folder (what Environment.SpecialFolder.Personal answers on Android) is its
+        // Documents folder, kept from one run to the next.
+        public string Storage { get; }
 
         // The activity the launcher starts: the app's activity whose [Activity] attribute says MainLauncher = true.
         public Type Launcher { get; }
@@ -40,6 +45,8 @@ namespace AndroidDevice
         // and returns the first screen.
         public string Start()
         {
+            Directory.CreateDirectory(Path.Combine(Storage, "Documents"));
+            Environment.SetEnvironmentVariable("HOME", Storage);
             reader = new ScreenReader(Launcher);
             reader.MarkOldNewsSeen();
             Device.Start(Launcher);
@@ -69,7 +76,7 @@ namespace AndroidDevice
                 case "menu":
                     return Menu(argument);
                 case "back":
-                    Device.PressBack();
+                    Back();
                     return Settle();
                 case "pick":
                     return Pick(argument);
@@ -92,6 +99,38 @@ namespace AndroidDevice
             Device.DrainQueue();
             return Reader.Render();
         }
+
+        // The back key, as Device.PressBack, but a dialog or popup menu of an activity that another one covers is not in the way.
+        static void Back()
+        {
+            var popup = ScreenReader.VisiblePopupMenu;
+            var dialog = ScreenReader.VisibleDialog;
+            if (popup == Device.OpenPopupMenu && dialog == Device.CurrentDialog)
+            {
+                Device.PressBack();
+            }
+            else if (popup != null)
+            {
+                popup.Dismiss();
+            }
+            else if (dialog != null)
+            {
+                if (dialog.Cancelable)
+                {
+                    dialog.Cancel();
+                }
+            }
+            else
+            {
+                Device.CurrentActivity?.OnBackPressed();
+            }
+        }
+
+        // What is over the activity (a popup menu, a dialog), which the drawer and the toolbar menu are behind; null when nothing.
+        static string Covering() =>
+            ScreenReader.VisiblePopupMenu != null ? "! the popup menu is on top (back closes it)"
+            : ScreenReader.VisibleDialog != null ? "! the dialog is on top (back closes it)"
+            : null;
 
         // ---- tap / longtap ----
 
@@ -141,7 +180,19 @@ namespace AndroidDevice
         }
 
         // Targets whose text is the query: exactly, else ignoring case, else containing it (ignoring case); "@name" matches view names only.
+        // A query copied with the brackets the screen shows around tappable things ("[OK]") is also tried without them.
         static List<Target> Matches(List<Target> targets, string query)
+        {
+            var found = MatchesOf(targets, query);
+            query = query.Trim();
+            if (found.Count == 0 && query.Length > 2 && query.StartsWith("[") && query.EndsWith("]"))
+            {
+                found = MatchesOf(targets, query.Substring(1, query.Length - 2));
+            }
+            return found;
+        }
+
+        static List<Target> MatchesOf(List<Target> targets, string query)
         {
             query = ScreenReader.Flat(query);
             if (query.StartsWith("@"))
@@ -280,6 +331,10 @@ namespace AndroidDevice
         string Drawer(string title)
         {
             var activity = Device.CurrentActivity;
+            if (Covering() is string covered)
+            {
+                return covered;
+            }
             var root = activity?.Window.DecorView;
             var drawerLayout = ScreenReader.AllViews(root).OfType<DrawerLayout>().FirstOrDefault();
             var navigation = ScreenReader.AllViews((View)drawerLayout ?? root).OfType<NavigationView>().FirstOrDefault();
@@ -314,7 +369,7 @@ namespace AndroidDevice
             {
                 return "! drawer item \"" + item.Title + "\" is disabled";
             }
-            ((SimpleMenu)navigation.Menu).PerformItemTitled(item.Title);
+            ScreenReader.PickMenuItem(navigation.Menu, item);
             return Settle();
         }
 
@@ -329,6 +384,10 @@ namespace AndroidDevice
             if (title.Length == 0)
             {
                 return "! menu what? (menu ITEM)";
+            }
+            if (Covering() is string covered)
+            {
+                return covered;
             }
             var items = ScreenReader.MenuItems(activity.OptionsMenu).ToList();
             var item = FindItem(items, title);
@@ -365,10 +424,36 @@ namespace AndroidDevice
             return null;
         }
 
-        static SimpleMenuItem FindItem(List<SimpleMenuItem> items, string title) =>
-            items.FirstOrDefault(i => i.Title == title)
-            ?? items.FirstOrDefault(i => string.Equals(i.Title, title, StringComparison.OrdinalIgnoreCase))
-            ?? items.FirstOrDefault(i => i.Title.IndexOf(title, StringComparison.OrdinalIgnoreCase) >= 0);
+        // The item titled so (exactly, else ignoring case, else containing it); "TITLE #N" picks the Nth such item.
+        static SimpleMenuItem FindItem(List<SimpleMenuItem> items, string title)
+        {
+            var found = ItemsTitled(items, title);
+            var match = Regex.Match(title, @"^(.*?)\s*#(\d+)$");
+            if (found.Count == 0 && match.Success && match.Groups[1].Value.Length > 0)
+            {
+                return ItemsTitled(items, match.Groups[1].Value).ElementAtOrDefault(int.Parse(match.Groups[2].Value) - 1);
+            }
+            return found.FirstOrDefault();
+        }
+
+        static List<SimpleMenuItem> ItemsTitled(List<SimpleMenuItem> items, string title)
+        {
+            var tiers = new Func<string, bool>[]
+            {
+                text => text == title,
+                text => string.Equals(text, title, StringComparison.OrdinalIgnoreCase),
+                text => text.IndexOf(title, StringComparison.OrdinalIgnoreCase) >= 0,
+            };
+            foreach (var tier in tiers)
+            {
+                var found = items.Where(i => tier(i.Title)).ToList();
+                if (found.Count > 0)
+                {
+                    return found;
+                }
+            }
+            return new List<SimpleMenuItem>();
+        }
 
         // Answers the open file picker with this file; "pick" alone cancels it.
         string Pick(string path)

@@ -86,7 +86,7 @@ namespace AndroidDevice
                 }
                 lines.AddRange(Lines(Render(activity.Window.DecorView)));
             }
-            var dialog = Device.CurrentDialog;
+            var dialog = VisibleDialog;
             if (dialog != null)
             {
                 var alert = dialog as Android.App.AlertDialog;
@@ -104,7 +104,7 @@ namespace AndroidDevice
                     lines.Add("buttons: " + string.Join(" | ", alert.ButtonTexts.Select(b => "[" + Flat(b) + "]")));
                 }
             }
-            var popup = Device.OpenPopupMenu;
+            var popup = VisiblePopupMenu;
             if (popup != null)
             {
                 lines.Add("-- popup menu --");
@@ -229,14 +229,15 @@ namespace AndroidDevice
                 return Block.One(string.Join(" | ", blocks.SelectMany(b => b.Texts)), blocks.All(b => b.Plain));
             }
             var stacked = Stack(blocks, !(group is DrawerLayout));
-            if (clickable)
+            if (!clickable)
             {
-                // A tappable group holding other interactive views: "+ " marks where it starts.
-                var first = stacked.Lines[0];
-                stacked.Lines[0] = new Line { Depth = first.Depth, Text = "+ " + first.Text };
-                stacked.Plain = false;
+                return stacked;
             }
-            return stacked;
+            // A tappable group holding other interactive views: a [@name] line, its views under it.
+            var tappable = Block.One("[" + Name(group) + "]" + Disabled(group), false);
+            int min = stacked.Lines.Min(l => l.Depth);
+            tappable.Lines.AddRange(stacked.Lines.Select(l => new Line { Depth = l.Depth - min + 1, Text = l.Text }));
+            return tappable;
         }
 
         // Children blocks one under the other; a group of two or more is indented one step under its parent's level (not the
@@ -247,7 +248,8 @@ namespace AndroidDevice
             int shift = indent && blocks.Count > 1 ? 1 : 0;
             foreach (var block in blocks)
             {
-                result.Lines.AddRange(block.Lines.Select(l => new Line { Depth = l.Depth + shift, Text = l.Text }));
+                int min = indent ? 0 : block.Lines.Min(l => l.Depth);
+                result.Lines.AddRange(block.Lines.Select(l => new Line { Depth = l.Depth - min + shift, Text = l.Text }));
             }
             return result;
         }
@@ -331,6 +333,14 @@ namespace AndroidDevice
 
         // ---- What is shown, in screen order ----
 
+        // The open dialog on screen: the last one shown by the current activity (or by a context that is no activity); a dialog of an
+        // activity that another one now covers is not seen, as on Android.
+        internal static Dialog VisibleDialog => Device.Dialogs.LastOrDefault(d => OnScreen(d.Context));
+
+        internal static Android.Support.V7.Widget.PopupMenu VisiblePopupMenu => Device.OpenPopupMenu is var popup && popup != null && OnScreen(popup.Context) ? popup : null;
+
+        static bool OnScreen(Android.Content.Context context) => !(context is Activity owner) || owner == Device.CurrentActivity;
+
         // The children a finger could see: visible ones; a ViewPager's current page only; a DrawerLayout's drawers (every child after
         // the first, the main content) only while the drawer is open.
         internal static IEnumerable<View> Children(View view)
@@ -385,7 +395,7 @@ namespace AndroidDevice
         // A view's name when it has no text: @ and its Resource.Id name, else @ and its class name.
         internal string Name(View view) => "@" + (idNames.TryGetValue(view.Id, out var name) ? name : view.GetType().Name);
 
-        internal static string Flat(string text) => (text ?? "").Replace("\r\n", "\n").Replace("\n", " / ").Trim();
+        internal static string Flat(string text) => (text ?? "").Replace("\r\n", "\n").Replace("\n", " / ").Replace('\t', ' ').Trim();
 
         static string Disabled(View view) => view.Enabled ? "" : " (disabled)";
 
@@ -420,9 +430,9 @@ namespace AndroidDevice
             {
                 roots.Add(Device.CurrentActivity.Window.DecorView);
             }
-            if (Device.CurrentDialog != null)
+            if (VisibleDialog != null)
             {
-                roots.Add(Device.CurrentDialog.Window.DecorView);
+                roots.Add(VisibleDialog.Window.DecorView);
             }
             foreach (var tooltip in Tooltip.Showing.ToList())
             {
@@ -444,12 +454,12 @@ namespace AndroidDevice
         public List<Layer> Layers(Func<SimpleMenuItem, string> pickOptionsItem)
         {
             var layers = new List<Layer>();
-            var popup = Device.OpenPopupMenu;
+            var popup = VisiblePopupMenu;
             if (popup != null)
             {
                 layers.Add(new Layer { Name = "popup menu", Targets = MenuTargets(popup.Menu) });
             }
-            var dialog = Device.CurrentDialog;
+            var dialog = VisibleDialog;
             if (dialog != null)
             {
                 var targets = new List<Target>();
@@ -461,7 +471,7 @@ namespace AndroidDevice
                 {
                     foreach (var text in alert.ButtonTexts)
                     {
-                        targets.Add(new Target { Text = text, Tap = () => { Device.ClickDialogButton(text); return null; } });
+                        targets.Add(new Target { Text = text, Tap = () => { alert.ClickButton(text); return null; } });
                     }
                 }
                 layers.Add(new Layer { Name = dialog is BottomSheetDialog ? "bottom sheet" : "dialog", Targets = targets });
@@ -480,13 +490,22 @@ namespace AndroidDevice
         static List<Target> MenuTargets(IMenu menu) =>
             MenuItems(menu).Select(i => new Target { Text = i.Title, Tap = () => PickMenuItem(menu, i) }).ToList();
 
-        static string PickMenuItem(IMenu menu, SimpleMenuItem item)
+        // Picks this very item of a popup or drawer menu, as a tap on it: by its id when no other item has it, else by its title.
+        internal static string PickMenuItem(IMenu menu, SimpleMenuItem item)
         {
             if (!item.IsEnabled)
             {
                 return "\"" + item.Title + "\" is disabled";
             }
-            ((SimpleMenu)menu).PerformItemTitled(item.Title);
+            var simple = (SimpleMenu)menu;
+            if (simple.FindItem(item.ItemId) == item)
+            {
+                simple.PerformIdentifierAction(item.ItemId, MenuPerformFlags.None);
+            }
+            else
+            {
+                simple.PerformItemTitled(item.Title);
+            }
             return null;
         }
 

@@ -184,7 +184,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int ForegroundHolder1 = 2131493171;
 			
-			public const int Fragment1 = 2131493172;
+			public const int Fragment1 = normalContent;
 			
 			public const int FragmentLinear1 = 2131493173;
 			
@@ -296,7 +296,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int cancel_action = 2131493095;
 			
-			public const int cardList1 = 2131493187;
+			public const int cardList1 = normalContent;
 			
 			public const int cardList3 = 2131493188;
 			
@@ -352,7 +352,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int collapsing_toolbar = 2131493021;
 			
-			public const int columnTeams = 2131493192;
+			public const int columnTeams = normalContent;
 			
 			public const int container = 2131493045;
 			
@@ -440,31 +440,31 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int filter = 2131493199;
 			
-			public const int filteredContent = 2131493200;
+			public const int filteredContent = normalContent;
 			
 			public const int @fixed = 2131492959;
 			
 			public const int forever = 2131492963;
 			
-			public const int frag1 = 2131493201;
+			public const int frag1 = normalContent;
 			
-			public const int frag1_content = 2131493202;
+			public const int frag1_content = normalContent;
 			
 			public const int frag1_scroll = 2131493058;
 			
-			public const int fragment1 = 2131493203;
+			public const int fragment1 = normalContent;
 			
-			public const int fragment1_viewGroup = 2131493204;
+			public const int fragment1_viewGroup = normalContent;
 			
 			public const int fragmentContainer2 = 2131493205;
 			
 			public const int fragmentContainer3 = 2131493206;
 			
-			public const int fragmentLayout = 2131493207;
+			public const int fragmentLayout = normalContent;
 			
 			public const int game = 2131493031;
 			
-			public const int game_layout = 2131493208;
+			public const int game_layout = normalContent;
 			
 			public const int ghost_view = 2131492874;
 			
@@ -522,7 +522,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int lineContainer2 = 2131493212;
 			
-			public const int linearFragment1 = 2131493213;
+			public const int linearFragment1 = normalContent;
 			
 			public const int linearFragment3 = 2131493214;
 			
@@ -626,9 +626,9 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int message = 2131493117;
 			
-			public const int messageLayout1 = 2131493219;
+			public const int messageLayout1 = normalContent;
 			
-			public const int mfragment3Container = 2131493220;
+			public const int mfragment3Container = normalContent;
 			
 			public const int middle = 2131492925;
 			
@@ -638,11 +638,11 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int multiply = 2131492916;
 			
-			public const int myFrame = 2131493221;
+			public const int myFrame = normalContent;
 			
 			public const int myNestedScrollView = 2131493222;
 			
-			public const int myTeamView = 2131493223;
+			public const int myTeamView = normalContent;
 			
 			public const int nav_drawer_FA = 2131493224;
 			
@@ -728,7 +728,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int offContent = 2131493257;
 			
-			public const int officeMainLayout = 2131493258;
+			public const int officeMainLayout = normalContent;
 			
 			public const int parallax = 2131492951;
 			
@@ -742,7 +742,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int preset = 2131492970;
 			
-			public const int primaryCoordinatorLayout = 2131493259;
+			public const int primaryCoordinatorLayout = normalContent;
 			
 			public const int progressBarStyled = 2131493116;
 			
@@ -752,7 +752,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int progress_horizontal = 2131492871;
 			
-			public const int quickNaviguationLayout = 2131493260;
+			public const int quickNaviguationLayout = normalContent;
 			
 			public const int radio = 2131492997;
 			
@@ -862,7 +862,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int switchWidget = 2131493115;
 			
-			public const int tab1LL = 2131493262;
+			public const int tab1LL = normalContent;
 			
 			public const int tab3LL = 2131493263;
 			
@@ -918,7 +918,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int touch_outside = 2131493047;
 			
-			public const int trade = 2131493268;
+			public const int trade = normalContent;
 			
 			public const int trade2 = 2131493269;
 			
