@@ -182,7 +182,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int ForegroundHolder = 2131493170;
 			
-			public const int ForegroundHolder1 = 2131493171;
+			public const int ForegroundHolder1 = normalContent;
 			
 			public const int Fragment1 = normalContent;
 			
@@ -190,7 +190,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int FragmentLinear2 = 2131493174;
 			
-			public const int FragmentLineup1 = 2131493175;
+			public const int FragmentLineup1 = normalContent;
 			
 			public const int FragmentLineup2 = 2131493176;
 			
@@ -356,9 +356,9 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int container = 2131493045;
 			
-			public const int contentLinear3 = 2131493193;
+			public const int contentLinear3 = normalContent;
 			
-			public const int contentLinearHorizontal1 = 2131493194;
+			public const int contentLinearHorizontal1 = normalContent;
 			
 			public const int contentPanel = 2131492983;
 			
@@ -532,7 +532,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int linearLayout3 = 2131493063;
 			
-			public const int linearLayoutNoScroll = 2131493060;
+			public const int linearLayoutNoScroll = normalContent;
 			
 			public const int linearLayoutNoScroll2 = 2131493062;
 			
@@ -718,7 +718,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int normal = 2131492907;
 			
-			public const int normalContent = 2131493256;
+			public const int normalContent = 2131493060;
 			
 			public const int notification_background = 2131493106;
 			

@@ -134,7 +134,7 @@ namespace Hockey_Legacy_2.Model
         {
             get
             {
-                List<int> best = Signed().Where(x => x.Position != Position.D && x.Position != Position.G).Select(x => x.Offense).OrderByDescending(x => x).Take(League.MIN_FOWARD).ToList();
+                List<int> best = (LineUp?.ForthLine != null ? new[] { LineUp.FirstLine, LineUp.SecondLine, LineUp.ThirdLine, LineUp.ForthLine }.SelectMany(x => x).Where(x => x != null).Cast<Player>() : Signed().Where(x => x.Position != Position.D && x.Position != Position.G)).Select(x => x.Offense).OrderByDescending(x => x).Take(League.MIN_FOWARD).ToList();
                 return best.Count == 0 ? 0 : (int)best.Average();
             }
         }
@@ -143,14 +143,14 @@ namespace Hockey_Legacy_2.Model
         {
             get
             {
-                List<int> best = Signed().Where(x => x.Position == Position.D).Select(x => x.Defense).OrderByDescending(x => x).Take(League.MIN_DEFENSE).ToList();
+                List<int> best = (LineUp?.ThirdPair != null ? new[] { LineUp.FirstPair, LineUp.SecondPair, LineUp.ThirdPair }.SelectMany(x => x).Where(x => x != null).Cast<Player>() : Signed().Where(x => x.Position == Position.D)).Select(x => x.Defense).OrderByDescending(x => x).Take(League.MIN_DEFENSE).ToList();
                 return best.Count == 0 ? 0 : (int)best.Average();
             }
         }
 
         public int Goaltending
         {
-            get { return Signed().Where(x => x.Position == Position.G).Select(x => x.Overall).DefaultIfEmpty(0).Max(); }
+            get { return LineUp?.GoalieChart?.FirstOrDefault()?.Overall ?? Signed().Where(x => x.Position == Position.G).Select(x => x.Overall).DefaultIfEmpty(0).Max(); }
         }
 
         // Clinched: fewer than five teams of the conference can still reach its points, so it can't miss the playoffs

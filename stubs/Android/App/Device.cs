@@ -251,7 +251,7 @@ namespace Android.App
 
         internal static void CreateOptionsMenu(Activity activity)
         {
-            var menu = new SimpleMenu();
+            var menu = (activity as Android.Support.V7.App.AppCompatActivity)?.NewOptionsMenu() ?? new SimpleMenu();
             menu.OnItemSelected = activity.OnOptionsItemSelected;
             if (activity.OnCreateOptionsMenu(menu))
             {

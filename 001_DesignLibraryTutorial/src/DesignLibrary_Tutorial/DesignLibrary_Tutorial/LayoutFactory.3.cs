@@ -402,7 +402,7 @@ namespace DesignLibrary_Tutorial
             }
         }
 
-        public static Stack<FlatDialog> NotificationStack { get; set; }
+        public static Stack<FlatDialog> NotificationStack { get; set; } = new Stack<FlatDialog>();
 
         private static void CalendarSimGameOver()
         {

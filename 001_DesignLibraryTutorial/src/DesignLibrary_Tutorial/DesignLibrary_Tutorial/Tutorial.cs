@@ -317,7 +317,7 @@ namespace DesignLibrary_Tutorial
             {
                 if (TradeChips[6].Active)
                 {
-                    orCriteria.Add(x => x[9] == "P");
+                    orCriteria.Add(x => x[4] == "");
 
                     if (MainActivity.ActivePage != Enum.Page.RosterEdit && League.GameConfig.HideTradeValue)
                     {
@@ -343,7 +343,7 @@ namespace DesignLibrary_Tutorial
                     }
                     else if (TradeChips[0].Active)
                     {
-                        orCriteria.Add(x => x[9] == "S");
+                        orCriteria.Add(x => x[4] != "");
                     }
                     else
                     {

@@ -323,7 +323,7 @@ namespace DesignLibrary_Tutorial
                 "/50   Space: " + Conv.ToString(TopTeam.CapSpace + CurrentSalary - CurrentSalaryOther) +
                 (MainActivity.ActivePage != Enum.Page.RosterEdit ? "   Status: " + TopTeam.Status : "");
 
-            AwayTeamInfo.Text = "Contracts: " + (OtherTeam.NumberContract + CPUActiveContractCount - UserActiveContractCount) +
+            AwayTeamInfo.Text = "Contracts: " + (OtherTeam.NumberContract - CPUActiveContractCount + UserActiveContractCount) +
                 "/50   Space: " + Conv.ToString(OtherTeam.CapSpace - CurrentSalary + CurrentSalaryOther) +
                 (MainActivity.ActivePage != Enum.Page.RosterEdit ? "   Status: " + OtherTeam.Status : "");
 

@@ -590,8 +590,8 @@ namespace Hockey_Legacy_2.Model
             int id = Convert.ToInt32(jeton[1]);
             string fname = jeton[2];
             string lname = jeton[3];
-            int country = Convert.ToInt16(jeton[4]); int year = Convert.ToInt32(jeton[5]); int month = Convert.ToInt32(jeton[6]); int day = Convert.ToInt32(jeton[7]);
-            int number = Convert.ToInt32(jeton[8]);
+            int height = Convert.ToInt16(jeton[4]); int weight = Convert.ToInt32(jeton[5]); int year = Convert.ToInt32(jeton[6]); int month = Convert.ToInt32(jeton[7]); int day = Convert.ToInt32(jeton[8]);
+            int draftYear = Convert.ToInt32(jeton[18]);
             Position position = GetPositionFromString(jeton[9]);
             Handed handed = GetHandedFromChar(Convert.ToChar(jeton[10]));
             string city = jeton[11];
@@ -601,8 +601,7 @@ namespace Hockey_Legacy_2.Model
             Motivation motivation = GetMotFromInt(Convert.ToInt32(jeton[15]));
             PlayerType pType = GetTypeFromInt(Convert.ToInt32(jeton[16]));
             DraftClass prospectClass = (DraftClass)Convert.ToInt32(jeton[17]);
-            int seed = Convert.ToInt32(jeton[18]);
-            float height = Convert.ToInt32(jeton[19]);
+            float injury = Convert.ToInt32(jeton[19]);
 
             if (position == Position.G)
             {
@@ -613,7 +612,7 @@ namespace Hockey_Legacy_2.Model
             {
                 defense = Convert.ToInt16(jeton[13]);
             }
-            var player = new Hockey_Legacy_2.Model.Rookie(id, fname, lname, position, handed, potential, motivation, pType, overall, defense, country, Convert.ToInt16(number), city, prospectClass, new DateTime(year, month, day), seed, height, League.Generator.Next(1, 100));
+            var player = new Hockey_Legacy_2.Model.Rookie(id, fname, lname, position, handed, potential, motivation, pType, height, weight, overall, draftYear, city, prospectClass, new DateTime(year, month, day), defense, injury, League.Generator.Next(1, 100));
             return player;
         }
     }
