@@ -408,7 +408,7 @@ namespace DesignLibrary_Tutorial
 			
 			PlayerStatsDataTable.Build(l1);
 
-			PlayerStatsDataTable.FilterBy(delegate (string[] data) { return data[3] != "G"; });
+			PlayerStatsDataTable.FilterBy(delegate (string[] data) { return data[8] != ""; });
 
 			SetPlayerStatsOrder(true);
 			

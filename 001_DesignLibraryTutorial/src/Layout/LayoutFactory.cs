@@ -122,9 +122,9 @@ namespace DesignLibrary_Tutorial
             PlayerStatsDataTable.ItemLongClick += (r, x) =>
             {
                 if (PlayerStatsActivePosition[0])
-                    GetPlayerFinder(view, Link.GetSkater(x));
+                    GetPlayerFinder(view, Link.GetSkater(PlayerStatsDataTable.Holder.Id[x]));
                 else
-                    GetPlayerFinder(view, Link.GetGoalie(x));
+                    GetPlayerFinder(view, Link.GetGoalie(PlayerStatsDataTable.Holder.Id[x]));
             };
 
             PlayerStatsDataTable.ItemClick += (r, x) =>
@@ -132,7 +132,7 @@ namespace DesignLibrary_Tutorial
                 if (PlayerStatsActivePosition[0])
                 {
                     MainActivity.SecondaryPageOpen = true;
-                    GetPlayerRadar(view, Link.GetSkater(x), false, true);
+                    GetPlayerRadar(view, Link.GetSkater(PlayerStatsDataTable.Holder.Id[x]), false, true);
                 }
             };
 

@@ -186,13 +186,13 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int Fragment1 = normalContent;
 			
-			public const int FragmentLinear1 = 2131493173;
+			public const int FragmentLinear1 = normalContent;
 			
-			public const int FragmentLinear2 = 2131493174;
+			public const int FragmentLinear2 = normalContent;
 			
 			public const int FragmentLineup1 = normalContent;
 			
-			public const int FragmentLineup2 = 2131493176;
+			public const int FragmentLineup2 = normalContent;
 			
 			public const int FragmentLineup3 = 2131493177;
 			
@@ -456,9 +456,9 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int fragment1_viewGroup = normalContent;
 			
-			public const int fragmentContainer2 = 2131493205;
+			public const int fragmentContainer2 = normalContent;
 			
-			public const int fragmentContainer3 = 2131493206;
+			public const int fragmentContainer3 = normalContent;
 			
 			public const int fragmentLayout = normalContent;
 			
@@ -544,7 +544,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int list_item = 2131492978;
 			
-			public const int ll1 = 2131493215;
+			public const int ll1 = normalContent;
 			
 			public const int ll3 = 2131493216;
 			
@@ -726,7 +726,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int notification_main_column_container = 2131493099;
 			
-			public const int offContent = 2131493257;
+			public const int offContent = normalContent;
 			
 			public const int officeMainLayout = normalContent;
 			

@@ -11,8 +11,8 @@ namespace Hockey_Legacy_2.Model
     {
         public GoalieStats YearStats { get; set; }
         public GoalieStats YearPOStats { get; set; }
-        public List<GoalieStats> CareerStats { get; set; }
-        public List<GoalieStats> CareerPOStats { get; set; }
+        public List<GoalieStats> CareerStats { get; set; } = new List<GoalieStats>();
+        public List<GoalieStats> CareerPOStats { get; set; } = new List<GoalieStats>();
 
         public Goalie(int id, int teamId, string firstName, string lastName, Position position, Handed handed, Potential potential, Motivation motivation, int rating, int number, Contract contract, DateTime birthday, int[] drafted, List<Trophy> trophies, int height, int weight, string country, float injuryResistance, int edited)
             : base(id, teamId, firstName, lastName, position, handed, potential, motivation, rating, number, contract, birthday, drafted, trophies, height, weight, country, injuryResistance, edited)

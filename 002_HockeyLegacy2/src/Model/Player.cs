@@ -60,6 +60,8 @@ namespace Hockey_Legacy_2.Model
             TeamID = teamId;
             FirstName = firstName;
             LastName = lastName;
+            OriginalFirstName = firstName;
+            OriginalLastName = lastName;
             Position = position;
             Handed = handed;
             Potential = potential;

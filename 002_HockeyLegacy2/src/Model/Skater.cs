@@ -13,8 +13,8 @@ namespace Hockey_Legacy_2.Model
         public int[] LineUpPosition { get; set; }
         public SkaterStats YearStats { get; set; }
         public SkaterStats YearPOStats { get; set; }
-        public List<SkaterStats> CareerStats { get; set; }
-        public List<SkaterStats> CareerPOStats { get; set; }
+        public List<SkaterStats> CareerStats { get; set; } = new List<SkaterStats>();
+        public List<SkaterStats> CareerPOStats { get; set; } = new List<SkaterStats>();
 
         public Skater(int id, int teamId, string firstName, string lastName, Position position, Handed handed, Potential potential, Motivation motivation, PlayerType playerType, int offense, int defense, int number, Contract contract, DateTime birthday, int[] drafted, List<Trophy> trophies, int height, int weight, string country, float injuryResistance, int edited)
             : base(id, teamId, firstName, lastName, position, handed, potential, motivation, offense, number, contract, birthday, drafted, trophies, height, weight, country, injuryResistance, edited)

@@ -88,6 +88,8 @@ namespace Android.Support.V4.App
             {
                 dialog.SetContentView(View);
             }
+            // As DialogFragment.onActivityCreated: the fragment's own cancelable (true) is set on the dialog after its view was made.
+            dialog.SetCancelable(true);
             dialog.DismissEvent += (sender, e) =>
             {
                 if (Dialog == dialog)

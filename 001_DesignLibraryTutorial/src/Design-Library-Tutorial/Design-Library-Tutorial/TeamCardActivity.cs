@@ -442,7 +442,7 @@ namespace DesignLibrary_Tutorial
                     data.Result.ToShotTeamResult()
                 });
 
-                if (data.Result == Hockey_Legacy_2.Enumerable.TeamResult.DidNotPlayoff)
+                if (data.Result == Hockey_Legacy_2.Enumerable.TeamResult.DidNotPlayoff || data.Result == Hockey_Legacy_2.Enumerable.TeamResult.Null)
                 {
                     color.Add(Color.White);
                 }

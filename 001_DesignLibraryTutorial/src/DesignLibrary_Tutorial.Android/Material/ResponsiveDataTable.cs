@@ -467,6 +467,10 @@ namespace DesignLibrary_Tutorial.Material
                 condition = (Func<string[], object>)(x => Link.GetTierOrder(x[index]));
             else if (order == Enum.Order.Motivation)
                 condition = (x => Link.GetMotivationOrder(x[index]).ToString()); 
+            else if (order == Enum.Order.Overall)
+                condition = (x => float.TryParse(x[index], NumberStyles.Float, CultureInfo.InvariantCulture, out float value) ? (object)value : x[index]);
+            else if (order == Enum.Order.Position)
+                condition = x => x[index];
             return condition;
         }
 

@@ -452,49 +452,49 @@ namespace DesignLibrary_Tutorial.Views
         {
             rdt.OrderArray = new bool[] { false, true, true, true, true, true, true, true, true, true, true };
 
-            var firstHeader = ((ViewGroup)(rdt.HeaderLayout).GetChildAt(0));
+            var firstHeader = ((View)(rdt.HeaderLayout).GetChildAt(0));
             firstHeader.Click += (object sender, EventArgs e) =>
             {
                 rdt.OrderBy(Enum.Order.Number, 0);
             };
 
-            var secondHeader = ((ViewGroup)(rdt.HeaderLayout).GetChildAt(1));
+            var secondHeader = ((View)(rdt.HeaderLayout).GetChildAt(1));
             secondHeader.Click += (object sender, EventArgs e) =>
             {
                 rdt.OrderBy(Enum.Order.Name, 1);
             };
 
-            var fourthHeader = ((ViewGroup)(rdt.HeaderLayout).GetChildAt(3));
+            var fourthHeader = ((View)(rdt.HeaderLayout).GetChildAt(3));
             fourthHeader.Click += (object sender, EventArgs e) =>
             {
                 rdt.OrderBy(Enum.Order.String, 3);
             };
 
-            var fifthHeader = ((ViewGroup)(rdt.HeaderLayout).GetChildAt(4));
+            var fifthHeader = ((View)(rdt.HeaderLayout).GetChildAt(4));
             fifthHeader.Click += (object sender, EventArgs e) =>
             {
                 rdt.OrderBy(Enum.Order.Projection, 4);
             };
 
-            var eighthHeader = ((ViewGroup)(rdt.HeaderLayout).GetChildAt(6));
+            var eighthHeader = ((View)(rdt.HeaderLayout).GetChildAt(6));
             eighthHeader.Click += (object sender, EventArgs e) =>
             {
                 rdt.OrderBy(Enum.Order.String, 6);
             };
 
-            var ninthHeader = ((ViewGroup)(rdt.HeaderLayout).GetChildAt(7));
+            var ninthHeader = ((View)(rdt.HeaderLayout).GetChildAt(7));
             ninthHeader.Click += (object sender, EventArgs e) =>
             {
                 rdt.OrderBy(Enum.Order.String, 7);
             };
 
-            var tenthHeader = ((ViewGroup)(rdt.HeaderLayout).GetChildAt(8));
+            var tenthHeader = ((View)(rdt.HeaderLayout).GetChildAt(8));
             tenthHeader.Click += (object sender, EventArgs e) =>
             {
                 rdt.OrderBy(Enum.Order.String, 8);
             };
 
-            var twelthHeader = ((ViewGroup)(rdt.HeaderLayout).GetChildAt(10));
+            var twelthHeader = ((View)(rdt.HeaderLayout).GetChildAt(10));
             twelthHeader.Click += (object sender, EventArgs e) =>
             {
                 rdt.OrderBy(Enum.Order.Number, 10);

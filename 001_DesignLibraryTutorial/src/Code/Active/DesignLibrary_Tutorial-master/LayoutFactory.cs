@@ -64,6 +64,7 @@ namespace DesignLibrary_Tutorial
 
                 namecontainer.Click += (sender, e) =>
                 {
+                    new CustomTeamRowScope { name = name, namecontainer = namecontainer, teamScope = new CustomTeamScope { team = team, parent = new CustomTeamsScope { view = view } } }.OnEditTeamClick(sender, e);
                 };
 
                 namecontainer.AddView(name);

@@ -147,8 +147,8 @@ namespace DesignLibrary_Tutorial
             switch (item.ItemId)
             {
                 case Android.Resource.Id.Home: { if (DrawerEnabled) { mDrawerLayout.OpenDrawer((int)GravityFlags.Left); } return true; }
-                case Resource.Id.action_searchbox: { SearchBarClick(); return true; }
-                case Resource.Id.action_help: { Help(); return true; }
+                case Resource.Id.action_searchbox: case Resource.Id.search: { SearchBarClick(); return true; }
+                case Resource.Id.action_help: case Resource.Id.dice: { Help(); return true; }
                 default: return base.OnOptionsItemSelected(item);
             }
         }

@@ -1,0 +1,66 @@
+using Plugin.InAppBilling;
+
+namespace App.Tests
+{
+    public class EndSeasonTests
+    {
+        static readonly string[] NewCareer = { "tap CONTINUE", "tap NEW CAREER", "tap Kestrel Falls", "tap NEW CAREER", "tap Got it!", "tap Got it!" };
+
+        [Fact]
+        public void ScoutsAreAssignedOnScoutingDayAndHiredAtTheirAskingSalary()
+        {
+            var screens = Phone.Run(NewCareer.Concat(new[] {
+                "drawer Prospects", "tap R. Heikorpi", "back",
+                "drawer Calendar", "tap SCOUTING", "tap SIM TO", "tap Go to scouting staff",
+                "tap Unassigned", "tap ASSIGN PROSPECTS", "tap AUTO", "tap SET ASSIGNMENT",
+                "tap HIRE A SCOUT", "tap x $", "tap remove", "tap SEND OFFER", "tap add", "tap SEND OFFER" }).ToArray());
+
+            Assert.Contains("TOP1", screens[7]);
+            Assert.StartsWith("== RookieCardActivity ==", screens[8]);
+            Assert.Contains("Not scouted", screens[8]);
+            Assert.Contains("Your scouting staff are ready for assignment!", screens[12]);
+            Assert.Contains("8/12 scouts", screens[13]);
+            Assert.Contains("0/15", screens[15]);
+            Assert.Contains("15/15", screens[16]);
+            Assert.Contains("Scouting 15 prospects in", screens[17]);
+            Assert.Contains("1/3", screens[17]);
+            Assert.StartsWith("== ScoutCardActivity ==", screens[19]);
+            Assert.Contains("Offer declined!", screens[21]);
+            Assert.StartsWith("== MainActivity: Scouting Staff ==", screens[23]);
+            Assert.Contains("9/12 scouts", screens[23]);
+        }
+
+        [Fact]
+        public void ASeasonSimmedToTheDraftGoesThroughPlayoffsLotteryAndDraft()
+        {
+            CrossInAppBilling.TestPurchases.Add("hlm20.pro");
+            try
+            {
+                var screens = Phone.Run(NewCareer.Concat(new[] {
+                    "drawer Options", "tap Notification", "tap Reminder Notification", "tap Injury Notification",
+                    "tap Recovery Notification", "tap Champion Notification", "back", "tap Trade", "tap Trade Alert",
+                    "drawer Calendar", "tap insert_invitation", "tap June", "tap LOTTERY", "tap SIM TO",
+                    "drawer Playoffs", "drawer Awards", "drawer Lottery", "tap START LOTTERY", "tap REVEAL ALL", "tap CONTINUE",
+                    "drawer Calendar", "tap insert_invitation", "tap June", "tap DRAFT", "tap SIM TO",
+                    "drawer Draft", "tap SIM DRAFT", "tap DRAFT BOARD", "tap SELECTION", "tap CONTINUE", "drawer Draft History" }).ToArray());
+
+                var at = screens.Count - 31;
+                Assert.Contains("June 2020", screens[at + 13]);
+                Assert.Contains("Finals", screens[at + 14]);
+                Assert.Contains("Legacy Cup", screens[at + 15]);
+                Assert.Contains("2020 |", screens[at + 15]);
+                Assert.Contains("START LOTTERY", screens[at + 16]);
+                Assert.Contains("arrow_", screens[at + 18]);
+                Assert.StartsWith("== MainActivity: Office ==", screens[at + 19]);
+                Assert.StartsWith("== MainActivity: 2020 Draft ==", screens[at + 25]);
+                Assert.Contains("The Draft is over.", screens[at + 26]);
+                Assert.Contains("- 1 | ", screens[at + 27]);
+                Assert.Contains("2020 Draft", screens[at + 30]);
+            }
+            finally
+            {
+                CrossInAppBilling.TestPurchases.Remove("hlm20.pro");
+            }
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using Hockey_Legacy_2.Model;
+
+namespace App.Tests
+{
+    // A seeded league (League.Generator) makes the days' events the same on every run: with seed 5 a trade offer, the HLM21
+    // reminder and the new-season alert come before the first game, on 4 October against Port Aldine.
+    public class SeasonTests
+    {
+        static List<string> ToFirstGame(params string[] commands)
+        {
+            League.Generator = new Random(5);
+            var toOctober = new[] { "tap September 2019", "tap October", "tap vs PAL", "tap SIM TO 04 OCTOBER 2019" };
+            var start = new[] { "tap CONTINUE", "tap NEW CAREER", "tap KESTREL FALLS", "tap NEW CAREER", "tap Got it!", "tap Got it!",
+                "drawer Calendar", "tap 7", "tap SIM TO 07 SEPTEMBER 2019", "tap Dismiss" }
+                .Concat(toOctober).Append("tap Accept").Concat(toOctober).Append("back").Append("tap DISMISS")
+                .Concat(toOctober).Append("tap Cancel").Append("tap vs PAL");
+            return Phone.Run(start.Concat(commands).ToArray());
+        }
+
+        [Fact]
+        public void SimmingADayPlaysItsGamesAndTheOfficeStandingsAndNewsFollow()
+        {
+            var s = ToFirstGame("tap SIM DAY", "drawer Team Standing", "tap League", "drawer News", "drawer Office");
+            var n = s.Count;
+
+            Assert.Contains("[4 · L 3-2]", s[n - 5]);
+            Assert.Contains("(0 - 1 - 0)", s[n - 5]);
+            Assert.Contains("[1 · BVW · 2 · 1 · 0 · 1 · 3 · +0 · 6 · 6]", s[n - 3]);
+            Assert.Contains("[20 · KES · 1 · 0 · 1 · 0 · 0 · -1 · 2 · 3]", s[n - 3]);
+            Assert.Contains("Kestrel Falls trades O. Thornwick to Red Mesa for W. Reddard", s[n - 2]);
+            Assert.Contains("Record | (0 - 1 - 0)", s[n - 1]);
+            Assert.Contains("Season | 1/82", s[n - 1]);
+        }
+
+        [Fact]
+        public void PlayByPlayGameLeftEarlyIsSimmedAndStored()
+        {
+            var s = ToFirstGame("tap PLAY BY PLAY", "back", "tap CANCEL", "tap START", "tap EXIT");
+            var n = s.Count;
+
+            Assert.StartsWith("== MainActivity: Kestrel Falls vs Port Aldine ==", s[n - 5]);
+            Assert.Contains("If you exit, the game will be simulated", s[n - 4]);
+            Assert.Contains("Ended", s[n - 2]);
+            Assert.Contains("Three Stars", s[n - 2]);
+            Assert.StartsWith("== MainActivity: Calendar ==", s[n - 1]);
+            Assert.Matches(@"\[4 · (W|L|OTW|OTL) \d+-\d+\]", s[n - 1]);
+        }
+
+        [Fact]
+        public void PlayerStatsSortByAColumnSearchAndOpenAPlayer()
+        {
+            var s = ToFirstGame("tap SIM DAY", "drawer Player Stats", "tap G #2", "menu Search", "type Hellvik", "tap T. Hellvik");
+            var n = s.Count;
+
+            Assert.DoesNotContain("0.9", s[n - 4]);
+            Assert.Contains("== PlayerCardActivity ==", s[n - 1]);
+            Assert.Contains("Tobias Hellvik", s[n - 1]);
+        }
+    }
+}
