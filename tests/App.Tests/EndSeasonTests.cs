@@ -1,3 +1,4 @@
+using DesignLibrary_Tutorial;
 using Plugin.InAppBilling;
 
 namespace App.Tests
@@ -33,7 +34,9 @@ namespace App.Tests
         [Fact]
         public void ASeasonSimmedToTheDraftGoesThroughPlayoffsLotteryAndDraft()
         {
+            // Paid for this run, so no ad stops the sim; the app checks the purchase again at its main menu.
             CrossInAppBilling.TestPurchases.Add("hlm20.pro");
+            MainActivity.ProChecked = false;
             try
             {
                 var screens = Phone.Run(NewCareer.Concat(new[] {
@@ -60,6 +63,7 @@ namespace App.Tests
             finally
             {
                 CrossInAppBilling.TestPurchases.Remove("hlm20.pro");
+                MainActivity.ProChecked = false;
             }
         }
     }

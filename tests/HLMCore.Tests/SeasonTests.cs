@@ -1,3 +1,4 @@
+using Hockey_Legacy_2.Enumerable;
 using Hockey_Legacy_2.Model;
 
 namespace HLMCore.Tests
@@ -38,6 +39,30 @@ namespace HLMCore.Tests
             Assert.Equal(played.Count, League.TeamList.Sum(t => t.Stats.Win));
             Assert.Equal(League.GameList.Where(g => g.Simmed).Sum(g => g.ScoreHome + g.ScoreAway), League.SkaterList.Where(s => s.GetThisYearStats() != null).Sum(s => s.GetThisYearStats().Goal) + League.GameList.Count(g => g.Simmed && g.SO));
             Assert.Equal(dayId + 3, League.DayID);
+        }
+
+        [Fact]
+        public void StandingsCountTwoPointsAWinAndOneAnOvertimeLossAndRankByThem()
+        {
+            NewLeague.Start(6);
+            var firstGameDay = League.GameList.Min(g => g.Date);
+            League.Sim(League.DayList.First(d => d.Date == firstGameDay).ID + 10);
+            var played = League.GameList.Where(g => g.Simmed).ToList();
+
+            foreach (var team in League.TeamList)
+            {
+                var games = played.Where(g => g.Home == team || g.Away == team).ToList();
+                int Mine(Game g) => g.Home == team ? g.ScoreHome : g.ScoreAway;
+                int Theirs(Game g) => g.Home == team ? g.ScoreAway : g.ScoreHome;
+                Assert.Equal(games.Count(g => Mine(g) > Theirs(g)), team.Stats.Win);
+                Assert.Equal(games.Count(g => Mine(g) < Theirs(g) && (g.OT || g.SO)), team.Stats.OTL);
+                Assert.Equal(2 * team.Stats.Win + team.Stats.OTL, team.Stats.Points);
+            }
+            Assert.Contains(played, g => g.OT || g.SO);
+            var league = League.Standings(StandingType.League);
+            Assert.Equal(league.Select(t => t.Stats.Points).OrderByDescending(p => p), league.Select(t => t.Stats.Points));
+            var division = League.Standings(StandingType.Division);
+            Assert.All(division.GroupBy(t => t.Division), d => Assert.Equal(d.Select(t => t.Stats.Points).OrderByDescending(p => p), d.Select(t => t.Stats.Points)));
         }
     }
 }

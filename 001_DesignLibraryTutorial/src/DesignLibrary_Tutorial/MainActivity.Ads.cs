@@ -31,14 +31,19 @@ namespace DesignLibrary_Tutorial
         // The free version shows an interstitial when the user declines the pro version.
         public static bool ShowAdOnStartup { get { return !Pro || ForceAds; } }
 
+        // Shows the interstitial that is loaded, if any, and loads the next one.
         public static void LoadAd()
         {
-            LayoutFactory.GetInterstitial();
+            if (LayoutFactory.AdSuccess && HasInternet())
+            {
+                InterstitialAd.Show();
+            }
+            LoadInterstitialAd();
         }
 
         public static void LoadAd(View view)
         {
-            LayoutFactory.GetInterstitial();
+            LoadAd();
         }
     }
 }
