@@ -43,22 +43,24 @@ namespace App.Tests
                     "drawer Options", "tap Notification", "tap Reminder Notification", "tap Injury Notification",
                     "tap Recovery Notification", "tap Champion Notification", "back", "tap Trade", "tap Trade Alert",
                     "drawer Calendar", "tap insert_invitation", "tap June", "tap LOTTERY", "tap SIM TO",
-                    "drawer Playoffs", "drawer Awards", "drawer Lottery", "tap START LOTTERY", "tap REVEAL ALL", "tap CONTINUE",
+                    "drawer Playoffs", "drawer Awards", "drawer Lottery", "drawer Exit", "tap CANCEL", "tap START LOTTERY", "tap REVEAL ALL", "tap CONTINUE",
                     "drawer Calendar", "tap insert_invitation", "tap June", "tap DRAFT", "tap SIM TO",
                     "drawer Draft", "tap SIM DRAFT", "tap DRAFT BOARD", "tap SELECTION", "tap CONTINUE", "drawer Draft History" }).ToArray());
 
-                var at = screens.Count - 31;
+                var at = screens.Count - 33;
                 Assert.Contains("June 2020", screens[at + 13]);
                 Assert.Contains("Finals", screens[at + 14]);
                 Assert.Contains("Legacy Cup", screens[at + 15]);
                 Assert.Contains("2020 |", screens[at + 15]);
                 Assert.Contains("START LOTTERY", screens[at + 16]);
-                Assert.Contains("arrow_", screens[at + 18]);
-                Assert.StartsWith("== MainActivity: Office ==", screens[at + 19]);
-                Assert.StartsWith("== MainActivity: 2020 Draft ==", screens[at + 25]);
-                Assert.Contains("The Draft is over.", screens[at + 26]);
-                Assert.Contains("- 1 | ", screens[at + 27]);
-                Assert.Contains("2020 Draft", screens[at + 30]);
+                Assert.Contains("If you exit, the lottery will be simulated", screens[at + 17]);
+                Assert.Contains("START LOTTERY", screens[at + 18]);
+                Assert.Contains("arrow_", screens[at + 20]);
+                Assert.StartsWith("== MainActivity: Office ==", screens[at + 21]);
+                Assert.StartsWith("== MainActivity: 2020 Draft ==", screens[at + 27]);
+                Assert.Contains("The Draft is over.", screens[at + 28]);
+                Assert.Contains("- 1 | ", screens[at + 29]);
+                Assert.Contains("2020 Draft", screens[at + 32]);
             }
             finally
             {

@@ -73,12 +73,12 @@ namespace App.Tests
             var pack = Path.Combine(Directory.CreateTempSubdirectory("pack").FullName, "names.txt");
             File.WriteAllText(pack, "302;Tim;Testman\n");
 
-            var screens = RunPaid("tap CONTINUE", "tap ROSTER", "tap IMPORT", "pick " + pack, "tap EDIT");
+            var screens = RunPaid("tap CONTINUE", "tap ROSTER", "tap IMPORT", "pick " + pack, "tap EDIT", "tap filter_list", "tap Ashford", "tap SELECT");
 
             Assert.Contains("toast: Namepack loaded!", screens[4]);
             Assert.Contains("Name pack loaded", screens[4]);
-            Assert.Contains("[T. Testman · 26 · RW", screens[5]);
-            Assert.DoesNotContain("Belcmere", screens[5]);
+            Assert.Contains("[T. Testman · 26 · RW", screens[8]);
+            Assert.DoesNotContain("Belcmere", screens[8]);
         }
 
         [Fact]
