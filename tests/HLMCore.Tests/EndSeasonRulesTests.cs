@@ -76,6 +76,11 @@ namespace HLMCore.Tests
             var prospects = League.RookieList.Select(r => r.ID).ToList();
             var contracts = League.SkaterList.Where(s => s.Contract != null && s.Contract.Lenght >= 3).ToDictionary(s => s.Contract, s => s.Contract.Lenght);
 
+            var lastGameDay = League.DayList.First(d => d.Date == League.GameList.Max(g => g.Date)).ID;
+            League.Sim(lastGameDay + 1);
+            Assert.All(League.TeamList, t => Assert.Equal(t.IsPlayoffSpot(), t.Clinch));
+            Assert.Equal(16, League.TeamList.Count(t => t.Clinch));
+
             League.Sim(League.DayList.Count + 1);
             League.TheDraft = null; // NewYear leaves the next year's draft, which a later NewGame would not replace
 

@@ -153,14 +153,14 @@ namespace Hockey_Legacy_2.Model
             get { return LineUp?.GoalieChart?.FirstOrDefault()?.Overall ?? Signed().Where(x => x.Position == Position.G).Select(x => x.Overall).DefaultIfEmpty(0).Max(); }
         }
 
-        // Clinched: fewer than five teams of the conference can still reach its points, so it can't miss the playoffs
+        // Clinched: its magic number to a playoff spot is down to zero
         public bool Clinch
         {
             get
             {
                 if (League.TeamList == null || Stats == null || Stats.GamePlayed == 0)
                     return false;
-                return League.TeamList.Count(x => x != this && x.Conference == Conference && x.Stats.Points + 2 * x.GamesLeft() >= Stats.Points) < 5;
+                return League.GetMagicNumber(this) == 0;
             }
         }
 
@@ -189,11 +189,6 @@ namespace Hockey_Legacy_2.Model
         {
             return SkaterList.Cast<Player>().Concat(GoalieList)
                 .Where(x => x.TeamID == ID && x.Contract != null && !x.Contract.IsExpired && !x.Contract.Temporary);
-        }
-
-        private int GamesLeft()
-        {
-            return League.GameList == null ? 0 : League.GameList.Count(x => !x.Playoff && !x.Simmed && (x.Home.ID == ID || x.Away.ID == ID));
         }
 
         private int[] BaseColor()
