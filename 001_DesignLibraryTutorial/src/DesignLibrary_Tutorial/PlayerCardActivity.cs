@@ -279,16 +279,7 @@ namespace DesignLibrary_Tutorial
 
         private void GetRating(LinearLayout layout)
         {
-            CardView card = new CardView(this, null, Resource.Style.CardView);
-
-            LinearLayout insideLayout = new LinearLayout(this, null, Resource.Style.CardExpand);
-            insideLayout.SetPadding(Convert.ToInt32(DP * 15), Convert.ToInt32(DP * 15), Convert.ToInt32(DP * 15), Convert.ToInt32(DP * 15));
-            insideLayout.Orientation = Orientation.Vertical;
-
-            TextView name = new TextView(this);
-            name.SetTextAppearance(this, Resource.Style.TextAppearance_AppCompat_Title);
-            name.SetTextSize(Android.Util.ComplexUnitType.Sp, 25);
-            name.Text = "Rating";
+            LinearLayout insideLayout = NewCard(layout, "Rating");
 
             LinearLayout ratingLayout = new LinearLayout(this);
             ratingLayout.Orientation = Orientation.Horizontal;
@@ -320,31 +311,17 @@ namespace DesignLibrary_Tutorial
             ratingLayout.AddView(offLayout);
             ratingLayout.AddView(defLayout);
 
-            insideLayout.AddView(name);
             insideLayout.AddView(ratingLayout);
 
             if (Player.Position != Position.G)
             {
                 new LinearProgressBar(this, insideLayout, 50 - ((Player.Offense - Player.Defense) * 5), Link.GetTeamColor(Team.ID)[1], "Offense", "Defense");
             }
-
-            card.AddView(insideLayout);
-            layout.AddView(card);
         }
 
         private void GetContract(LinearLayout layout)
         {
-            CardView card = new CardView(this, null, Resource.Style.CardView);
-
-            LinearLayout insideLayout = new LinearLayout(this, null, Resource.Style.CardExpand);
-            insideLayout.SetPadding(Convert.ToInt32(DP * 15), Convert.ToInt32(DP * 15), Convert.ToInt32(DP * 15), Convert.ToInt32(DP * 15));
-            insideLayout.Orientation = Orientation.Vertical;
-
-            TextView name = new TextView(this);
-            name.SetTextAppearance(this, Resource.Style.TextAppearance_AppCompat_Title);
-            name.SetTextSize(Android.Util.ComplexUnitType.Sp, 25);
-            name.Text = "Contract";
-            insideLayout.AddView(name);
+            LinearLayout insideLayout = NewCard(layout, "Contract");
 
             TextView contract = new TextView(this);
             contract.SetPadding(5, 0, 0, 10);
@@ -384,9 +361,6 @@ namespace DesignLibrary_Tutorial
                 };
                 insideLayout.AddView(buttonLayout);
             }
-
-            card.AddView(insideLayout);
-            layout.AddView(card);
         }
 
         private void GetStats(LinearLayout layout)
@@ -482,17 +456,7 @@ namespace DesignLibrary_Tutorial
             if (Player.History == null || Player.History.Count == 0)
                 return;
 
-            CardView card = new CardView(this, null, Resource.Style.CardView);
-
-            LinearLayout insideLayout = new LinearLayout(this, null, Resource.Style.CardExpand);
-            insideLayout.SetPadding(Convert.ToInt32(DP * 15), Convert.ToInt32(DP * 15), Convert.ToInt32(DP * 15), Convert.ToInt32(DP * 15));
-            insideLayout.Orientation = Orientation.Vertical;
-
-            TextView titleText = new TextView(this);
-            titleText.SetTextAppearance(this, Resource.Style.TextAppearance_AppCompat_Title);
-            titleText.SetTextSize(Android.Util.ComplexUnitType.Sp, 25);
-            titleText.Text = "History";
-            insideLayout.AddView(titleText);
+            LinearLayout insideLayout = NewCard(layout, "History");
 
             foreach (string[] entry in Player.History.AsEnumerable().Reverse())
             {
@@ -508,9 +472,26 @@ namespace DesignLibrary_Tutorial
                 insideLayout.AddView(date);
                 insideLayout.AddView(text);
             }
+        }
+
+        // A card with its title, added to the layout; returns the card's content layout.
+        private LinearLayout NewCard(LinearLayout layout, string title)
+        {
+            CardView card = new CardView(this, null, Resource.Style.CardView);
+
+            LinearLayout insideLayout = new LinearLayout(this, null, Resource.Style.CardExpand);
+            insideLayout.SetPadding(Convert.ToInt32(DP * 15), Convert.ToInt32(DP * 15), Convert.ToInt32(DP * 15), Convert.ToInt32(DP * 15));
+            insideLayout.Orientation = Orientation.Vertical;
+
+            TextView name = new TextView(this);
+            name.SetTextAppearance(this, Resource.Style.TextAppearance_AppCompat_Title);
+            name.SetTextSize(Android.Util.ComplexUnitType.Sp, 25);
+            name.Text = title;
+            insideLayout.AddView(name);
 
             card.AddView(insideLayout);
             layout.AddView(card);
+            return insideLayout;
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)
