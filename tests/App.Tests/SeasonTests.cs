@@ -23,12 +23,12 @@ namespace App.Tests
             var s = ToFirstGame("tap SIM DAY", "drawer Team Standing", "tap League", "drawer News", "drawer Office");
             var n = s.Count;
 
-            Assert.Contains("[4 · L 3-2]", s[n - 5]);
-            Assert.Contains("(0 - 1 - 0)", s[n - 5]);
-            Assert.Contains("[1 · BVW · 2 · 1 · 0 · 1 · 3 · +0 · 6 · 6]", s[n - 3]);
-            Assert.Contains("[20 · KES · 1 · 0 · 1 · 0 · 0 · -1 · 2 · 3]", s[n - 3]);
+            Assert.Contains("[4 · W 4-3]", s[n - 5]);
+            Assert.Contains("(1 - 0 - 0)", s[n - 5]);
+            Assert.Contains("[16 · BVW · 2 · 1 · 1 · 0 · 2 · -4 · 6 · 10]", s[n - 3]);
+            Assert.Contains("[9 · KES · 1 · 1 · 0 · 0 · 2 · +1 · 4 · 3]", s[n - 3]);
             Assert.Contains("Kestrel Falls trades O. Thornwick to Red Mesa for W. Reddard", s[n - 2]);
-            Assert.Contains("Record | (0 - 1 - 0)", s[n - 1]);
+            Assert.Contains("Record | (1 - 0 - 0)", s[n - 1]);
             Assert.Contains("Season | 1/82", s[n - 1]);
         }
 

@@ -73,6 +73,25 @@ namespace HLMCore.Tests
         }
 
         [Fact]
+        public void InjuriesFollowTheSettingsAndAnInjuredUserPlayerIsReportedAndLeavesTheRoster()
+        {
+            League.Generator = new Random(3);
+            NewLeague.Start(7);
+            var firstGame = League.DayList.First(d => d.Date == League.GameList.Min(g => g.Date)).ID;
+            League.GameConfig.Injury = false;
+            League.Sim(firstGame + 10);
+            Assert.DoesNotContain(League.SkaterList, x => x.IsInjured());
+
+            League.GameConfig.Injury = true;
+            League.GameConfig.InjuryFrequency = 5;
+            League.Sim(firstGame + 30);
+            var reported = League.Notifications.Where(a => a.IsInjury && !a.IsInjuryHealty).Select(a => a.Player).ToList();
+            Assert.NotEmpty(reported);
+            Assert.All(reported.Where(x => x.IsInjured()), x => Assert.False(x.OnRoster || x is Skater s && Dressed(UserTeam().LineUp, s)));
+            Assert.True(UserTeam().NumberOnRoster <= League.MaxOnRoster);
+        }
+
+        [Fact]
         public void TheUserTeamWearsDistinctNumbersAndATakenOneIsReplaced()
         {
             NewLeague.Start(7);

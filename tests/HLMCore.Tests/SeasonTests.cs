@@ -37,8 +37,27 @@ namespace HLMCore.Tests
             Assert.Equal(played.Count * 2, League.TeamList.Sum(t => t.Stats.GamePlayed));
             Assert.Equal(played.Sum(g => g.ScoreHome + g.ScoreAway), League.TeamList.Sum(t => t.Stats.GF));
             Assert.Equal(played.Count, League.TeamList.Sum(t => t.Stats.Win));
-            Assert.Equal(League.GameList.Where(g => g.Simmed).Sum(g => g.ScoreHome + g.ScoreAway), League.SkaterList.Where(s => s.GetThisYearStats() != null).Sum(s => s.GetThisYearStats().Goal) + League.GameList.Count(g => g.Simmed && g.SO));
+            Assert.Equal(League.GameList.Where(g => g.Simmed).Sum(g => g.ScoreHome + g.ScoreAway), League.SkaterList.Where(s => s.GetThisYearStats() != null).Sum(s => s.GetThisYearStats().Goal));
             Assert.Equal(dayId + 3, League.DayID);
+            var mine = played.First(g => g.Home.ID == 6 || g.Away.ID == 6);
+            Assert.Equal(mine.ScoreHome + mine.ScoreAway, mine.Events.Count(e => e[0] == "1"));
+            Assert.All(mine.Events.Where(e => e[0] == "1"), e => Assert.InRange(e[4].Split(';').Length, 1, 3));
+        }
+
+        [Fact]
+        public void LeagueScoringScalesTheGoals()
+        {
+            NewLeague.Start(6);
+            int Goals(int scoring) => System.Linq.Enumerable.Range(0, 100).Sum(seed =>
+            {
+                League.GameConfig.Scoring = scoring;
+                League.Generator = new Random(seed);
+                var game = new Game(League.TeamList[0], League.TeamList[1], true, League.Today.Date);
+                game.Play();
+                return game.ScoreHome + game.ScoreAway;
+            });
+
+            Assert.True(Goals(1040) > Goals(1000));
         }
 
         [Fact]

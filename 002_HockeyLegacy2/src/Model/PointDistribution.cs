@@ -728,8 +728,8 @@ namespace Hockey_Legacy_2.Model
 
             defTotal = (int)(defTotal / 6f);
 
-            offTotal = Math.Min(0, offTotal - 75);
-            defTotal = Math.Min(0, defTotal - 75);
+            offTotal = Math.Max(0, offTotal - 75);
+            defTotal = Math.Max(0, defTotal - 75);
 
             int tot = offTotal + defTotal;
             defTotal = (int)(((float)defTotal / (float)tot) * 100);

@@ -53,7 +53,7 @@ namespace DesignLibrary_Tutorial.Views
                     player.Position.ToString(),
                     player.Overall.ToString(),
                     injury == null ? "Healthy" : injury.Type.ToString(),
-                    injury == null ? "0" : injury.GetTimeLeft(Link.Today.Date).ToString(),
+                    injury == null ? "0" : (injury.Recovery - injury.GetTimeLeft(Link.Today.Date)).ToString(),
                     player.OnInjuryReserve ? "IR" : "ROSTER"
                 });
                 ids.Add(player.ID);
@@ -76,7 +76,6 @@ namespace DesignLibrary_Tutorial.Views
                 if (!player.OnInjuryReserve && !player.IsInjured())
                     return;
                 player.OnInjuryReserve = !player.OnInjuryReserve;
-                Link.UserTeam.LineUp.SetLineUp(true);
                 Build();
             };
             table.ItemLongClick += (sender, e) =>

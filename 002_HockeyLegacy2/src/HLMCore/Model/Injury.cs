@@ -38,10 +38,10 @@ namespace HLMCore.Model
             Date = date;
         }
 
-        // Days left before he is back
+        // Days of the recovery gone by: Recovery - GetTimeLeft(today) is the days left before he is back
         public int GetTimeLeft(DateTime today)
         {
-            return Math.Max(0, (Date.Date.AddDays(Recovery) - today.Date).Days);
+            return Math.Min(Recovery, Math.Max(0, (today.Date - Date.Date).Days));
         }
 
         public bool IsRecovered(DateTime today)
