@@ -11,13 +11,15 @@ namespace App.Tests
         static List<string> Play(params string[] commands) => Phone.Run(NewCareer.Concat(commands).ToArray()).Skip(NewCareer.Length + 1).ToList();
 
         // The device's billing answers paid for this run only; the app checks the purchase again at its next main menu.
-        static List<string> RunPaid(params string[] commands)
+        static List<string> RunPaid(params string[] commands) => RunPaidIn(Directory.CreateTempSubdirectory("device").FullName, commands);
+
+        static List<string> RunPaidIn(string storage, params string[] commands)
         {
             CrossInAppBilling.TestPurchases.Add("hlm20.pro");
             MainActivity.ProChecked = false;
             try
             {
-                return Phone.Run(commands);
+                return Phone.RunIn(storage, commands);
             }
             finally
             {
@@ -71,7 +73,7 @@ namespace App.Tests
         public void ANamePackRenamesThePlayersItLists()
         {
             var pack = Path.Combine(Directory.CreateTempSubdirectory("pack").FullName, "names.txt");
-            File.WriteAllText(pack, "302;Tim;Testman\n");
+            File.WriteAllText(pack, "100302;Tim;Testman\n");
 
             var screens = RunPaid("tap CONTINUE", "tap ROSTER", "tap IMPORT", "pick " + pack, "tap EDIT", "tap filter_list", "tap Ashford", "tap SELECT");
 
@@ -79,6 +81,20 @@ namespace App.Tests
             Assert.Contains("Name pack loaded", screens[4]);
             Assert.Contains("[T. Testman · 26 · RW", screens[8]);
             Assert.DoesNotContain("Belcmere", screens[8]);
+        }
+
+        [Fact]
+        public void ACreatedPlayerOutlivesTheEditOfAShippedPlayer()
+        {
+            var storage = Directory.CreateTempSubdirectory("device").FullName;
+            Directory.CreateDirectory(storage + "/Documents/Custom");
+            File.WriteAllText(storage + "/Documents/Custom/player.txt", "1;1;Aaro;Alpha;61;190;1995;3;14;404;1;1;C;L;1;100;FIN;72;65;4;3;2018;0;0;6;1\n");
+
+            RunPaidIn(storage, "tap CONTINUE", "tap ROSTER", "tap EDIT", "tap filter_list", "tap Port Aldine", "tap SELECT", "tap R. Riimaki", "tap Roope", "type Karl", "tap Update");
+            var screens = RunPaidIn(storage, "tap ROSTER", "tap CREATE", "back", "tap EDIT", "tap filter_list", "tap Port Aldine", "tap SELECT");
+
+            Assert.Contains("[A. Alpha · 24 · C · 70", screens[2]);
+            Assert.Contains("[K. Riimaki · 33 · C · 91", screens[7]);
         }
 
         [Fact]

@@ -8,7 +8,10 @@ namespace App.Tests
     // starts the app its UI thread.
     public static class Phone
     {
-        public static List<string> Run(params string[] commands)
+        public static List<string> Run(params string[] commands) => RunIn(Directory.CreateTempSubdirectory("device").FullName, commands);
+
+        // The device's storage is this folder: a second run on it is the app restarted.
+        public static List<string> RunIn(string storage, params string[] commands)
         {
             var screens = new List<string>();
             Exception failure = null;
@@ -16,7 +19,7 @@ namespace App.Tests
             {
                 try
                 {
-                    var session = new DeviceSession(DeviceSession.FindLauncher(), Directory.CreateTempSubdirectory("device").FullName);
+                    var session = new DeviceSession(DeviceSession.FindLauncher(), storage);
                     screens.Add(session.Start());
                     foreach (var command in commands)
                         screens.Add(session.Run(command));
