@@ -98,6 +98,21 @@ namespace App.Tests
         }
 
         [Fact]
+        public void ARosterOfAnotherVersionOnTheDeviceOffersTheUpdateUntilItIsApplied()
+        {
+            var storage = Directory.CreateTempSubdirectory("device").FullName;
+            Directory.CreateDirectory(storage + "/Documents/Roster");
+            File.WriteAllText(storage + "/Documents/Roster/12.txt", "");
+
+            var screens = RunPaidIn(storage, "tap CONTINUE", "tap ROSTER", "tap UPDATE", "back");
+
+            Assert.Contains("[NEW ROSTER · ROSTER", screens[1]);
+            Assert.Contains("[UPDATE · Keep your roster up to date!]", screens[2]);
+            Assert.DoesNotContain("UPDATE", screens[3]);
+            Assert.DoesNotContain("NEW ROSTER", screens[4]);
+        }
+
+        [Fact]
         public void TheProPageHandsTheStoreToTheDeviceAndProStaysOff()
         {
             var screens = Phone.Run("tap CONTINUE", "tap GET HLM PRO", "tap DISMISS", "tap DOWNLOAD HLM21", "back", "tap RATE US");

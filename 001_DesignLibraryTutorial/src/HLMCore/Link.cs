@@ -82,6 +82,8 @@ namespace HLMCore
             League.FileLoad = new Hockey_Legacy_2.Model.Android(name => assets.Open(name));
             FileSystem = new FileSystem();
             EmergencyLoadConfig();
+            NewUpdate = Directory.Exists(FileSystem.GetPath("/Roster"))
+                && Directory.GetFiles(FileSystem.GetPath("/Roster"), "*.txt").Any(x => int.TryParse(System.IO.Path.GetFileNameWithoutExtension(x), out int version) && version != League.RosterVersion);
             League.Load();
         }
 
