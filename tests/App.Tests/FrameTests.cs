@@ -113,6 +113,19 @@ namespace App.Tests
         }
 
         [Fact]
+        public void APickedLogoShowsInPlaceOfThePlusOfItsTeamOnly()
+        {
+            var logo = Path.Combine(Directory.CreateTempSubdirectory("logo").FullName, "logo.png");
+            File.WriteAllText(logo, "png");
+
+            var screens = RunPaid("tap CONTINUE", "tap ROSTER", "tap CUSTOM TEAMS", "tap +", "pick", "tap + #2", "pick " + logo);
+
+            Assert.Matches(@"\[Ashford · EDIT\]\s+Original\s+\[\+\]", screens[5]);
+            Assert.Matches(@"\[Ashford · EDIT\]\s+Original\s+\[\+\]", screens[7]);
+            Assert.Matches(@"\[Bayshore · EDIT\]\s+Original\s+\[@ImageView\]", screens[7]);
+        }
+
+        [Fact]
         public void TheProPageHandsTheStoreToTheDeviceAndProStaysOff()
         {
             var screens = Phone.Run("tap CONTINUE", "tap GET HLM PRO", "tap DISMISS", "tap DOWNLOAD HLM21", "back", "tap RATE US");

@@ -5,7 +5,8 @@ using Android.Content;
 namespace DesignLibrary_Tutorial
 {
     // Lets a page pick a picture from the device: TakePhotoAction opens the picker, and the activity's result
-    // (handed over by OnActivityResult) raises ImagePicked with the picked picture's intent.
+    // (handed over by OnActivityResult) raises ImagePicked with the picked picture's intent. The handlers are
+    // those of the pick that ends: a cancelled pick raises nothing, and either way they are dropped.
     public static class PhotoHelper
     {
         public const int PickPhotoId = 1003;
@@ -34,9 +35,14 @@ namespace DesignLibrary_Tutorial
             if (requestCode != PickPhotoId || Pending == null)
                 return false;
             ImagePickedEventArgs args = Pending;
+            EventHandler<ImagePickedEventArgs> picked = ImagePicked;
             Pending = null;
-            args.Intent = resultCode == Result.Ok ? data : null;
-            ImagePicked?.Invoke(null, args);
+            ImagePicked = null;
+            if (resultCode == Result.Ok && data != null)
+            {
+                args.Intent = data;
+                picked?.Invoke(null, args);
+            }
             return true;
         }
     }
