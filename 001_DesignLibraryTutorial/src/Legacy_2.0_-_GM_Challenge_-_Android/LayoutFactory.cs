@@ -193,21 +193,24 @@ namespace DesignLibrary_Tutorial
                 ll.SetPadding(0,0,0,10);
                 ll.Click += (object sender, EventArgs e) =>
                 {
-                    if (top)
+                    List<Team> arrowList = Link.TeamList.Concat(rosterEdition ? new[] { Link.FreeAgentTeam } : new Team[0]).OrderBy(x => x.City).ToList();
+                    if (!top)
                     {
-                        Team = team;
+                        LastBottomTeam = team;
+                        selectedTeamIndex = arrowList.IndexOf(team);
                         if(rosterEdition)
-                            LayoutFactory.GetRosterFragment1(view, false);
+                            LayoutFactory.GetRosterFragment1(view, true);
                         else
-                            LayoutFactory.GetTeamFragment1(view, false);
+                            LayoutFactory.GetTeamFragment1(view, true);
                     }
                     else
                     {
-                        TopTeam = team;
+                        LastTopTeam = team;
+                        TopSelectedTeamIndex = arrowList.IndexOf(team);
                         if(rosterEdition)
-                            LayoutFactory.GetRosterFragment3(view, false);
+                            LayoutFactory.GetRosterFragment3(view, true);
                         else
-                            LayoutFactory.GetTeamFragment3(view, false);
+                            LayoutFactory.GetTeamFragment3(view, true);
                     }
 
                     scroll.Visibility = ViewStates.Invisible;
