@@ -165,7 +165,7 @@ namespace DesignLibrary_Tutorial
                 else ContractResponsiveDataTable.AddChip(6, FAStatusChip);
                 ContractResponsiveDataTable.ItemClick += (object sender, int position) =>
                 {
-                    Skater Sk = Link.GetSkaterByID(activePlayerIDs[position]);
+                    Skater Sk = Link.GetSkaterByID(ContractResponsiveDataTable.Holder.Id[position]);
 
                     if (Sk != null)
                     {
@@ -175,7 +175,7 @@ namespace DesignLibrary_Tutorial
                     }
                     else
                     {
-                        Goalie Gk = Link.GetGoalieByID(activePlayerIDs[position]);
+                        Goalie Gk = Link.GetGoalieByID(ContractResponsiveDataTable.Holder.Id[position]);
 
                         if (Gk != null)
                         {
@@ -186,7 +186,7 @@ namespace DesignLibrary_Tutorial
                 };
                 ContractResponsiveDataTable.ItemLongClick += (object sender, int position) =>
                 {
-                    Skater Sk = Link.GetSkaterByID(activePlayerIDs[position]);
+                    Skater Sk = Link.GetSkaterByID(ContractResponsiveDataTable.Holder.Id[position]);
                     if (Sk != null)
                     {
                         if (userTeam && MainActivity.Pro) InitialisePlayerTransactionMenu(Sk, view);
