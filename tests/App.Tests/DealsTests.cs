@@ -22,20 +22,43 @@ namespace App.Tests
         }
 
         [Fact]
+        public void ATradeGoesToTheTeamPickedFromTheList()
+        {
+            var screens = Play("drawer Trade", "tap Ashford", "tap Cascade", "tap ADD PLAYER", "tap L. Pellholt", "tap ADD PLAYER #2", "tap L. Pellcombe", "tap Trade", "drawer News");
+
+            Assert.Contains("KES | CAS", screens[2]);
+            Assert.Contains("toast: Trade accepted", screens[7]);
+            Assert.Contains("Kestrel Falls trades L. Pellholt to Cascade for L. Pellcombe", screens[8]);
+        }
+
+        [Fact]
         public void AnOwnPlayerSignsAnExtensionAtHisAskButNotALowballOne()
         {
             var screens = Play("drawer Contract", "tap C. Lavby", "tap EXTEND", "tap SEND OFFER", "back",
                 "tap G. Belcdale", "tap EXTEND", "longtap remove", "longtap remove", "longtap remove", "longtap remove", "longtap remove", "tap SEND OFFER", "back",
-                "drawer Calendar", "tap 3", "tap SIM TO", "drawer Contract", "drawer News");
+                "drawer Calendar", "tap 3", "tap SIM TO", "tap DISMISS", "drawer Contract", "drawer News");
 
             Assert.Contains("Colton Lavby wants a 2 years contract worth $1.333M", screens[2]);
             Assert.Contains("[$5.477M]", screens[11]);
             Assert.Contains("$72.4M/$81.5M", screens[0]);
-            Assert.Contains("[C. Lavby · 2 x $1.333M", screens[17]);
-            Assert.Contains("[G. Belcdale · 1 x $7.35M", screens[17]);
-            Assert.Contains("$72.683M/$81.5M", screens[17]);
-            Assert.Contains("C. Lavby", screens[18]);
-            Assert.DoesNotContain("Belcdale", screens[18]);
+            Assert.Contains("[C. Lavby · 2 x $1.333M", screens[18]);
+            Assert.Contains("[G. Belcdale · 1 x $7.35M", screens[18]);
+            Assert.Contains("$72.683M/$81.5M", screens[18]);
+            Assert.Contains("C. Lavby", screens[19]);
+            Assert.DoesNotContain("Belcdale", screens[19]);
+        }
+
+        [Fact]
+        public void SortedAndFilteredRowsOpenTheirOwnPlayerAndTheOffersAreAnswered()
+        {
+            var screens = Play("drawer Contract", "tap NAME", "tap M. Halwick", "tap EXTEND", "tap SEND OFFER", "back",
+                "drawer Free Agency", "tap G", "tap APPLY FILTERS", "tap E. Bromfors", "tap SIGN", "longtap remove", "longtap remove", "longtap remove", "tap SEND OFFER", "back",
+                "drawer Calendar", "tap 3", "tap SIM TO");
+
+            Assert.Contains("Mathieu Halwick wants", screens[3]);
+            Assert.Contains("Emil Bromfors wants", screens[10]);
+            Assert.Contains("- M. Halwick | 2 x $1.333M | Accepted", screens[^1]);
+            Assert.Contains("- E. Bromfors | 2 x $1.155M | Refused", screens[^1]);
         }
 
         [Fact]
@@ -43,10 +66,11 @@ namespace App.Tests
         {
             var raises = Enumerable.Repeat("longtap add", 30);
             var screens = Play(new[] { "drawer Free Agency", "tap J. Sullstein", "tap SIGN" }.Concat(raises)
-                .Concat(new[] { "tap SEND OFFER", "back", "tap Z. Barrson", "tap SIGN", "tap SEND OFFER", "back", "drawer Calendar", "tap 3", "tap SIM TO", "drawer News", "drawer Free Agency" }).ToArray());
+                .Concat(new[] { "tap SEND OFFER", "back", "tap Z. Barrson", "tap SIGN", "tap SEND OFFER", "back", "drawer Calendar", "tap 3", "tap SIM TO", "tap DISMISS", "drawer News", "drawer Free Agency" }).ToArray());
 
             Assert.Contains("[J. Sullstein · 2 x $1.905M", screens[0]);
             Assert.Contains("[$9.1M]", screens[32]);
+            Assert.Contains("- Z. Barrson | 2 x $2.55M | Refused", screens[^4]);
             Assert.Contains("J. Sullstein", screens[^2]);
             Assert.Contains("$9.1M", screens[^2]);
             Assert.DoesNotContain("Barrson", screens[^2]);

@@ -51,6 +51,23 @@ namespace HLMCore.Tests
         }
 
         [Fact]
+        public void WithForceSignAFreeAgentTakesTheUsersLowballOverABetterOffer()
+        {
+            NewLeague.Start(6);
+            League.GameConfig.ForceSign = true;
+            var other = League.TeamList.First(t => t.ID != League.USER_TEAM);
+            var agent = League.SkaterList.First(s => s.TeamID == 100 && s.Age >= 25 && s.Overall >= 78);
+            var lowball = new Contract(User.ID, agent.GetAskContract().Salary / 2, 2, true);
+            agent.ContractOffer(new Contract(other.ID, agent.AskingContract.Salary, 2, true), other);
+            agent.ContractOffer(lowball, User);
+
+            League.FAChooseContract(true);
+
+            Assert.Equal(User.ID, agent.TeamID);
+            Assert.Same(lowball, agent.Contract);
+        }
+
+        [Fact]
         public void AFreeAgentSignsWithinTheCapButNotOverIt()
         {
             NewLeague.Start(6);

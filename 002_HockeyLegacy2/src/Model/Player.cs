@@ -327,12 +327,13 @@ namespace Hockey_Legacy_2.Model
             return "";
         }
 
-        // Best acceptable offer (about 85% of the ask at least), longer term and own team weigh in
+        // Best acceptable offer (about 85% of the ask at least), longer term and own team weigh in; with Force Sign he takes the user's
         public Contract FreeAgencyChoose()
         {
             Contract ask = AskingContract ?? GetAskContract();
-            Contract chosen = Offers.Where(x => x.Salary >= ask.Salary * 0.84f)
-                .OrderByDescending(x => x.Salary * (1 + 0.03f * Math.Min(x.Lenght, ask.Lenght)) * (x.TeamID == TeamID ? 1.05f : 1f))
+            bool force = League.GameConfig.ForceSign;
+            Contract chosen = Offers.Where(x => x.Salary >= ask.Salary * 0.84f || force && x.TeamID == League.USER_TEAM)
+                .OrderByDescending(x => force && x.TeamID == League.USER_TEAM).ThenByDescending(x => x.Salary * (1 + 0.03f * Math.Min(x.Lenght, ask.Lenght)) * (x.TeamID == TeamID ? 1.05f : 1f))
                 .FirstOrDefault();
             if (chosen == null)
                 Offers.Clear();

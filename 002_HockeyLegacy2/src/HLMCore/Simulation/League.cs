@@ -361,6 +361,7 @@ namespace Hockey_Legacy_2.Model
 
             foreach (Skater s in SkaterList.Where(x => x.Offers.Count > 0).ToList())
             {
+                Contract userOffer = s.Offers.FirstOrDefault(x => x.TeamID == USER_TEAM);
                 ChosenOne = s.FreeAgencyChoose();
                 if (ChosenOne != null)
                 {
@@ -436,10 +437,14 @@ namespace Hockey_Legacy_2.Model
                         }
                     }
                 }
+                // The user's offer is answered once the player signed it or let it go: the contract offer result dialog shows it
+                if (userOffer != null && !s.Offers.Contains(userOffer))
+                    ContractAnswer.Add(new string[] { s.ShortFirstName + s.LastName, userOffer.Lenght + " x " + Conv.ToString(userOffer.Salary), s.Contract == userOffer ? "Accepted" : "Refused", "false" });
             }
 
             foreach (Goalie s in GoalieList.Where(x => x.Offers.Count > 0).ToList())
             {
+                Contract userOffer = s.Offers.FirstOrDefault(x => x.TeamID == USER_TEAM);
                 ChosenOne = s.FreeAgencyChoose();
                 if (ChosenOne != null)
                 {
@@ -511,6 +516,8 @@ namespace Hockey_Legacy_2.Model
                         }
                     }
                 }
+                if (userOffer != null && !s.Offers.Contains(userOffer))
+                    ContractAnswer.Add(new string[] { s.ShortFirstName + s.LastName, userOffer.Lenght + " x " + Conv.ToString(userOffer.Salary), s.Contract == userOffer ? "Accepted" : "Refused", "false" });
             }
         }
 
