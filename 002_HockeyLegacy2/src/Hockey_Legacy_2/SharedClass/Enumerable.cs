@@ -210,10 +210,10 @@ namespace Hockey_Legacy_2.Enumerable
         Pretender = 2,
         Retooling = 3,
         Rebuilding = 4,
-        Contending = 5,
-        FightingForPlayoffs = 6,
+        Contending = Contender,
+        FightingForPlayoffs = Pretender,
         Playoff = 7,
-        Rebuild = 8
+        Rebuild = Rebuilding
     }
 
     public enum TeamResult
