@@ -53,12 +53,12 @@ namespace App.Tests
         {
             var screens = Play("drawer Contract", "tap NAME", "tap M. Halwick", "tap EXTEND", "tap SEND OFFER", "back",
                 "drawer Free Agency", "tap G", "tap APPLY FILTERS", "tap E. Bromfors", "tap SIGN", "longtap remove", "longtap remove", "longtap remove", "tap SEND OFFER", "back",
-                "drawer Calendar", "tap 3", "tap SIM TO");
+                "drawer Calendar", "tap 3", "tap SIM TO", "tap DISMISS");
 
             Assert.Contains("Mathieu Halwick wants", screens[3]);
             Assert.Contains("Emil Bromfors wants", screens[10]);
-            Assert.Contains("- M. Halwick | 2 x $1.333M | Accepted", screens[^1]);
-            Assert.Contains("- E. Bromfors | 2 x $1.155M | Refused", screens[^1]);
+            Assert.Contains("- M. Halwick | 2 x $1.333M | Accepted", screens[^2]);
+            Assert.Contains("- E. Bromfors | 2 x $1.155M | Refused", screens[^2]);
         }
 
         [Fact]
