@@ -46,6 +46,29 @@ namespace App.Tests
             Assert.Matches(@"\[4 · (W|L|OTW|OTL) \d+-\d+\]", s[n - 1]);
         }
 
+        // With seed 5 the season's first injury report, in November, is T. Nelsick's; C. Wexcroft's comes in December.
+        [Fact]
+        public void AnInjuryIsReportedAndTheOfficeAndTheInjuryReserveCountItsDaysAlike()
+        {
+            League.Generator = new Random(5);
+            string[] ToDecember(string month) => new[] { "tap " + month + " 2019", "tap December", "tap 20", "tap SIM TO 20 DECEMBER 2019" };
+            var s = Phone.Run(new[] { "tap CONTINUE", "tap NEW CAREER", "tap KESTREL FALLS", "tap NEW CAREER", "tap Got it!", "tap Got it!",
+                "drawer Calendar", "tap 7", "tap SIM TO 07 SEPTEMBER 2019", "tap Dismiss" }
+                .Concat(ToDecember("September")).Append("tap DECLINE").Concat(ToDecember("September")).Append("back").Append("tap DISMISS")
+                .Concat(ToDecember("September")).Append("tap Cancel").Append("tap DECLINE").Concat(ToDecember("October"))
+                .Append("tap Continue").Append("tap Continue").Append("tap DECLINE").Concat(ToDecember("November")).Append("tap DECLINE")
+                .Concat(ToDecember("December")).Append("tap Continue").Append("drawer Office").Append("drawer Injury Reserve")
+                .Append("tap C. Wexcroft").Append("drawer Office").ToArray());
+            var n = s.Count;
+
+            Assert.Contains("Carter Wexcroft suffered an ankle injury", s[n - 6]);
+            Assert.Contains("Carter Wexcroft | 4", s[n - 4]);
+            Assert.Contains("Lineup | 22/23", s[n - 4]);
+            Assert.Contains("[C. Wexcroft · D · 83 · Ankle · 4 · IR]", s[n - 3]);
+            Assert.Contains("[C. Wexcroft · D · 83 · Ankle · 4 · ROSTER]", s[n - 2]);
+            Assert.Contains("Lineup | 22/23", s[n - 1]);
+        }
+
         [Fact]
         public void PlayerStatsSortByAColumnSearchAndOpenAPlayer()
         {
