@@ -27,7 +27,7 @@ namespace AndroidDevice
         public DeviceSession(Type launcher, string storage = null)
         {
             Launcher = launcher ?? throw new ArgumentNullException(nameof(launcher));
-            Storage = storage ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".androiddevice");
+            Storage = storage ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile, Environment.SpecialFolderOption.DoNotVerify), ".androiddevice");
         }
 
         // The device's storage: the app's files folder (what Environment.SpecialFolder.Personal answers on Android) is its
