@@ -29,18 +29,19 @@ namespace App.Tests
         [Fact]
         public void ASavedCareerIsListedLoadedBackAndDeleted()
         {
-            var screens = Phone.Run("tap CONTINUE", "tap NEW CAREER", "tap ASHFORD", "tap NEW CAREER", "tap Got it!", "tap Got it!",
+            var screens = Phone.Run("tap CONTINUE", "tap LOAD CAREER", "back", "tap NEW CAREER", "tap ASHFORD", "tap NEW CAREER", "tap Got it!", "tap Got it!",
                 "drawer Save", "drawer Exit", "tap QUIT WITHOUT SAVING", "tap LOAD CAREER", "tap Ashford", "tap LOAD",
                 "drawer Exit", "tap QUIT WITHOUT SAVING", "tap LOAD CAREER", "tap Ashford", "tap DELETE", "tap CANCEL", "tap DELETE", "tap DELETE");
 
-            Assert.Contains("toast: Saving complete", screens[7]);
-            Assert.Contains("[Ashford · Last saved on :", screens[10]);
-            Assert.StartsWith("== MainActivity: Office ==", screens[12]);
-            Assert.Contains("Sunday, 01 September 2019", screens[12]);
-            Assert.Contains("Cap Space | $7.25M", screens[12]);
-            Assert.Contains("Deleting a file is permanent", screens[17]);
-            Assert.Contains("[LOAD] | [DELETE]", screens[18]);
-            Assert.DoesNotContain("Ashford", screens[20]);
+            Assert.Equal("== MainActivity: LOAD ==", screens[2].Trim());
+            Assert.Contains("toast: Saving complete", screens[9]);
+            Assert.Contains("[Ashford · Last saved on :", screens[12]);
+            Assert.StartsWith("== MainActivity: Office ==", screens[14]);
+            Assert.Contains("Sunday, 01 September 2019", screens[14]);
+            Assert.Contains("Cap Space | $7.25M", screens[14]);
+            Assert.Contains("Deleting a file is permanent", screens[19]);
+            Assert.Contains("[LOAD] | [DELETE]", screens[20]);
+            Assert.DoesNotContain("Ashford", screens[22]);
         }
 
         [Fact]

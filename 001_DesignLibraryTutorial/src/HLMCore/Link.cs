@@ -81,6 +81,7 @@ namespace HLMCore
             Assets = assets;
             League.FileLoad = new Hockey_Legacy_2.Model.Android(name => assets.Open(name));
             FileSystem = new FileSystem();
+            Directory.CreateDirectory(FileSystem.GetPath("/Save"));
             EmergencyLoadConfig();
             League.Load();
         }
