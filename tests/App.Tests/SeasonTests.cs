@@ -47,12 +47,18 @@ namespace App.Tests
         }
 
         [Fact]
-        public void PlayerStatsSortByAColumnSearchAndOpenAPlayer()
+        public void PlayerStatsSortByAColumnFilterSearchAndOpenAPlayer()
         {
-            var s = ToFirstGame("tap SIM DAY", "drawer Player Stats", "tap G #2", "menu Search", "type Hellvik", "tap T. Hellvik");
+            var s = ToFirstGame("tap SIM DAY", "drawer Player Stats", "tap G #2", "tap APPLY FILTERS", "tap G", "tap APPLY FILTERS",
+                "tap CLEAR", "tap APPLY FILTERS", "menu Search", "type Hellvik", "tap T. Hellvik");
             var n = s.Count;
 
-            Assert.DoesNotContain("0.9", s[n - 4]);
+            Assert.DoesNotContain("0.9", s[n - 9]);
+            Assert.Matches(@"\[\d+ · \S+ \S+ · KES · (LW|C|RW|D) · 1 ·", s[n - 8]);
+            Assert.DoesNotContain("· PAL ·", s[n - 8]);
+            Assert.Matches(@"\[\d+ · \S+ \S+ · KES · 1 · [01] · \d\.\d\d · 0\.\d{3} ·", s[n - 6]);
+            Assert.DoesNotContain("· C ·", s[n - 6]);
+            Assert.Matches(@"\[\d+ · \S+ \S+ · PAL · (LW|C|RW|D) · 1 ·", s[n - 4]);
             Assert.Contains("== PlayerCardActivity ==", s[n - 1]);
             Assert.Contains("Tobias Hellvik", s[n - 1]);
         }

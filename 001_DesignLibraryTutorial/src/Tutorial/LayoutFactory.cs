@@ -388,7 +388,7 @@ namespace DesignLibrary_Tutorial
                     {
                         if(g.Active)
                         {
-                            orCriteria.Add(x => x[6] == "True");
+                            orCriteria.Add(x => x[8] == "");
                             PlayerStatsDataTable.Header = new[] { " #", "NAME", "", "GP", "W", "GAA", "SVS", "SO", "" };
                             PlayerStatsDataTable.Width = new[] { 40, 135, 0, 40, 40, 50, 50, 40, 0, 0, 0, 0 };
                             PlayerStatsDataTable.BoldRow.Clear();
@@ -411,7 +411,7 @@ namespace DesignLibrary_Tutorial
 
                             if (all.Active)
                             {
-                                orCriteria.Add(x => x[6] == "False");
+                                orCriteria.Add(x => x[8] != "");
                             }
                             else
                             {
