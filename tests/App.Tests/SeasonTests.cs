@@ -25,6 +25,7 @@ namespace App.Tests
 
             Assert.Contains("[4 · L 3-2]", s[n - 5]);
             Assert.Contains("(0 - 1 - 0)", s[n - 5]);
+            Assert.Matches(@"South East ·.*\n(.*\[\d · (PIN|RED|ASH|BAY|EMP|LIB|STE|CAP) ·.*\n){3}.*Wild Card", s[n - 4]);
             Assert.Contains("[1 · BVW · 2 · 1 · 0 · 1 · 3 · +0 · 6 · 6]", s[n - 3]);
             Assert.Contains("[20 · KES · 1 · 0 · 1 · 0 · 0 · -1 · 2 · 3]", s[n - 3]);
             Assert.Contains("Kestrel Falls trades O. Thornwick to Red Mesa for W. Reddard", s[n - 2]);

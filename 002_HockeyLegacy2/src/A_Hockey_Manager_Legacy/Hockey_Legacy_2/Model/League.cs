@@ -10,7 +10,7 @@ namespace Hockey_Legacy_2.Model
     public static partial class League
     {
 
-        public static List<Team> Standings(StandingType st = StandingType.League)
+        public static List<Team> Standings(StandingType st = StandingType.Wildcard)
         {
             List<Team> l = new List<Team>(); 
 
