@@ -53,6 +53,7 @@ namespace App.Tests
                 Assert.Contains("Legacy Cup", screens[at + 15]);
                 Assert.Contains("2020 |", screens[at + 15]);
                 Assert.Contains("START LOTTERY", screens[at + 16]);
+                Assert.DoesNotContain("Team Awards", screens[at + 16]);
                 Assert.Contains("If you exit, the lottery will be simulated", screens[at + 17]);
                 Assert.Contains("START LOTTERY", screens[at + 18]);
                 Assert.Contains("arrow_", screens[at + 20]);

@@ -298,7 +298,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int cardList1 = normalContent;
 			
-			public const int cardList3 = 2131493188;
+			public const int cardList3 = offContent;
 			
 			public const int card_content = 2131493189;
 			
@@ -548,7 +548,7 @@ namespace DesignLibrary_Tutorial {
 			
 			public const int ll3 = 2131493216;
 			
-			public const int mainContent = 2131493217;
+			public const int mainContent = linearLayout;
 			
 			public const int mainLayout = 2131493218;
 			
