@@ -45,9 +45,9 @@ namespace App.Tests
                     "drawer Calendar", "tap insert_invitation", "tap June", "tap LOTTERY", "tap SIM TO",
                     "drawer Playoffs", "drawer Awards", "drawer Lottery", "drawer Exit", "tap CANCEL", "tap START LOTTERY", "tap REVEAL ALL", "tap CONTINUE",
                     "drawer Calendar", "tap insert_invitation", "tap June", "tap DRAFT", "tap SIM TO",
-                    "drawer Draft", "tap SIM DRAFT", "tap DRAFT BOARD", "tap SELECTION", "tap CONTINUE", "drawer Draft History" }).ToArray());
+                    "drawer Draft", "tap SIM DRAFT", "tap DRAFT BOARD", "tap SELECTION", "tap CONTINUE", "drawer Draft History", "drawer Playoffs Stats" }).ToArray());
 
-                var at = screens.Count - 33;
+                var at = screens.Count - 34;
                 Assert.Contains("June 2020", screens[at + 13]);
                 Assert.Contains("Finals", screens[at + 14]);
                 Assert.Contains("Legacy Cup", screens[at + 15]);
@@ -62,6 +62,7 @@ namespace App.Tests
                 Assert.Contains("The Draft is over.", screens[at + 28]);
                 Assert.Contains("- 1 | ", screens[at + 29]);
                 Assert.Contains("2020 Draft", screens[at + 32]);
+                Assert.Matches(@"\[1 · [^·]+ · [A-Z]{3} · (LW|C|RW|D) · \d+ ·", screens[at + 33]);
             }
             finally
             {

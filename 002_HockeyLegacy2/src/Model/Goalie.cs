@@ -10,7 +10,7 @@ namespace Hockey_Legacy_2.Model
     public class Goalie : Player
     {
         public GoalieStats YearStats { get; set; }
-        public GoalieStats YearPOStats { get; set; }
+        public GoalieStats YearPOStats { get; set; } = NoPlayoffGame();
         public List<GoalieStats> CareerStats { get; set; } = new List<GoalieStats>();
         public List<GoalieStats> CareerPOStats { get; set; } = new List<GoalieStats>();
 
@@ -41,7 +41,7 @@ namespace Hockey_Legacy_2.Model
             if (YearStats != null && YearStats.GamePlayed == 0)
                 CareerStats?.Remove(YearStats);
             if (YearPOStats != null && YearPOStats.Year != League.Year)
-                YearPOStats = null;
+                YearPOStats = NoPlayoffGame();
             YearStats = null;
             if (Team != null)
                 SetStats(false);
@@ -68,6 +68,12 @@ namespace Hockey_Legacy_2.Model
                 SetStats(false);
             if (YearPOStats == null || YearPOStats.Year != League.Year || YearPOStats.Team != TeamCity)
                 SetStats(true);
+        }
+
+        // This season's playoff row until he plays for a playoff team: kept out of the career rows, so the playoff pages read zeros
+        private static GoalieStats NoPlayoffGame()
+        {
+            return new GoalieStats(0, 0, 0, 0, 0, 0, 0, null);
         }
 
         // This season, every team he played for
@@ -98,7 +104,7 @@ namespace Hockey_Legacy_2.Model
             CareerStats = CareerStats == null ? null : new List<GoalieStats>(CareerStats);
             CareerPOStats = CareerPOStats == null ? null : new List<GoalieStats>(CareerPOStats);
             YearStats = null;
-            YearPOStats = null;
+            YearPOStats = NoPlayoffGame();
         }
     }
 }

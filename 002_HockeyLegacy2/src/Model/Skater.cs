@@ -12,7 +12,7 @@ namespace Hockey_Legacy_2.Model
         public int ODefense { get; set; }
         public int[] LineUpPosition { get; set; }
         public SkaterStats YearStats { get; set; }
-        public SkaterStats YearPOStats { get; set; }
+        public SkaterStats YearPOStats { get; set; } = NoPlayoffGame();
         public List<SkaterStats> CareerStats { get; set; } = new List<SkaterStats>();
         public List<SkaterStats> CareerPOStats { get; set; } = new List<SkaterStats>();
 
@@ -68,7 +68,7 @@ namespace Hockey_Legacy_2.Model
             if (YearStats != null && YearStats.GamePlayed == 0)
                 CareerStats?.Remove(YearStats);
             if (YearPOStats != null && YearPOStats.Year != League.Year)
-                YearPOStats = null;
+                YearPOStats = NoPlayoffGame();
             YearStats = null;
             if (Team != null)
                 SetStats(false);
@@ -95,6 +95,12 @@ namespace Hockey_Legacy_2.Model
                 SetStats(false);
             if (YearPOStats == null || YearPOStats.Year != League.Year || YearPOStats.Team != TeamCity)
                 SetStats(true);
+        }
+
+        // This season's playoff row until he plays for a playoff team: kept out of the career rows, so the playoff pages read zeros
+        private static SkaterStats NoPlayoffGame()
+        {
+            return new SkaterStats(0, 0, 0, 0, 0, 0, 0, null, 0);
         }
 
         // This season, every team he played for
@@ -137,7 +143,7 @@ namespace Hockey_Legacy_2.Model
             CareerStats = CareerStats == null ? null : new List<SkaterStats>(CareerStats);
             CareerPOStats = CareerPOStats == null ? null : new List<SkaterStats>(CareerPOStats);
             YearStats = null;
-            YearPOStats = null;
+            YearPOStats = NoPlayoffGame();
             LineUpPosition = new int[] { 2, 0, 0 };
         }
     }
