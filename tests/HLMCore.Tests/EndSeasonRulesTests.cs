@@ -71,6 +71,7 @@ namespace HLMCore.Tests
         [Fact]
         public void ASeasonSimmedToItsEndCrownsAChampionDraftsAndStartsTheNextYear()
         {
+            League.Generator = new Random(9); // the same season on every run
             NewLeague.Start(6);
             var year = League.Year;
             var prospects = League.RookieList.Select(r => r.ID).ToList();

@@ -153,13 +153,15 @@ namespace Hockey_Legacy_2.Model
             get { return LineUp?.GoalieChart?.FirstOrDefault()?.Overall ?? Signed().Where(x => x.Position == Position.G).Select(x => x.Overall).DefaultIfEmpty(0).Max(); }
         }
 
-        // Clinched: its magic number to a playoff spot is down to zero
+        // Clinched: its magic number to a playoff spot is down to zero; once every game of the season is played, a playoff spot is clinched
         public bool Clinch
         {
             get
             {
                 if (League.TeamList == null || Stats == null || Stats.GamePlayed == 0)
                     return false;
+                if (League.TeamList.All(x => x.Stats.GamePlayed == 82))
+                    return IsPlayoffSpot();
                 return League.GetMagicNumber(this) == 0;
             }
         }
