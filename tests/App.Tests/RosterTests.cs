@@ -82,6 +82,8 @@ namespace App.Tests
             Assert.Contains("1 year x $7.35M | One-way | UFA next summer", screens[1]);
             Assert.Contains("2018/2019 · KES · 72 · 25 · 57 · 82", screens[1]);
             Assert.Contains("Gabriel Belcdale wants a 4 years contract", screens[2]);
+            Assert.Matches(@"· RW · \d+ · PWF ·", screens[6]);
+            Assert.DoesNotMatch(@"· \d+ · [A-Za-z]{4,} ·", screens[6]);
             Assert.Contains("Matthew Mullwell", screens[8]);
             Assert.Contains("3 years x $12.55M", screens[8]);
             Assert.StartsWith("== TeamCardActivity ==", screens[12]);

@@ -149,15 +149,7 @@ namespace Hockey_Legacy_2.Enumerable
         PWF = 7,
         Null = 8,
         HYB = 9,
-        SKL = 10,
-        TwoWayForward = TWF,
-        Sniper = SNP,
-        Playmaker = PLM,
-        Enforcer = ENF,
-        TwoWayDefenseman = TWD,
-        OffensiveDefenseman = OFD,
-        DefensiveDefenseman = DFD,
-        PowerForward = PWF
+        SKL = 10
     }
 
     public enum Position

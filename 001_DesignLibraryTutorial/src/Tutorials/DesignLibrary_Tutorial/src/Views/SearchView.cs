@@ -1793,35 +1793,35 @@ namespace DesignLibrary_Tutorial.Views
         {
             if (playerType == "Defensive Defensemen")
             {
-                ActivePlayerType = PlayerType.DefensiveDefenseman;
+                ActivePlayerType = PlayerType.DFD;
             }
             else if (playerType == "Offensive Defensemen")
             {
-                ActivePlayerType = PlayerType.OffensiveDefenseman;
+                ActivePlayerType = PlayerType.OFD;
             }
             else if (playerType == "Two Way Defensemen")
             {
-                ActivePlayerType = PlayerType.TwoWayDefenseman;
+                ActivePlayerType = PlayerType.TWD;
             }
             else if (playerType == "Sniper")
             {
-                ActivePlayerType = PlayerType.Sniper;
+                ActivePlayerType = PlayerType.SNP;
             }
             else if (playerType == "Playmaker")
             {
-                ActivePlayerType = PlayerType.Playmaker;
+                ActivePlayerType = PlayerType.PLM;
             }
             else if (playerType == "Power Forward")
             {
-                ActivePlayerType = PlayerType.PowerForward;
+                ActivePlayerType = PlayerType.PWF;
             }
             else if (playerType == "Two Way Forward")
             {
-                ActivePlayerType = PlayerType.TwoWayForward;
+                ActivePlayerType = PlayerType.TWF;
             }
             else if (playerType == "Enforcer")
             {
-                ActivePlayerType = PlayerType.Enforcer;
+                ActivePlayerType = PlayerType.ENF;
             }
             else
             {
@@ -1833,22 +1833,22 @@ namespace DesignLibrary_Tutorial.Views
         {
             string s = DEFAULT;
 
-            if (ActivePlayerType == PlayerType.DefensiveDefenseman)
+            if (ActivePlayerType == PlayerType.DFD)
                 s = "Defensive Defensemen";
-            else if (ActivePlayerType == PlayerType.OffensiveDefenseman)
+            else if (ActivePlayerType == PlayerType.OFD)
                 s = "Offensive Defensemen";
-            else if (ActivePlayerType == PlayerType.TwoWayDefenseman)
+            else if (ActivePlayerType == PlayerType.TWD)
                 s = "Two Way Defensemen";
 
-            else if (ActivePlayerType == PlayerType.Sniper)
+            else if (ActivePlayerType == PlayerType.SNP)
                 s = "Sniper";
-            else if (ActivePlayerType == PlayerType.Playmaker)
+            else if (ActivePlayerType == PlayerType.PLM)
                 s = "Playmaker";
-            else if (ActivePlayerType == PlayerType.PowerForward)
+            else if (ActivePlayerType == PlayerType.PWF)
                 s = "Power Forward";
-            else if (ActivePlayerType == PlayerType.TwoWayForward)
+            else if (ActivePlayerType == PlayerType.TWF)
                 s = "Two Way Forward";
-            else if (ActivePlayerType == PlayerType.Enforcer)
+            else if (ActivePlayerType == PlayerType.ENF)
                 s = "Enforcer";
 
             return s;
