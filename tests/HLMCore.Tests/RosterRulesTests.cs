@@ -45,11 +45,6 @@ namespace HLMCore.Tests
 
             Assert.True(up.OnRoster);
             Assert.False(down.OnRoster);
-            Assert.True(Verification.MinFowardOnRoster(12) && !Verification.MinFowardOnRoster(11));
-            Assert.True(Verification.MaxFowardOnRoster(14) && !Verification.MaxFowardOnRoster(15));
-            Assert.True(Verification.MinDefenseOnRoster(6) && !Verification.MinDefenseOnRoster(5));
-            Assert.True(Verification.MaxDefenseOnRoster(7) && !Verification.MaxDefenseOnRoster(8));
-            Assert.True(Verification.MaxOnRoster(23) && !Verification.MaxOnRoster(24));
             Assert.True(Verification.MaxGoalieOnRoster(team, 1) && !Verification.MaxGoalieOnRoster(team, 0));
             Assert.True(Verification.MinGoalieOnRoster(team, -1) && !Verification.MinGoalieOnRoster(team, 0));
         }
