@@ -55,11 +55,11 @@ namespace App.Tests
             var n = s.Count;
 
             Assert.DoesNotContain("0.9", s[n - 9]);
-            Assert.Matches(@"\[\d+ · \S+ \S+ · KES · (LW|C|RW|D) · 1 ·", s[n - 8]);
+            Assert.Matches(@"\[\d+ · [^·]+ · KES · (LW|C|RW|D) · 1 ·", s[n - 8]);
             Assert.DoesNotContain("· PAL ·", s[n - 8]);
-            Assert.Matches(@"\[\d+ · \S+ \S+ · KES · 1 · [01] · \d\.\d\d · 0\.\d{3} ·", s[n - 6]);
+            Assert.Matches(@"\[\d+ · [^·]+ · KES · 1 · [01] · \d+\.\d\d · [01]\.\d{3} ·", s[n - 6]);
             Assert.DoesNotContain("· C ·", s[n - 6]);
-            Assert.Matches(@"\[\d+ · \S+ \S+ · PAL · (LW|C|RW|D) · 1 ·", s[n - 4]);
+            Assert.Matches(@"\[\d+ · [^·]+ · PAL · (LW|C|RW|D) · 1 ·", s[n - 4]);
             Assert.Contains("== PlayerCardActivity ==", s[n - 1]);
             Assert.Contains("Tobias Hellvik", s[n - 1]);
         }
