@@ -25,6 +25,7 @@ namespace App.Tests
 
             Assert.Contains("[4 · W 4-3]", s[n - 5]);
             Assert.Contains("(1 - 0 - 0)", s[n - 5]);
+            Assert.Matches(@"South East ·.*\n(.*\[\d · (PIN|RED|ASH|BAY|EMP|LIB|STE|CAP) ·.*\n){3}.*Wild Card", s[n - 4]);
             Assert.Contains("[16 · BVW · 2 · 1 · 1 · 0 · 2 · -4 · 6 · 10]", s[n - 3]);
             Assert.Contains("[9 · KES · 1 · 1 · 0 · 0 · 2 · +1 · 4 · 3]", s[n - 3]);
             Assert.Contains("Kestrel Falls trades O. Thornwick to Red Mesa for W. Reddard", s[n - 2]);
@@ -70,12 +71,18 @@ namespace App.Tests
         }
 
         [Fact]
-        public void PlayerStatsSortByAColumnSearchAndOpenAPlayer()
+        public void PlayerStatsSortByAColumnFilterSearchAndOpenAPlayer()
         {
-            var s = ToFirstGame("tap SIM DAY", "drawer Player Stats", "tap G #2", "menu Search", "type Hellvik", "tap T. Hellvik");
+            var s = ToFirstGame("tap SIM DAY", "drawer Player Stats", "tap G #2", "tap APPLY FILTERS", "tap G", "tap APPLY FILTERS",
+                "tap CLEAR", "tap APPLY FILTERS", "menu Search", "type Hellvik", "tap T. Hellvik");
             var n = s.Count;
 
-            Assert.DoesNotContain("0.9", s[n - 4]);
+            Assert.DoesNotContain("0.9", s[n - 9]);
+            Assert.Matches(@"\[\d+ · [^·]+ · KES · (LW|C|RW|D) · 1 ·", s[n - 8]);
+            Assert.DoesNotContain("· PAL ·", s[n - 8]);
+            Assert.Matches(@"\[\d+ · [^·]+ · KES · 1 · [01] · \d+\.\d\d · [01]\.\d{3} ·", s[n - 6]);
+            Assert.DoesNotContain("· C ·", s[n - 6]);
+            Assert.Matches(@"\[\d+ · [^·]+ · PAL · (LW|C|RW|D) · 1 ·", s[n - 4]);
             Assert.Contains("== PlayerCardActivity ==", s[n - 1]);
             Assert.Contains("Tobias Hellvik", s[n - 1]);
         }
