@@ -93,16 +93,17 @@ namespace Hockey_Legacy_2.Model
             StarterAway = GetStarter(Away);
             ShotHome = Poisson(SHOTS * Math.Exp(0.04 * (Attack(Home) - Defense(Away))) * 1.03);
             ShotAway = Poisson(SHOTS * Math.Exp(0.04 * (Attack(Away) - Defense(Home))) * 0.97);
-            ScoreHome = Goals(ShotHome, GoalChance(Home, StarterAway));
-            ScoreAway = Goals(ShotAway, GoalChance(Away, StarterHome));
+            var homeChance = GoalChance(Home, StarterAway);
+            var awayChance = GoalChance(Away, StarterHome);
+            ScoreHome = Goals(ShotHome, homeChance);
+            ScoreAway = Goals(ShotAway, awayChance);
             OT = SO = false;
 
             if (ScoreHome == ScoreAway)
             {
                 OT = true;
                 SO = !Playoff && League.Generator.NextDouble() < SHOOTOUT_RATE;
-                var homeChance = GoalChance(Home, StarterAway) / (GoalChance(Home, StarterAway) + GoalChance(Away, StarterHome));
-                if (League.Generator.NextDouble() < homeChance)
+                if (League.Generator.NextDouble() < homeChance / (homeChance + awayChance))
                 {
                     ScoreHome++;
                     ShotHome++;
@@ -136,8 +137,9 @@ namespace Hockey_Legacy_2.Model
         private void CompileStats(Team team, int goals, int goalsAgainst, int shots, int shotsAgainst, Goalie goalie, List<Skater> scorers, List<Skater[]> assists, List<Skater> shooters)
         {
             var won = goals > goalsAgainst;
+            var dressed = Dressed(team);
 
-            foreach (var skater in Dressed(team))
+            foreach (var skater in dressed)
             {
                 if ((Playoff ? skater.YearPOStats : skater.YearStats) == null)
                     skater.SetStats(Playoff);
@@ -186,12 +188,11 @@ namespace Hockey_Legacy_2.Model
             }
 
             if (League.GameConfig.Injury && League.Generator.NextDouble() < INJURY_RATE * League.GameConfig.InjuryFrequency)
-                Injure(team, goalie);
+                Injure(team, goalie, dressed);
         }
 
-        private void Injure(Team team, Goalie goalie)
+        private void Injure(Team team, Goalie goalie, List<Skater> dressed)
         {
-            var dressed = Dressed(team);
             if (dressed.Count == 0)
                 return;
             Player player = goalie != null && League.Generator.Next(30) == 0 ? (Player)goalie : dressed[League.Generator.Next(dressed.Count)];

@@ -437,9 +437,7 @@ namespace Hockey_Legacy_2.Model
                         }
                     }
                 }
-                // The user's offer is answered once the player signed it or let it go: the contract offer result dialog shows it
-                if (userOffer != null && !s.Offers.Contains(userOffer))
-                    ContractAnswer.Add(new string[] { s.ShortFirstName + s.LastName, userOffer.Lenght + " x " + Conv.ToString(userOffer.Salary), s.Contract == userOffer ? "Accepted" : "Refused", "false" });
+                AnswerUserOffer(s, userOffer);
             }
 
             foreach (Goalie s in GoalieList.Where(x => x.Offers.Count > 0).ToList())
@@ -516,9 +514,15 @@ namespace Hockey_Legacy_2.Model
                         }
                     }
                 }
-                if (userOffer != null && !s.Offers.Contains(userOffer))
-                    ContractAnswer.Add(new string[] { s.ShortFirstName + s.LastName, userOffer.Lenght + " x " + Conv.ToString(userOffer.Salary), s.Contract == userOffer ? "Accepted" : "Refused", "false" });
+                AnswerUserOffer(s, userOffer);
             }
+        }
+
+        // The user's offer is answered once the player signed it or let it go: the contract offer result dialog shows it
+        private static void AnswerUserOffer(Player p, Contract userOffer)
+        {
+            if (userOffer != null && !p.Offers.Contains(userOffer))
+                ContractAnswer.Add(new string[] { p.ShortFirstName + p.LastName, userOffer.Lenght + " x " + Conv.ToString(userOffer.Salary), p.Contract == userOffer ? "Accepted" : "Refused", "false" });
         }
 
         public static void UpdateLineups()
