@@ -100,9 +100,15 @@ namespace AndroidDevice
             return Reader.Render();
         }
 
-        // The back key, as Device.PressBack, but a dialog or popup menu of an activity that another one covers is not in the way.
+        // The back key, as Device.PressBack, but a dialog or popup menu of an activity that another one covers is not in the way;
+        // an open file picker is closed first, and the activity that opened it gets "cancelled".
         static void Back()
         {
+            if (Device.PendingFilePick != null)
+            {
+                Device.CancelFilePick();
+                return;
+            }
             var popup = ScreenReader.VisiblePopupMenu;
             var dialog = ScreenReader.VisibleDialog;
             if (popup == Device.OpenPopupMenu && dialog == Device.CurrentDialog)

@@ -31,6 +31,19 @@ namespace App.Tests
             Assert.Contains("Kestrel Falls trades L. Pellholt to Cascade for L. Pellcombe", screens[8]);
         }
 
+        // Ashford is first by city: its partner is the next team, whose figures the header shows, and the arrows go on from it.
+        [Fact]
+        public void TheFirstTeamByCityTradesWithTheNextOneAndTheArrowsGoOnFromIt()
+        {
+            var screens = Phone.Run("tap CONTINUE", "tap NEW CAREER", "tap Ashford", "tap NEW CAREER", "tap Got it!", "tap Got it!",
+                "drawer Trade", "tap arrow_right", "tap arrow_left", "tap arrow_left");
+
+            Assert.Matches(@"    Bayshore\n    Contracts: 26/50   Space: \$5.15M   Status: Pretender", screens[7]);
+            Assert.Contains("    Bayview\n", screens[8]);
+            Assert.Contains("    Bayshore\n", screens[9]);
+            Assert.Contains("    Timberline\n", screens[10]);
+        }
+
         [Fact]
         public void AnOwnPlayerSignsAnExtensionAtHisAskButNotALowballOne()
         {

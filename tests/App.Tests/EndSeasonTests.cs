@@ -1,4 +1,5 @@
 using DesignLibrary_Tutorial;
+using System.Text.RegularExpressions;
 using Plugin.InAppBilling;
 
 namespace App.Tests
@@ -45,9 +46,10 @@ namespace App.Tests
                     "drawer Calendar", "tap insert_invitation", "tap June", "tap LOTTERY", "tap SIM TO",
                     "drawer Playoffs", "drawer Awards", "drawer Lottery", "drawer Exit", "tap CANCEL", "tap START LOTTERY", "tap REVEAL ALL", "tap CONTINUE",
                     "drawer Calendar", "tap insert_invitation", "tap June", "tap DRAFT", "tap SIM TO",
-                    "drawer Draft", "tap SIM DRAFT", "tap DRAFT BOARD", "tap SELECTION", "tap CONTINUE", "drawer Draft History", "drawer Playoffs Stats" }).ToArray());
+                    "drawer Draft", "tap SIM DRAFT", "tap DRAFT BOARD", "tap SELECTION", "tap CONTINUE", "drawer Draft History", "drawer Playoffs Stats",
+                    "tap G #2", "tap CLEAR", "tap G", "tap APPLY FILTERS" }).ToArray());
 
-                var at = screens.Count - 34;
+                var at = screens.Count - 38;
                 Assert.Contains("June 2020", screens[at + 13]);
                 Assert.Contains("Finals", screens[at + 14]);
                 Assert.Contains("Legacy Cup", screens[at + 15]);
@@ -63,6 +65,10 @@ namespace App.Tests
                 Assert.Contains("- 1 | ", screens[at + 29]);
                 Assert.Contains("2020 Draft", screens[at + 32]);
                 Assert.Matches(@"\[1 · [^·]+ · [A-Z]{3} · (LW|C|RW|D) · \d+ ·", screens[at + 33]);
+                var goals = Regex.Matches(screens[at + 34], @"\[\d+ · [^·]+ · [A-Z]{3} · (LW|C|RW|D) · \d+ · (\d+) ·").Select(m => int.Parse(m.Groups[2].Value)).ToList();
+                Assert.Equal(goals.Take(5).OrderByDescending(g => g), goals.Take(5));
+                Assert.Contains("[#] | [NAME] | [GP] | [W] | [GAA] | [SVS] | [SO]", screens[at + 37]);
+                Assert.Matches(@"\[\d+ · [^·]+ · [A-Z]{3} · \d+ · \d+ · \d+\.\d\d · [01]\.\d{3} · \d+ ·", screens[at + 37]);
             }
             finally
             {

@@ -1,4 +1,5 @@
 using DesignLibrary_Tutorial;
+using HLMCore;
 using Plugin.InAppBilling;
 
 namespace App.Tests
@@ -113,17 +114,28 @@ namespace App.Tests
             Assert.DoesNotContain("NEW ROSTER", screens[4]);
         }
 
+        // The logo is kept in the device's storage and loaded at the start: the restart finds both, and DELETE brings the "+" back.
         [Fact]
-        public void APickedLogoShowsInPlaceOfThePlusOfItsTeamOnly()
+        public void APickedLogoShowsInPlaceOfThePlusOfItsTeamOnlyOutlivesARestartAndIsDeleted()
         {
+            var storage = Directory.CreateTempSubdirectory("device").FullName;
             var logo = Path.Combine(Directory.CreateTempSubdirectory("logo").FullName, "logo.png");
             File.WriteAllText(logo, "png");
 
-            var screens = RunPaid("tap CONTINUE", "tap ROSTER", "tap CUSTOM TEAMS", "tap +", "pick", "tap + #2", "pick " + logo);
+            var screens = RunPaidIn(storage, "tap CONTINUE", "tap ROSTER", "tap CUSTOM TEAMS", "tap +", "back", "tap + #2", "pick " + logo, "tap + #2", "pick " + logo);
+            var restarted = RunPaidIn(storage, "tap ROSTER", "tap CUSTOM TEAMS", "tap @ImageView", "tap DELETE");
+            var bayview = Link.TeamList.First(x => x.City == "Bayview").ID;
 
-            Assert.Matches(@"\[Ashford · EDIT\]\s+Original\s+\[\+\]", screens[5]);
+            Assert.Contains("file picker open", screens[4]);
+            Assert.StartsWith("== MainActivity: Custom Team ==", screens[5]);
+            Assert.DoesNotContain("file picker open", screens[5]);
             Assert.Matches(@"\[Ashford · EDIT\]\s+Original\s+\[\+\]", screens[7]);
             Assert.Matches(@"\[Bayshore · EDIT\]\s+Original\s+\[@ImageView\]", screens[7]);
+            Assert.Matches(@"\[Bayshore · EDIT\]\s+Original\s+\[@ImageView\]", restarted[2]);
+            Assert.Matches(@"\[Bayview · EDIT\]\s+Original\s+\[@ImageView\]", restarted[2]);
+            Assert.Matches(@"\[Bayshore · EDIT\]\s+Original\s+\[\+\]", restarted[4]);
+            Assert.Matches(@"\[Bayview · EDIT\]\s+Original\s+\[@ImageView\]", restarted[4]);
+            Assert.EndsWith("/img/bvw50.png", Link.GetSmallUriFromShortCity(bayview).ToString());
         }
 
         [Fact]

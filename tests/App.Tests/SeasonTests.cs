@@ -6,13 +6,15 @@ namespace App.Tests
     // reminder and the new-season alert come before the first game, on 4 October against Port Aldine.
     public class SeasonTests
     {
-        static List<string> ToFirstGame(params string[] commands)
+        static List<string> ToFirstGame(params string[] commands) => ToFirstGame(5, "tap Accept", commands);
+
+        static List<string> ToFirstGame(int seed, string tradeAnswer, params string[] commands)
         {
-            League.Generator = new Random(5);
+            League.Generator = new Random(seed);
             var toOctober = new[] { "tap September 2019", "tap October", "tap vs PAL", "tap SIM TO 04 OCTOBER 2019" };
             var start = new[] { "tap CONTINUE", "tap NEW CAREER", "tap KESTREL FALLS", "tap NEW CAREER", "tap Got it!", "tap Got it!",
                 "drawer Calendar", "tap 7", "tap SIM TO 07 SEPTEMBER 2019", "tap Dismiss" }
-                .Concat(toOctober).Append("tap Accept").Concat(toOctober).Append("back").Append("tap DISMISS")
+                .Concat(toOctober).Append(tradeAnswer).Concat(toOctober).Append("back").Append("tap DISMISS")
                 .Concat(toOctober).Append("tap Cancel").Append("tap vs PAL");
             return Phone.Run(start.Concat(commands).ToArray());
         }
@@ -45,6 +47,20 @@ namespace App.Tests
             Assert.Contains("Three Stars", s[n - 2]);
             Assert.StartsWith("== MainActivity: Calendar ==", s[n - 1]);
             Assert.Matches(@"\[4 · (W|L|OTW|OTL) \d+-\d+\]", s[n - 1]);
+        }
+
+        // With seed 30 (the trade offer declined) the first game, played live at x4, has its last two goals within one tick of the
+        // clock: 03:46 and 00:53 of the third.
+        [Fact]
+        public void PlayByPlayShowsEveryGoalOfTheLastTickInItsPeriodAndEndsOnTheStoredScore()
+        {
+            var s = ToFirstGame(30, "tap DECLINE", "tap PLAY BY PLAY", "tap x1", "tap x2", "tap START", "tap EXIT");
+            var n = s.Count;
+
+            Assert.Matches(@"\n    1\n    Shot \d+\n    3rd\n    Ended\n    4\n", s[n - 2]);
+            Assert.Contains("Port Aldine | 2 | 1 | 1\n", s[n - 2]);
+            Assert.Matches(@"  3RD\n(.*\n){2}.*03:46 KES 1 - PAL 3\n(.*\n){2}.*00:53 KES 1 - PAL 4", s[n - 2]);
+            Assert.Contains("[4 · L 4-1]", s[n - 1]);
         }
 
         // With seed 5 the season's first injury report, in November, is T. Nelsick's; C. Wexcroft's comes in December.

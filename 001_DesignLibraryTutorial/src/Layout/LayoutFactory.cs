@@ -138,7 +138,7 @@ namespace DesignLibrary_Tutorial
 
             PlayerStatsDataTable.Build(fragment);
 
-            PlayerStatsDataTable.FilterBy(x => x[7] != "" && x[7] != "GP");
+            PlayerStatsDataTable.FilterBy(x => x[8] != "" && x[8] != "GP");
 
             SetPlayerStatsOrder(true);
 

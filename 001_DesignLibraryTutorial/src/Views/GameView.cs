@@ -913,6 +913,8 @@ namespace DesignLibrary_Tutorial.Views
                                 return;
                             }
                         }
+                        // a goal puts the clock back to its time: the events after it still have to be shown
+                        StartSim = false;
                         await Task.Delay(1600);
                     }
                     else

@@ -38,10 +38,6 @@ namespace DesignLibrary_Tutorial
         {
             base.OnActivityResult(requestCode, resultCode, data);
 
-            if (PhotoHelper.OnActivityResult(requestCode, resultCode, data))
-            {
-                return;
-            }
             if ((requestCode == PickImageId) && (resultCode == Result.Ok) && (data != null))
             {
                 var path = data.Data;

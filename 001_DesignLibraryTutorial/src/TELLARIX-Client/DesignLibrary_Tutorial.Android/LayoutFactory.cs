@@ -83,7 +83,10 @@ namespace DesignLibrary_Tutorial
                 LastBottomTeam = topTeam;
 
             if (LastTopTeam.ShortCity == topTeam.ShortCity && LastBottomTeam.ShortCity == topTeam.ShortCity) // nothing has been done from roster edition
+            {
                 LastBottomTeam = Link.TeamList.Where(x => x.ID != TopTeam.ID).OrderBy(x => x.City).First();
+                selectedTeamIndex = Link.TeamList.Concat(rosterEdition ? new[] { Link.FreeAgentTeam } : new Team[0]).OrderBy(x => x.City).ToList().IndexOf(LastBottomTeam);
+            }
 
             Team = LastBottomTeam;
 

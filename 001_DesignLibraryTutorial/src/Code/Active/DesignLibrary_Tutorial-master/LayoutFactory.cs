@@ -124,40 +124,11 @@ namespace DesignLibrary_Tutorial
                 plus.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.WrapContent, LinearLayout.LayoutParams.WrapContent);
                 addLogo.AddView(plus);
 
-                addLogo.Click += (sender, e) =>
-                {
-                    Android.Content.Intent intent = new Android.Content.Intent();
-                    intent.SetType("image/*");
-                    intent.SetAction(Android.Content.Intent.ActionGetContent);
-                    var args = new PhotoHelper.ImagePickedEventArgs();
-                    PhotoHelper.ImagePicked += (s, dataIntent) =>
-                    {
-                        if (dataIntent.Intent != null)
-                            dataIntent.Intent.SetData(ImageHelper.CropImage(dataIntent.Intent.Data));
-
-                        ImageHelper.PutImageIntoFirebaseStorage(dataIntent.Intent, Link.UserTeam.ID.ToString());
-                        PhotoHelper.ImagePicked -= args.EventHandler;
-
-                        newLogo.Visibility = ViewStates.Visible;
-                        addLogo.Visibility = ViewStates.Gone;
-                        newLogo.SetImageURI(dataIntent.Intent.Data);
-                    };
-                    args.EventHandler = async (s, dataIntent) =>
-                    {
-                        if (dataIntent.Intent != null)
-                            dataIntent.Intent.SetData(ImageHelper.CropImage(dataIntent.Intent.Data));
-                        ImageHelper.PutImageIntoFirebaseStorage(dataIntent.Intent, Link.UserTeam.ID.ToString());
-                        newLogo.SetImageURI(dataIntent.Intent.Data);
-                    };
-                    PhotoHelper.TakePhotoAction(Link.Current, MainActivity.Instance, args);
-                };
+                var rowScope = new CustomTeamRowScope { addLogo = addLogo, newLogo = newLogo, teamScope = new CustomTeamScope { team = team, parent = new CustomTeamsScope { view = view } } };
+                addLogo.Click += rowScope.OnAddLogoClick;
                 newLogoParent.AddView(addLogo);
 
-                newLogo.Click += (sender, e) =>
-                {
-                    newLogo.Visibility = ViewStates.Gone;
-                    addLogo.Visibility = ViewStates.Visible;
-                };
+                newLogo.Click += rowScope.OnLogoClick;
 
                 if (imageUri.ToString() != newLogoUri.ToString())
                 {
