@@ -62,9 +62,10 @@ namespace DesignLibrary_Tutorial
                 edit.Gravity = GravityFlags.Right;
                 edit.TextAlignment = TextAlignment.TextEnd;
 
+                var rowScope = new CustomTeamRowScope { name = name, namecontainer = namecontainer, teamScope = new CustomTeamScope { team = team, parent = new CustomTeamsScope { view = view } } };
                 namecontainer.Click += (sender, e) =>
                 {
-                    new CustomTeamRowScope { name = name, namecontainer = namecontainer, teamScope = new CustomTeamScope { team = team, parent = new CustomTeamsScope { view = view } } }.OnEditTeamClick(sender, e);
+                    rowScope.OnEditTeamClick(sender, e);
                 };
 
                 namecontainer.AddView(name);
@@ -124,7 +125,8 @@ namespace DesignLibrary_Tutorial
                 plus.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.WrapContent, LinearLayout.LayoutParams.WrapContent);
                 addLogo.AddView(plus);
 
-                var rowScope = new CustomTeamRowScope { addLogo = addLogo, newLogo = newLogo, teamScope = new CustomTeamScope { team = team, parent = new CustomTeamsScope { view = view } } };
+                rowScope.addLogo = addLogo;
+                rowScope.newLogo = newLogo;
                 addLogo.Click += rowScope.OnAddLogoClick;
                 newLogoParent.AddView(addLogo);
 
