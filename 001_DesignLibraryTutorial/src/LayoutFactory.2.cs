@@ -412,9 +412,9 @@ namespace DesignLibrary_Tutorial
                 };
                 deleteButton.Click += (sender2, e2) =>
                 {
-                    System.IO.File.Delete(Link.FileSystem.GetPath() + "/img/" + teamScope.team.ShortCity.ToLower() + ".png");
-                    System.IO.File.Delete(Link.FileSystem.GetPath() + "/img/" + teamScope.team.ShortCity.ToLower() + "50.png");
-                    Link.RemoveCustomLogo(teamScope.team.ShortCity);
+                    System.IO.File.Delete(Link.FileSystem.GetPath() + "/img/" + teamScope.team.OriginalShortCity.ToLower() + ".png");
+                    System.IO.File.Delete(Link.FileSystem.GetPath() + "/img/" + teamScope.team.OriginalShortCity.ToLower() + "50.png");
+                    Link.RemoveCustomLogo(teamScope.team.OriginalShortCity);
                     UpdateLatestLayout(false);
                     alert.Dismiss();
                 };

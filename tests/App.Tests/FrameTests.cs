@@ -122,8 +122,10 @@ namespace App.Tests
             var logo = Path.Combine(Directory.CreateTempSubdirectory("logo").FullName, "logo.png");
             File.WriteAllText(logo, "png");
 
-            var screens = RunPaidIn(storage, "tap CONTINUE", "tap ROSTER", "tap CUSTOM TEAMS", "tap +", "back", "tap + #2", "pick " + logo, "tap + #2", "pick " + logo);
+            var screens = RunPaidIn(storage, "tap CONTINUE", "tap ROSTER", "tap CUSTOM TEAMS", "tap +", "back", "tap + #2", "pick " + logo, "tap + #2", "pick " + logo,
+                "tap EDIT #2", "tap BAY", "type BHX", "tap SAVE");
             var restarted = RunPaidIn(storage, "tap ROSTER", "tap CUSTOM TEAMS", "tap @ImageView", "tap DELETE");
+            var again = RunPaidIn(storage, "tap ROSTER", "tap CUSTOM TEAMS");
             var bayview = Link.TeamList.First(x => x.City == "Bayview").ID;
 
             Assert.Contains("file picker open", screens[4]);
@@ -135,6 +137,7 @@ namespace App.Tests
             Assert.Matches(@"\[Bayview · EDIT\]\s+Original\s+\[@ImageView\]", restarted[2]);
             Assert.Matches(@"\[Bayshore · EDIT\]\s+Original\s+\[\+\]", restarted[4]);
             Assert.Matches(@"\[Bayview · EDIT\]\s+Original\s+\[@ImageView\]", restarted[4]);
+            Assert.Matches(@"\[Bayshore · EDIT\]\s+Original\s+\[\+\]", again[2]);
             Assert.EndsWith("/img/bvw50.png", Link.GetSmallUriFromShortCity(bayview).ToString());
         }
 
