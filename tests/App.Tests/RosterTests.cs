@@ -15,6 +15,8 @@ namespace App.Tests
         public void ASwapInTheLinesChangesTheRatingsAndGoaliesMoveOnlyWithoutAutoRotation()
         {
             // Sims to the first games, past the dialogs that stop the sim on the way (scouts, trade offers, the season's start, the Pro offer).
+            // Seeded, as SeasonTests is: an unseeded league can have an injury report on opening night, which none of these close.
+            Hockey_Legacy_2.Model.League.Generator = new Random(5);
             var simToOctober5 = Enumerable.Repeat(new[] { "drawer Calendar", "tap 2019", "tap October", "tap 5", "tap SIM TO", "tap AUTO ASSIGN", "tap DECLINE", "tap Cancel", "back" }, 6).SelectMany(x => x);
             var screens = Play(new[] { "drawer Lineup", "tap F. Verrcombe", "tap L. Selmere", "tap Defense", "tap A. Almstrom",
                 "tap AUTO ROTATION", "tap Enabled", "tap SAVE", "tap A. Almstrom", "tap C. Dalridge" }
