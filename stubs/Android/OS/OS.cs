@@ -74,6 +74,7 @@ namespace Android.OS
             public long Due;
             public long Seq;
             public Action Action;
+            public object Owner;
         }
 
         readonly object gate = new object();
@@ -91,12 +92,20 @@ namespace Android.OS
         // Virtual milliseconds since the queue started; advanced by draining delayed items.
         internal long Now { get; private set; }
 
-        internal void Enqueue(Action action, long delayMillis)
+        internal void Enqueue(Action action, long delayMillis, object owner = null)
         {
             lock (gate)
             {
-                items.Add(new Item { Due = Now + Math.Max(0, delayMillis), Seq = seq++, Action = action });
+                items.Add(new Item { Due = Now + Math.Max(0, delayMillis), Seq = seq++, Action = action, Owner = owner });
                 Monitor.PulseAll(gate);
+            }
+        }
+
+        internal void RemoveAll(object owner)
+        {
+            lock (gate)
+            {
+                items.RemoveAll(i => i.Owner == owner);
             }
         }
 
@@ -196,7 +205,10 @@ namespace Android.OS
         public Handler() : this(Looper.MainLooper) { }
         public Handler(Looper looper) { this.looper = looper ?? Looper.MainLooper; }
 
-        public bool Post(Action action) { looper.Enqueue(action, 0); return true; }
-        public bool PostDelayed(Action action, long delayMillis) { looper.Enqueue(action, delayMillis); return true; }
+        public bool Post(Action action) { looper.Enqueue(action, 0, this); return true; }
+        public bool PostDelayed(Action action, long delayMillis) { looper.Enqueue(action, delayMillis, this); return true; }
+
+        // Only a null token is supported: every callback this handler posted is removed.
+        public void RemoveCallbacksAndMessages(Java.Lang.Object token) => looper.RemoveAll(this);
     }
 }

@@ -271,6 +271,7 @@ namespace DesignLibrary_Tutorial
                     ActionButton.Enable();
 
                     DraftPause = true;
+                    DraftHandler?.RemoveCallbacksAndMessages(null);
                     DraftStart.SetText("START");
                 }
                 else if (DraftStart.Button.Text == "SELECT")
@@ -544,12 +545,13 @@ namespace DesignLibrary_Tutorial
 
                 var pickNumber = (customAdapter1.mItems.First(x => x[1] == ""))[0];
 
-                int pickIndex = TheDraft.Pick - 2;
-                if (pickIndex < 0) { pickIndex = customAdapter1.Count - 1; }
+                int offset = pList.Count - 1 - i;
+                int pickIndex = TheDraft.Pick - 2 - offset;
+                if (pickIndex < 0) { pickIndex += customAdapter1.Count; }
 
                 customAdapter1.mItems[pickIndex] = new string[] { pickNumber, (p.FirstName + " " + p.LastName), (p.Overall.ToString()), (p.Position.ToString()), (p.GetPotentialString()), (p.Motivation.ToString()), (Link.TeamList.First(x => x.ID == p.TeamID)).ShortCity };
 
-                customAdapter1.Data[TheDraft.RookieList.Count - 1] = customAdapter1.mItems[pickIndex];
+                customAdapter1.Data[TheDraft.RookieList.Count - 1 - offset] = customAdapter1.mItems[pickIndex];
             }
 
             customAdapter1.NotifyDataSetChanged();
