@@ -21,6 +21,7 @@ namespace DesignLibrary_Tutorial.Material
             LinearLayout = layout;
             BackgroundColor = backgroundColor;
             TextColor = textColor;
+            Text = text;
             TextView = new TextView(Context);
             LinearLayout.LayoutParams layoutParams = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.WrapContent, LinearLayout.LayoutParams.WrapContent);
             TextView.LayoutParameters = layoutParams;
@@ -42,6 +43,7 @@ namespace DesignLibrary_Tutorial.Material
             LinearLayout = layout;
             BackgroundColor = Color.White;
             TextColor = Color.LightGray;
+            Text = text;
             TextView = new TextView(Context);
             LinearLayout.LayoutParams layoutParams = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.WrapContent, LinearLayout.LayoutParams.WrapContent);
             TextView.LayoutParameters = layoutParams;
@@ -62,7 +64,7 @@ namespace DesignLibrary_Tutorial.Material
         public override void Update()
         {
             TextView.Text = Text;
-            TextView.SetBackgroundColor(BackgroundColor);
+            (TextView.Background as GradientDrawable)?.SetColor(BackgroundColor);
             TextView.SetTextColor(TextColor);
         }
 
