@@ -34,6 +34,7 @@ namespace DesignLibrary_Tutorial
         {
             if (LayoutFactory.ShouldShowErrorActivity())
             {
+                base.OnCreate(savedInstanceState);
                 LayoutFactory.InitialiseErrorActivity(); return;
             }
             else LayoutFactory.ResetErrorActivity();
