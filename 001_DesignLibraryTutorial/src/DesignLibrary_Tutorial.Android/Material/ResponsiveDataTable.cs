@@ -425,7 +425,8 @@ namespace DesignLibrary_Tutorial.Material
                     var list = ((List<Color>)array[1]).ToList();
                     Adapter.Data.ChipFilter.Add(new object[] { v, list });
                 }
-                Adapter.Data.Id = Adapter.Data.IdOriginal.ToList();
+                if (Adapter.Data.IdOriginal != null)
+                    Adapter.Data.Id = Adapter.Data.IdOriginal.ToList();
                 Adapter.Data.Selected = Adapter.Data.SelectedOriginal.ToList();
                 Adapter.Data.IconFilter.Clear();
                 foreach (var array in Adapter.Data.Icon)
@@ -468,7 +469,7 @@ namespace DesignLibrary_Tutorial.Material
             else if (order == Enum.Order.Motivation)
                 condition = (x => Link.GetMotivationOrder(x[index]).ToString()); 
             else if (order == Enum.Order.Overall)
-                condition = (x => float.TryParse(x[index], NumberStyles.Float, CultureInfo.InvariantCulture, out float value) ? (object)value : x[index]);
+                condition = (x => float.TryParse(x[index], NumberStyles.Float, CultureInfo.InvariantCulture, out float value) ? (object)Tuple.Create(1, value, "") : Tuple.Create(0, 0f, x[index]));
             else if (order == Enum.Order.Position)
                 condition = x => x[index];
             return condition;
@@ -572,7 +573,7 @@ namespace DesignLibrary_Tutorial.Material
                         newData.Add(Adapter.Data.Data[i]);
                 }
 
-                Adapter.Data.Items = newData;
+                Filter(x => newData.Contains(x), false);
             }
             else
                 Adapter.Data.Items = Adapter.Data.Data.ToList();
