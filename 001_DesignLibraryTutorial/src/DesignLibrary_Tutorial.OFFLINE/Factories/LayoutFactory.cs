@@ -377,6 +377,7 @@ namespace DesignLibrary_Tutorial
                 {
                     int index = i;
                     ViewGroup c = isGoalie ? (ViewGroup)a.GetChildAt(1) : (ViewGroup)a.GetChildAt(0);
+                    if (index == 0)
                     c.Click += (sender, e) =>
                     {
                         Intent intent = new Intent(layout.Context, typeof(PlayerCardActivity));
@@ -486,6 +487,7 @@ namespace DesignLibrary_Tutorial
                 }
                 int index = i;
                 ViewGroup c = isGoalie ? (ViewGroup)a.GetChildAt(1) : (ViewGroup)a.GetChildAt(0);
+                if (index == 0)
                 c.Click += (sender, e) =>
                 {
                     Intent intent = new Intent(layout.Context, typeof(PlayerCardActivity));
