@@ -67,6 +67,10 @@ namespace DesignLibrary_Tutorial
 
             InitLayout();
             SetPlayerData();
+            if (Link.UserTeam == null)
+            {
+                return;
+            }
             SetHeader();
             SetPlayerInfoCard();
 
@@ -135,6 +139,8 @@ namespace DesignLibrary_Tutorial
             if (Link.UserTeam == null)
             {
                 Link.FirebaseHelper.Log(MainActivity.ActivePage, "UserTeam null", Link.UserTeamID.ToString());
+                Finish();
+                return;
             }
             Year = Player.AskingContract.Lenght;
             MaxYear = 7;
@@ -845,6 +851,10 @@ namespace DesignLibrary_Tutorial
                         Contract c = new Contract(Link.UserTeamID, Salary, Year, true, false, true);
 
                         Player.ContractOffer(c, Link.UserTeam);
+                        if (League.PreviousStatusInfo == null)
+                        {
+                            League.PreviousStatusInfo = new List<string[]>();
+                        }
                         League.PreviousStatusInfo.Add(new string[] { Player.ID.ToString(), Link.Today.ID.ToString() });
 
                         alert.Dismiss();
