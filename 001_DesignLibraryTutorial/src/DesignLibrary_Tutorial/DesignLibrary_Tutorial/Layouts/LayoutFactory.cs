@@ -327,9 +327,9 @@ namespace DesignLibrary_Tutorial
                             ForceSimText = true;
                             MainActivity.ShowBottomSheet();
                         }
-                        if (Link.Notifications.Count > 0)
+                        if (Link.Notifications.Count(x => x.DayID == Link.Today.ID && x.IsInjury && x.IsInjuryHealty) > 0)
                         {
-                            Link.Notifications.RemoveAt(0);
+                            Link.Notifications.RemoveAll(x => x.DayID == Link.Today.ID && x.IsInjury && x.IsInjuryHealty);
                         }
                         alert.Dismiss();
                     };
