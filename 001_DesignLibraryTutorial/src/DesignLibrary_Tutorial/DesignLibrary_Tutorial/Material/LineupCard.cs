@@ -212,6 +212,10 @@ namespace DesignLibrary_Tutorial.Material
             {
                 Injured.Visibility = Player.Injuries.Count > 0 ? ViewStates.Visible : ViewStates.Invisible;
             }
+            else
+            {
+                Injured.Visibility = ViewStates.Invisible;
+            }
 
         }
     }
