@@ -39,6 +39,7 @@ namespace DesignLibrary_Tutorial
             if (LayoutFactory.ShouldShowErrorActivity())
             {
                 LayoutFactory.InitialiseErrorActivity();
+                base.OnCreate(savedInstanceState);
                 return;
             }
 
