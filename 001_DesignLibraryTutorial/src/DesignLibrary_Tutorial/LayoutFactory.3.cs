@@ -385,9 +385,9 @@ namespace DesignLibrary_Tutorial
 				{
 					Intent intent1 = new Intent(view.Context, typeof(PlayerCardActivity));
 					intent1.PutExtra("0", holder.Id[e].ToString());
-					intent1.PutExtra("1", holder.GetItem(e)[3] == "G"
-					                       ? Enumerable.First(LayoutFactory.PlayerStatsStatus, x => x == true) ? "1" : "6"
-					                       : Enumerable.First(LayoutFactory.PlayerStatsStatus, x => x == true) ? "1" : "5");
+					intent1.PutExtra("1", holder.GetItem(e)[8] == ""
+					                       ? LayoutFactory.PlayerStatsStatus[0] ? "1" : "6"
+					                       : LayoutFactory.PlayerStatsStatus[0] ? "1" : "5");
 					view.Context.StartActivity(intent1);
 				}
 			};
@@ -398,9 +398,9 @@ namespace DesignLibrary_Tutorial
 				{
 					Intent intent1 = new Intent(view.Context, typeof(PlayerCardActivity));
 					intent1.PutExtra("0", holder.Id[e].ToString());
-					intent1.PutExtra("1", holder.GetItem(e)[3] == "G"
-					                       ? Enumerable.First(LayoutFactory.PlayerStatsStatus, x => x == true) ? "1" : "6"
-					                       : Enumerable.First(LayoutFactory.PlayerStatsStatus, x => x == true) ? "1" : "5");
+					intent1.PutExtra("1", holder.GetItem(e)[8] == ""
+					                       ? LayoutFactory.PlayerStatsStatus[0] ? "1" : "6"
+					                       : LayoutFactory.PlayerStatsStatus[0] ? "1" : "5");
 					
 					view.Context.StartActivity(intent1);
 				}
