@@ -348,14 +348,14 @@ namespace DesignLibrary_Tutorial
             statusAll.SetText("ALL");
             statusAll.AccentBackgroundColor = Link.PrimaryColor;
             statusAll.AccentTextColor = Color.White;
-            statusAll.SetActive(PlayerStatsActivePosition[0]);
+            statusAll.SetActive(PlayerStatsStatus[0]);
             statusAll.Build(statusLayoutLeft);
             statusLayoutLeft.AddView(GetDivider(view, true));
             Chip statusRookie = new Chip(view.Context);
             statusRookie.SetText("ROOKIE");
             statusRookie.AccentBackgroundColor = Link.PrimaryColor;
             statusRookie.AccentTextColor = Color.White;
-            statusRookie.SetActive(PlayerStatsActivePosition[1]);
+            statusRookie.SetActive(PlayerStatsStatus[1]);
             statusRookie.Build(statusLayoutLeft);
             statusLayoutLeft.AddView(GetDivider(view, true));
             statusLayoutLeft.SetPadding(0, 20, 0, 20);
@@ -464,7 +464,9 @@ namespace DesignLibrary_Tutorial
 
                         if (statusRookie.Active)
                         {
-                            orCriteria.Add(x => x[11] == true.ToString());
+                            List<Predicate<string[]>> positionCriteria = new List<Predicate<string[]>>(orCriteria);
+                            orCriteria.Clear();
+                            orCriteria.Add(x => positionCriteria.Any(y => y(x)) && x[11] == true.ToString());
                         }
                         if (PlayerStatsActiveTeam != "League")
                         {
