@@ -94,6 +94,9 @@ namespace Android.Widget
         public void SetWidth(int pixels) => SetLayoutSize(pixels, null);
         public void SetHeight(int pixels) => SetLayoutSize(null, pixels);
         public void SetMinWidth(int minPixels) => SetMinimumWidth(minPixels);
+        public void SetMinHeight(int minPixels) => SetMinimumHeight(minPixels);
+        public int MaxHeight { get; private set; } = int.MaxValue;
+        public void SetMaxHeight(int maxPixels) => MaxHeight = maxPixels;
 
         void SetLayoutSize(int? width, int? height)
         {

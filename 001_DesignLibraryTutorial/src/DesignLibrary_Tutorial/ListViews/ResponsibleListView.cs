@@ -132,7 +132,8 @@ namespace DesignLibrary_Tutorial.ListViews
 
             if (Type == Enum.DataTableType.Player ||
                 Type == Enum.DataTableType.PlayerHistory ||
-                Type == Enum.DataTableType.TeamHistory)
+                Type == Enum.DataTableType.TeamHistory ||
+                Type == Enum.DataTableType.Goalie)
             {
                 textViewList.Add(row.FindViewById<TextView>(Resource.Id.ColItem1));
                 textViewList.Add(row.FindViewById<TextView>(Resource.Id.ColItem2));
@@ -209,8 +210,18 @@ namespace DesignLibrary_Tutorial.ListViews
                 }
             }
 
-            if (!Initialised)
             {
+                if (row == convertView)
+                {
+                    foreach (TextView t in textViewList)
+                    {
+                        t.SetBackgroundColor(Color.Transparent);
+                        t.SetTypeface(null, TypefaceStyle.Normal);
+                        t.SetMinHeight(0);
+                        t.SetMaxHeight(int.MaxValue);
+                    }
+                }
+
                 if (mItems[position][0] == "-500")
                 {
                     foreach (TextView t in textViewList)
@@ -247,6 +258,14 @@ namespace DesignLibrary_Tutorial.ListViews
 
                 textViewList[0].SetWidth(Convert.ToInt16(PXwidth * 0.05));
                 textViewList[1].SetWidth(Convert.ToInt16(PXwidth * 0.25));
+
+                if (Type != Enum.DataTableType.Team && mItems[position][0] != "-500" && mItems[position][0] != "-600")
+                {
+                    for (int i = 0; i < mItems[position].Length; i++)
+                    {
+                        textViewList[i].Text = mItems[position][i];
+                    }
+                }
 
                 for (int i = 2; i < textViewList.Count; i++)
                 {
