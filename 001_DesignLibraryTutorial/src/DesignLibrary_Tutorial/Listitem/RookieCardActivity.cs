@@ -31,6 +31,7 @@ namespace DesignLibrary_Tutorial
         {
             if (LayoutFactory.ShouldShowErrorActivity())
             {
+                base.OnCreate(savedInstanceState);
                 LayoutFactory.InitialiseErrorActivity();
                 return;
             }
