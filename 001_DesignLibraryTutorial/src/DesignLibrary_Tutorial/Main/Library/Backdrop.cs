@@ -214,7 +214,7 @@ namespace DesignLibrary_Tutorial.Material
             ObjectAnimator anim = ObjectAnimator.OfFloat(Front, "y", 0, MainActivity.FullHeight - System.Convert.ToInt32((float)(DP * 56)) - (IsBackInfoShown ? System.Convert.ToInt32((float)(DP * 64)) : 0) - (MainActivity.Tabs.Visibility == ViewStates.Visible ? MainActivity.ToolbarHeight - 20 : 0));
             anim.SetDuration(speed);
             anim.Start();
-            if (!IsCustomIcon)
+            if (!IsCustomIcon && (string.IsNullOrEmpty(CustomFrontIcon) || CustomHeaderLayout != null))
                 FrontTitleIcon.Text = "keyboard_arrow_up";
 
         }
@@ -226,7 +226,7 @@ namespace DesignLibrary_Tutorial.Material
             ObjectAnimator anim = ObjectAnimator.OfFloat(Front, "y", MainActivity.FullHeight - System.Convert.ToInt32((float)(DP * 56)) - (IsBackInfoShown ? System.Convert.ToInt32((float)(DP * 64)) : 0), 0);
             anim.SetDuration(speed);
             anim.Start();
-            if (!IsCustomIcon)
+            if (!IsCustomIcon && (string.IsNullOrEmpty(CustomFrontIcon) || CustomHeaderLayout != null))
                 FrontTitleIcon.Text = "keyboard_arrow_down";
 
         }
