@@ -43,6 +43,7 @@ namespace DesignLibrary_Tutorial
         {
             if (LayoutFactory.ShouldShowErrorActivity())
             {
+                base.OnCreate(savedInstanceState);
                 LayoutFactory.InitialiseErrorActivity();
                 return;
             }
