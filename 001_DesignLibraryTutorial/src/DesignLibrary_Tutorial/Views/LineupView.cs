@@ -1538,6 +1538,7 @@ namespace DesignLibrary_Tutorial.Views
                 {
                     lc.Card.LongClick += (sender, e) =>
                     {
+                        if (lc.Player == null) return;
                         var context = View.Context;
                         var intent = new Intent(context, typeof(PlayerCardActivity));
                         intent.PutExtra("0", lc.Player.ID.ToString());
@@ -1546,6 +1547,7 @@ namespace DesignLibrary_Tutorial.Views
 
                     lc.Card.Click += (sender, e) =>
                     {
+                        if (lc.Player == null) return;
                         var context = View.Context;
                         var intent = new Intent(context, typeof(PlayerCardActivity));
                         intent.PutExtra("0", lc.Player.ID.ToString());
@@ -1557,6 +1559,7 @@ namespace DesignLibrary_Tutorial.Views
                 {
                     lc.Card.Click += (sender, e) =>
                     {
+                        if (lc.Player == null) return;
                         var context = View.Context;
                         var intent = new Intent(context, typeof(PlayerCardActivity));
                         intent.PutExtra("0", lc.Player.ID.ToString());
@@ -1565,6 +1568,7 @@ namespace DesignLibrary_Tutorial.Views
 
                     lc.Card.LongClick += (sender, e) =>
                     {
+                        if (lc.Player == null) return;
                         var context = View.Context;
                         var intent = new Intent(context, typeof(PlayerCardActivity));
                         intent.PutExtra("0", lc.Player.ID.ToString());
@@ -1576,6 +1580,7 @@ namespace DesignLibrary_Tutorial.Views
                 {
                     lc.Card.Click += (sender, e) =>
                     {
+                        if (lc.Player == null) return;
                         var context = View.Context;
                         var intent = new Intent(context, typeof(PlayerCardActivity));
                         intent.PutExtra("0", lc.Player.ID.ToString());
@@ -1584,6 +1589,7 @@ namespace DesignLibrary_Tutorial.Views
 
                     lc.Card.LongClick += (sender, e) =>
                     {
+                        if (lc.Player == null) return;
                         var context = View.Context;
                         var intent = new Intent(context, typeof(PlayerCardActivity));
                         intent.PutExtra("0", lc.Player.ID.ToString());
