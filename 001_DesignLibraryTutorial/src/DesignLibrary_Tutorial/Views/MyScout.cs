@@ -175,7 +175,7 @@ namespace DesignLibrary_Tutorial.Views
         {
             MainActivity.SecondaryPageOpen = true;
 
-            LinearLayout fragment1 = (View.FindViewById<LinearLayout>(2131493060));
+            LinearLayout fragment1 = (View.FindViewById<LinearLayout>(Resource.Id.fragment1));
 
             LinearLayout Layout = new LinearLayout(View.Context);
             Layout.Orientation = Orientation.Vertical;
