@@ -43,7 +43,7 @@ namespace DesignLibrary_Tutorial.Views
             GoalieList = Link.GoalieList.Where(x => x.TeamID == Link.UserTeamID && ((x.OnRoster || x.OnInjuryReserve) && x.Contract != null)).OrderBy(x => x.LastName).ToList();
             SkaterNameList = new List<string>();
             TakenNumber = new List<int>();
-            Alternates = new List<Skater>();
+            Alternates = new List<Skater> { null, null };
             foreach (Skater s in SkaterList)
             {
                 SkaterNameList.Add(s.FirstName + " " + s.LastName);
@@ -52,9 +52,13 @@ namespace DesignLibrary_Tutorial.Views
                 {
                     Captain = s;
                 }
-                else if (s.IsAlternateOne() || s.IsAlternateTwo())
+                else if (s.IsAlternateOne())
                 {
-                    Alternates.Add(s);
+                    Alternates[0] = s;
+                }
+                else if (s.IsAlternateTwo())
+                {
+                    Alternates[1] = s;
                 }
             }
             foreach (Goalie g in GoalieList.Where(x => x.OnRoster || x.OnInjuryReserve))
