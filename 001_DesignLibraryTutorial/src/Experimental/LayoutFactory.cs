@@ -137,6 +137,7 @@ namespace DesignLibrary_Tutorial
                 {
                     while (Math.Abs(scrollPosDif) > moveHeight)
                     {
+                        int prevFirstVisible = CalendarGrid.FirstVisiblePosition;
                         if (scrollPosDif < 0)
                         {
                             if (preventScroll) break;
@@ -148,6 +149,7 @@ namespace DesignLibrary_Tutorial
                             CalendarGrid.ScrollListBy(moveHeight);
                         }
                         scrollPosDif = (Math.Max(Link.Today.ID - 21, 0) - CalendarGrid.FirstVisiblePosition) * moveHeight;
+                        if (CalendarGrid.FirstVisiblePosition == prevFirstVisible) break;
                     }
                 }
             }
