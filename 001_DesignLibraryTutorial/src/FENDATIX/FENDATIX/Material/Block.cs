@@ -110,7 +110,7 @@ namespace DesignLibrary_Tutorial.Material
                 {
                     if (TooltipList != null && TooltipList.Count > 0)
                     {
-                        int index = Array.IndexOf(Text, (((sender as LinearLayout).GetChildAt(0) as LinearLayout).GetChildAt(0) as TextView).Text);
+                        int index = Array.IndexOf(LinearLayouts, sender as LinearLayout);
                         if (!TooltipList[index].IsVisible)
                         {
                             Tooltip tp = TooltipList[index].Build();
