@@ -357,26 +357,28 @@ namespace DesignLibrary_Tutorial.Material
         {
             ResponsibleListView adapter = Listview.Adapter as ResponsibleListView;
             List<string[]> sorted = null;
+            string[] marker = adapter.mItems.Count > 0 && adapter.mItems[0].Length == 1 ? adapter.mItems[0] : null;
+            List<string[]> rows = marker != null ? adapter.mItems.Skip(1).ToList() : adapter.mItems;
             if (order == Order.String)
             {
                 if (orderedArray[index])
                 {
-                    sorted = adapter.mItems.OrderByDescending(x => x[index].Remove(0, 3)).ToList();
+                    sorted = rows.OrderByDescending(x => x[index].Remove(0, 3)).ToList();
                 }
                 else
                 {
-                    sorted = adapter.mItems.OrderBy(x => x[index].Remove(0, 3)).ToList();
+                    sorted = rows.OrderBy(x => x[index].Remove(0, 3)).ToList();
                 }
             }
             else if (order == Order.Potential)
             {
                 if (orderedArray[index])
                 {
-                    sorted = adapter.mItems.OrderByDescending(x => Link.GetPotentialOrder(x[index])).ToList();
+                    sorted = rows.OrderByDescending(x => Link.GetPotentialOrder(x[index])).ToList();
                 }
                 else
                 {
-                    sorted = adapter.mItems.OrderBy(x => Link.GetPotentialOrder(x[index])).ToList();
+                    sorted = rows.OrderBy(x => Link.GetPotentialOrder(x[index])).ToList();
 
                 }
             }
@@ -384,11 +386,11 @@ namespace DesignLibrary_Tutorial.Material
             {
                 if (orderedArray[index])
                 {
-                    sorted = adapter.mItems.OrderByDescending(x => Convert.ToInt32(x[index])).ToList();
+                    sorted = rows.OrderByDescending(x => Convert.ToInt32(x[index])).ToList();
                 }
                 else
                 {
-                    sorted = adapter.mItems.OrderBy(x => Convert.ToInt32(x[index])).ToList();
+                    sorted = rows.OrderBy(x => Convert.ToInt32(x[index])).ToList();
 
                 }
             }
@@ -396,11 +398,11 @@ namespace DesignLibrary_Tutorial.Material
             {
                 if (orderedArray[index])
                 {
-                    sorted = adapter.mItems.OrderByDescending(x => (x[index])).ToList();
+                    sorted = rows.OrderByDescending(x => (x[index])).ToList();
                 }
                 else
                 {
-                    sorted = adapter.mItems.OrderBy(x => (x[index])).ToList();
+                    sorted = rows.OrderBy(x => (x[index])).ToList();
 
                 }
             }
@@ -412,6 +414,7 @@ namespace DesignLibrary_Tutorial.Material
                 System.Console.WriteLine(s[index] + " " + s[0]);
             }
             adapter.Initialised = false;
+            if (marker != null) sorted.Insert(0, marker);
             adapter.mItems = sorted;
             Listview.Adapter = adapter;
         }
