@@ -352,7 +352,7 @@ namespace DesignLibrary_Tutorial
         }
         public void OnDateSet(DatePicker view, int year, int month, int dayOfMonth)
         {
-            if (LastDateTextView != null) LastDateTextView.Text = year + "-" + month + "-" + dayOfMonth; 
+            if (LastDateTextView != null) LastDateTextView.Text = year + "-" + (month + 1) + "-" + dayOfMonth; 
         }
         public void OnColorChanged(Color color)
         {
