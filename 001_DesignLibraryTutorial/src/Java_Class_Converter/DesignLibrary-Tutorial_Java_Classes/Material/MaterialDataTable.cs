@@ -280,9 +280,9 @@ namespace DesignLibrary_Tutorial.Material
             else if (order == Order.Number)
             {
                 if (orderedArray[index] == true)
-                    newDataX = sla.mItems.OrderByDescending(x => float.Parse(x[index])).ToList();
+                    newDataX = sla.mItems.OrderByDescending(x => float.Parse(x[index], CultureInfo.InvariantCulture)).ToList();
                 else
-                    newDataX = sla.mItems.OrderBy(x => float.Parse(x[index])).ToList();
+                    newDataX = sla.mItems.OrderBy(x => float.Parse(x[index], CultureInfo.InvariantCulture)).ToList();
             }
             else
             {
