@@ -25,6 +25,7 @@ namespace Android.Support.V4.App
         public string Tag { get; internal set; }
         public bool IsAdded => FragmentManager != null;
         public bool IsResumed { get; internal set; }
+        public Bundle Arguments { get; set; }
 
         public virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;

@@ -23,6 +23,8 @@ namespace Android.OS
 
         public void PutString(string key, string value) => values[key] = value;
         public void PutInt(string key, int value) => values[key] = value;
+        public void PutBoolean(string key, bool value) => values[key] = value;
+        public bool GetBoolean(string key) => Get(key) is bool b && b;
         public string GetString(string key) => Get(key) as string;
         public int GetInt(string key) => Get(key) is int i ? i : 0;
     }

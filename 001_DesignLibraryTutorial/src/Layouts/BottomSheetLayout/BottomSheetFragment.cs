@@ -10,13 +10,22 @@ namespace DesignLibrary_Tutorial
     {
         private bool TextOnly { get; set; }
 
+        public BottomSheetFragment()
+        {
+        }
+
         public BottomSheetFragment(bool textOnly)
         {
             TextOnly = textOnly;
+            Bundle args = new Bundle();
+            args.PutBoolean("textOnly", textOnly);
+            Arguments = args;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            if (Arguments != null)
+                TextOnly = Arguments.GetBoolean("textOnly");
             ScrollView scroll = new ScrollView(Activity);
             LinearLayout layout = new LinearLayout(Activity);
             layout.Orientation = Orientation.Vertical;
