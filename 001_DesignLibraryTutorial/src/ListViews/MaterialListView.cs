@@ -183,6 +183,11 @@ namespace DesignLibrary_Tutorial.ListViews
             {
                 Trade(row, position);
             }
+            else if (convertView != null)
+            {
+                ((LinearLayout)row).RemoveAllViews();
+                row = Other(row, position);
+            }
             
             return row;
         }
