@@ -348,7 +348,7 @@ namespace DesignLibrary_Tutorial
                 UserPlayerLC.Add(new DesignLibrary_Tutorial.Material.ListedCard(view.Context, layout));
             }
 
-            foreach (var PlayerCard in CpuPlayerLC)
+            foreach (var PlayerCard in CpuPlayerLC.Where(x => cpu))
             {
                 PlayerCard.Card.Click += delegate
                 {
@@ -371,7 +371,7 @@ namespace DesignLibrary_Tutorial
                 };
             }
 
-            foreach (var PlayerCard in UserPlayerLC)
+            foreach (var PlayerCard in UserPlayerLC.Where(x => !cpu))
             {
                 PlayerCard.Card.Click += delegate
                 {
