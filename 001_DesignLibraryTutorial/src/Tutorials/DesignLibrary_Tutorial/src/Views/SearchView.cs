@@ -974,6 +974,11 @@ namespace DesignLibrary_Tutorial.Views
             clearButton.Button.Click += (sender, e) =>
             {
                 ClearButton_Click(sender, e, positionMenu, playerTypeMenu, motivationMenu, potentialMenu, minAgeMenu, maxAgeMenu, minLenghtMenu, maxLenghtMenu, minSalaryMenu, maxSalaryMenu, minOverallMenu, maxOverallMenu, minOffenseMenu, maxOffenseMenu, minDefenseMenu, maxDefenseMenu);
+
+                playerTypeMenu.Content.Visibility = ViewStates.Gone;
+                playerTypeText.Visibility = ViewStates.Gone;
+                offContainerHorizontal.Visibility = ViewStates.Visible;
+                defContainerHorizontal.Visibility = ViewStates.Visible;
             };
 
             Load(positionMenu, playerTypeMenu, motivationMenu, potentialMenu, minAgeMenu, maxAgeMenu, minLenghtMenu, maxLenghtMenu, minSalaryMenu, maxSalaryMenu, minOverallMenu, maxOverallMenu, playerTypeText);
@@ -1007,6 +1012,11 @@ namespace DesignLibrary_Tutorial.Views
                     {
                         offContainerHorizontal.Visibility = ViewStates.Gone;
                         defContainerHorizontal.Visibility = ViewStates.Gone;
+                    }
+                    else
+                    {
+                        offContainerHorizontal.Visibility = ViewStates.Visible;
+                        defContainerHorizontal.Visibility = ViewStates.Visible;
                     }
                 }
             };
