@@ -197,8 +197,8 @@ namespace DesignLibrary_Tutorial.Views
 
             if (GameEnded)
             {
-                Game.ShotHome = Events.Count(x => x[0] == "0" && x[3] == Game.Home.ID.ToString());
-                Game.ShotAway = Events.Count(x => x[0] == "0" && x[3] == Game.Away.ID.ToString());
+                Game.ShotHome = Events.Count(x => (x[0] == "0" || x[0] == "1") && x[3] == Game.Home.ID.ToString());
+                Game.ShotAway = Events.Count(x => (x[0] == "0" || x[0] == "1") && x[3] == Game.Away.ID.ToString());
             }
 
             int eventIndex = 0;
@@ -2397,7 +2397,6 @@ namespace DesignLibrary_Tutorial.Views
             OtTab.AddView(OtBottom);
 
             OtTab.Visibility = ot ? ViewStates.Visible : ViewStates.Gone;
-            OtTab.Visibility = ViewStates.Visible;
 
             tabLayout.AddView(TabOne);
 
