@@ -296,6 +296,10 @@ namespace DesignLibrary_Tutorial.Views
 
                         items.Add(new string[] { (++ranking).ToString(), player.ShortFirstName + player.LastName, player.Position.ToString(), player.Overall.ToString(), gp.ToString(), "0", "0", a.ToString() });
                     }
+                    else
+                    {
+                        items.Add(new string[] { (++ranking).ToString(), player.ShortFirstName + player.LastName, player.Position.ToString(), player.Overall.ToString(), "0", "0", "0", "0" });
+                    }
                 }
                 else
                 {
