@@ -330,7 +330,14 @@ namespace Hockey_Legacy_2.Model
             }
             Console.Write("Choose your file: ");
 
-            int response = Convert.ToInt32(Console.ReadLine()) - 1;
+            string answer = Console.ReadLine();
+            int response;
+            while ((!int.TryParse(answer, out response) || response < 1 || response > files.Length) && answer != null)
+            {
+                Console.Write("Choose your file: ");
+                answer = Console.ReadLine();
+            }
+            response--;
             filename = files[response].Split('/').Last().Split('.').First();
 
             SaveUtil.Load(filename);
