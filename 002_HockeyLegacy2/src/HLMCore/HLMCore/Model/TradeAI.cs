@@ -237,7 +237,7 @@ namespace Hockey_Legacy_2.Model
                             {
                                 if (team.ID == League.USER_TEAM)
                                 {
-                                    banned.Add(team);
+                                    banned?.Add(team);
                                 }
                                 if (OfferTimeRespected(team) && League.Trade(t, team, J1, J2, P1, P2, null, null))
                                 {
@@ -251,7 +251,7 @@ namespace Hockey_Legacy_2.Model
                     {
                         if (team.ID == League.USER_TEAM)
                         {
-                            banned.Add(team);
+                            banned?.Add(team);
                         }
                         if (OfferTimeRespected(team) && League.Trade(t, team, J1, J2, P1, P2, null, null))
                         {
