@@ -566,7 +566,7 @@ namespace Hockey_Legacy_2.Model
             if (Date.DayOfWeek == System.DayOfWeek.Sunday)
                 OnWeeks = true;
 
-            if(Date.Month == 12 || (Date.Month <= 6 && Date.Day < 24))
+            if(Date.Month == 12 || Date.Month <= 5 || (Date.Month == 6 && Date.Day < 24))
             {
                 CantSignRfaQo = true;
             }
