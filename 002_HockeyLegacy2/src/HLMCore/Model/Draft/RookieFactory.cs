@@ -927,7 +927,7 @@ namespace Hockey_Legacy_2.Model
         private static Position GetPosition(int[] posOdd)
         {
             Position p = PositionArray[ValueFromRandom(posOdd, League.Generator.Next(0, 100000))];
-            if(p==Position.W && (League.Generator.Next(0,2)==0))
+            if(p==Position.LW && (League.Generator.Next(0,2)==0))
             	p=Position.RW;
             return p;
         }
