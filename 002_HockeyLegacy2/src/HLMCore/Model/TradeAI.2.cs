@@ -116,23 +116,34 @@ namespace Hockey_Legacy_2.Model
                                     bool success = Sell(p, t, PlayerTrade.Salary, tl);
                                     if (success)
                                     {
-                                        break;
+                                        continue;
                                     }
                                     else
                                     {
                                         success = Sell(p, t, PlayerTrade.Contract, tl);
-                                        if (success) break;
+                                        if (success) continue;
                                     }
                                 }
                             }
                             if (potential != null)
                             {
                                 a = 0;
-                                while (!Sell(potential, t, PlayerTrade.Salary, tl))
+                                while (!(sellFATeam = Sell(potential, t, PlayerTrade.Salary, tl)))
                                 {
                                     if (a >= second.Count) break;
                                     potential = second[a];
                                     a++;
+                                }
+                                if (sellFATeam)
+                                {
+                                    if (t.CapSpace >= p.AskingContract.Salary * 0.93f)
+                                    {
+                                        pContract = p.AskingContract;
+                                        pContract = new Contract(t.ID, Convert.ToInt32(pContract.Salary * 0.93f),
+                                            pContract.Lenght, pContract.OneWay);
+                                    }
+                                    p.ContractOffer(new Contract(t.ID, Convert.ToInt32(pContract.Salary),
+                                        pContract.Lenght, pContract.OneWay), t);
                                 }
                             }
                             else if (third.Count >= 2)
