@@ -41,7 +41,10 @@ namespace Hockey_Legacy_2.Model
               playerListOne.Add((Player)surplusGoalies[index]);
               if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, teamTwo, TradeType.Salary) && League.Trade(team, teamTwo, playerListOne, playerListTwo, pickListOne, pickListTwo, null, null))
               {
+                playerListTwo.Clear();
                 playerListOne.Clear();
+                pickListTwo.Clear();
+                pickListOne.Clear();
                 break;
               }
               playerListTwo.Clear();
@@ -100,9 +103,9 @@ namespace Hockey_Legacy_2.Model
                     })), (Func<Skater, int>)(x => x.Value)));
                     if (skater != null)
                     {
-                      playerListOne.Add((Player)skater);
-                      foreach (Team TeamTwo in Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x => x.CapSpace > 0 && x.CapSpace <= money)).ToList<Team>())
+                      foreach (Team TeamTwo in Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x => x.CapSpace > 0 && x.CapSpace >= minMoney)).ToList<Team>())
                       {
+                        playerListOne.Add((Player)skater);
                         if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, TeamTwo, TradeType.Salary) && League.Trade(team, TeamTwo, playerListOne, playerListTwo, pickListOne, pickListTwo, null, null))
                         {
                           playerListTwo.Clear();
@@ -223,10 +226,10 @@ namespace Hockey_Legacy_2.Model
               })), (Func<Team, int>)(x => x.RosterValue)), (Func<Team, bool>)(x => x.Conference == team.Conference)));
             if (tradeChip != null && list.Count > 0)
             {
-              if (cap >= team.CapSpace)
-                playerListOne.Add((Player)tradeChip);
               for (int index1 = 0; index1 < Enumerable.Count<Team>((IEnumerable<Team>)list) && team.NbAHLDefense > 0; ++index1)
               {
+                if (cap >= team.CapSpace)
+                  playerListOne.Add((Player)tradeChip);
                 defenseTargets = Enumerable.ToList<Skater>(Enumerable.OrderBy<Skater, int>(Enumerable.Where<Skater>((IEnumerable<Skater>)list[index1].SkaterList, (Func<Skater, bool>)(x =>
                 {
                   if (x.Overall >= 77 && x.Position == Position.D && x.Contract != null)
@@ -328,10 +331,10 @@ namespace Hockey_Legacy_2.Model
               })), (Func<Team, int>)(x => x.RosterValue)), (Func<Team, bool>)(x => x.Conference == team.Conference)));
             if (tradeChip != null && list.Count > 0)
             {
-              if (cap >= team.CapSpace)
-                playerListOne.Add((Player)tradeChip);
               for (int index1 = 0; index1 < Enumerable.Count<Team>((IEnumerable<Team>)list) && team.NbAHLFoward > 0; ++index1)
               {
+                if (cap >= team.CapSpace)
+                  playerListOne.Add((Player)tradeChip);
                 forwardTargets = Enumerable.ToList<Skater>(Enumerable.OrderBy<Skater, int>(Enumerable.Where<Skater>((IEnumerable<Skater>)list[index1].SkaterList, (Func<Skater, bool>)(x =>
                 {
                   if (x.Overall >= 77 && x.Position != Position.D && x.Contract != null)
@@ -430,10 +433,10 @@ namespace Hockey_Legacy_2.Model
               })), (Func<Team, int>)(x => x.RosterValue)), (Func<Team, bool>)(x => x.Conference == team.Conference)));
             if (skater != null && list.Count > 0)
             {
-              if (cap >= team.CapSpace)
-                playerListOne.Add((Player)skater);
               for (int index1 = 0; index1 < Enumerable.Count<Team>((IEnumerable<Team>)list) && team.NbAHLGoalie > 0; ++index1)
               {
+                if (cap >= team.CapSpace)
+                  playerListOne.Add((Player)skater);
                 goalieTargets = Enumerable.ToList<Goalie>(Enumerable.OrderBy<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)list[index1].GoalieList, (Func<Goalie, bool>)(x =>
                 {
                   if (x.Overall >= 76 && x.Contract != null)
