@@ -45,6 +45,7 @@ namespace Hockey_Legacy_2.Model
                                 }
                             }
 
+                            playerA.Clear();
                             if (Check == 4)
                                 break;
                             if (t.CapSpace >= 0)
@@ -261,7 +262,7 @@ namespace Hockey_Legacy_2.Model
                 if(tSpace - player.Contract.Salary < 0)
                 {
                     if (!SimpleSalaryFix(t,oTeam,playerA,playerB,pickA,pickB))
-                        return;
+                        continue;
                 }
 
                 Pick pickBack = null;
