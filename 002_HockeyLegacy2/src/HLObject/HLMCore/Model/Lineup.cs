@@ -176,9 +176,9 @@ namespace Hockey_Legacy_2.Model
             Minor = new List<Player>();
             foreach(int id in SaveMinor)
             {
-                Player player = SkaterList.FirstOrDefault(x => x.ID == id);
+                Player player = League.SkaterList.FirstOrDefault(x => x.ID == id && x.TeamID == TeamID);
                 if(player == null)
-                    player = GoalieList.FirstOrDefault(x => x.ID == id);
+                    player = League.GoalieList.FirstOrDefault(x => x.ID == id && x.TeamID == TeamID);
                 Minor.Add(player);
             }
 
@@ -1500,7 +1500,7 @@ namespace Hockey_Legacy_2.Model
             }
             else
             {
-                Scratch.Remove(s2);
+                Scratch.Add(s1);
                 s1.OnLineUp = false;
             }
             s1.LineUpPosition = line2;
