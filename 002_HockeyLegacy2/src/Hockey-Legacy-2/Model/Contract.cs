@@ -44,9 +44,8 @@ namespace Hockey_Legacy_2.Model
             else if (oneWay == false && salary > League.MaxSalary2Way)
             {
                 salary = League.MaxSalary2Way;
-                return;
             }
-            else if (lenght > League.MaxContractYear && id != 100)
+            if (lenght > League.MaxContractYear && id != 100)
             {
                 Error.YearOverMax();
                 return;
@@ -66,9 +65,8 @@ namespace Hockey_Legacy_2.Model
         {
             if (oneWay == false && salary > League.MaxSalary2Way) {
                 salary = League.MaxSalary2Way;
-                return;
             }
-            else if (lenght > League.MaxContractYear)
+            if (lenght > League.MaxContractYear)
             {
                 Error.YearOverMax();
                 return;
@@ -104,14 +102,14 @@ namespace Hockey_Legacy_2.Model
             {
                 Error.SalaryOverLimit();
             }
-            else if (oneWay == false && salary > League.MaxSalary2Way) {
-                salary = League.MaxSalary2Way;
-            }
             else if (lenght > League.MaxContractYear)
             {
                 Error.YearOverMax();
             }
             else {
+                if (oneWay == false && salary > League.MaxSalary2Way) {
+                    salary = League.MaxSalary2Way;
+                }
                 isNormal = true;
                 this.YearSigned = year;
                 this.TeamID = id;
