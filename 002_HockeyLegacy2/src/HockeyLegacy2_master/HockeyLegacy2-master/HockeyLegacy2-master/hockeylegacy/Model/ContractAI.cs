@@ -245,7 +245,7 @@ namespace Hockey_Legacy_2.Model
         private static void MaxContractCompliant(List<Player> toSign, List<Player> toQA, Team t)
         {
             var oldcontract = t.SkaterList.Where(x => x.Contract != null && !x.Contract.IsExpired && !x.IsQA() && x.Position != Enumerable.Position.G).ToList<Player>();
-            oldcontract.AddRange(t.GoalieList.Where(x => x.Contract != null && !x.Contract.IsExpired && !x.IsQA() && x.Position != Enumerable.Position.G).ToList());
+            oldcontract.AddRange(t.GoalieList.Where(x => x.Contract != null && !x.Contract.IsExpired && !x.IsQA()).ToList());
             int numberOutContract = oldcontract.Count + toSign.Count + toQA.Count - League.MaxContract;
             if(toSign.Count > 0 || toQA.Count > 0)
             {
