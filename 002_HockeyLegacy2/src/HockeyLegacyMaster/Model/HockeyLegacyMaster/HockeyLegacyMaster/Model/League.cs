@@ -127,6 +127,8 @@ namespace Hockey_Legacy_2.Model
                 scoutCZE.RemoveAt(min);
             }
 
+            scoutList = new List<Scout>[] { scoutCAN, scoutUSA, scoutSWE, scoutFIN, scoutRUS, scoutCZE };
+
             //Reassign ignored scout to region where he's more familiar
             foreach (Scout scout in scoutIgnore.OrderByDescending(x => x.Value()))
             {
