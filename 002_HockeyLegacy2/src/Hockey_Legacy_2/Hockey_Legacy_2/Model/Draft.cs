@@ -29,6 +29,7 @@ namespace Hockey_Legacy_2.Model
         }
 
         private bool Stop { get; set; }
+        private bool running;
         public int Selection { get; set; }
 
         public List<Player> RookieList { get; set; }
@@ -53,6 +54,9 @@ namespace Hockey_Legacy_2.Model
         public async void Start()
         {
             Stop = false;
+            if (running)
+                return;
+            running = true;
 
             do
             {
@@ -62,6 +66,7 @@ namespace Hockey_Legacy_2.Model
                 await Task.Delay(500); 
 
             } while (!Next() && !Stop);
+            running = false;
         }
 
         public void Pause()
