@@ -483,7 +483,7 @@ namespace Hockey_Legacy_2.Model
                 DayList = new List<Day>();
             }
 
-            int regularseasonday = 364 - (int)dayID;
+            int regularseasonday = 364;
             DayID = dayID;
 
             if (DateTime.IsLeapYear(Year + 1))
