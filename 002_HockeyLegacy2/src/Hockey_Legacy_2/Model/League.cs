@@ -39,7 +39,7 @@ namespace Hockey_Legacy_2.Model
             int lot = 0;
             int number = -1;
 
-            int lotteryAmount = TeamList.Count;
+            int lotteryAmount = TeamList.Count(x => !x.Playoff);
             if (lotteryAmount > 15)
             {
                 lotteryAmount = 15;
