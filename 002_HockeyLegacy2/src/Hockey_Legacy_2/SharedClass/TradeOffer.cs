@@ -124,7 +124,7 @@ namespace Hockey_Legacy_2.Model
         }
 
         public bool Exist(TradeOffer to) {
-            return to.TeamOne.ID == TeamOne.ID && to.TeamTwo.ID == TeamTwo.ID && GetMaxPlayer(this).ID == GetMaxPlayer(to).ID;
+            return to.TeamOne.ID == TeamOne.ID && to.TeamTwo.ID == TeamTwo.ID && GetMaxPlayer(this)?.ID == GetMaxPlayer(to)?.ID;
         }
 
         public float Return(Team t)
