@@ -93,7 +93,7 @@ namespace Hockey_Legacy_2.Model
                             if (p.ContractType == ContractType.RFA)
                             {
                                 p.QA = true;
-                                p.Contract.SetToRFA();
+                                if (p.Contract != null) p.Contract.SetToRFA();
                                 depassement.Add(p);
                             }
                             else {
@@ -230,8 +230,9 @@ namespace Hockey_Legacy_2.Model
             float j;
             list.AddRange(SkaterList.Where(x => x.Contract == null).ToList());
             list.AddRange(GoalieList.Where(x => x.Contract == null).ToList());
+            Dictionary<int, int> teamOffers = new Dictionary<int, int>();
 
-            bool goalieAlrSign = false;
+            List<int> goalieAlrSign = new List<int>();
 
 
 
@@ -256,6 +257,7 @@ namespace Hockey_Legacy_2.Model
                         j = 1;
                     }
 
+                    nbT = teamOffers.ContainsKey(t.ID) ? teamOffers[t.ID] : 0;
                     if ((int)(nbT + t.CapSpend + p.AskingContract.Salary * j) <= League.SalaryCap)
                     {
                         {
@@ -263,11 +265,11 @@ namespace Hockey_Legacy_2.Model
                             if (p.Position == Position.G)
                             {
 
-                                if (!goalieAlrSign)
+                                if (!goalieAlrSign.Contains(t.ID))
                                 {
                                     if (!p.IsQA())
                                     {
-                                        goalieAlrSign = true;
+                                        goalieAlrSign.Add(t.ID);
                                         nbT += Convert.ToInt32(p.AskingContract.Salary * j);
                                         p.ContractOffer(new Contract(t.ID, Convert.ToInt32(p.AskingContract.Salary * j), p.AskingContract.Lenght, p.AskingContract.OneWay), t);
                                     }
@@ -296,6 +298,7 @@ namespace Hockey_Legacy_2.Model
                         }
 
                     }
+                    teamOffers[t.ID] = nbT;
                     forbidden.Add(new TradeItem(p.Correspondance, t));
                 }
 

@@ -583,7 +583,7 @@ namespace Hockey_Legacy_2.Model
         private static void QAPlayer(Player p)
         {
             p.QA = true;
-            p.Contract.SetToRFA();
+            if (p.Contract != null) p.Contract.SetToRFA();
         }
 
         private static void ClearPlayer(Player p, Team t)
