@@ -56,7 +56,13 @@ namespace Hockey_Legacy_2.Model
 					Console.Write($"{i}: {ButtonMessage[i]}\t");
 				}
 
-				return Action(Convert.ToInt32(Console.ReadLine()));
+				string input = Console.ReadLine();
+				int btn;
+				while (!int.TryParse(input, out btn) && input != null)
+				{
+					input = Console.ReadLine();
+				}
+				return Action(btn);
 			}
 			return false;
 		}
