@@ -246,7 +246,7 @@ namespace Hockey_Legacy_2.Model
             {
                 if (assetPick.Count == 0 && assetPlayers.Count == 0)
                 {
-                    return true;
+                    return Accept(maxPl, minPl, maxPi, minPi);
                 }
 
                 Boolean pick = true;
@@ -309,7 +309,7 @@ namespace Hockey_Legacy_2.Model
             int problem = VerifyContract(p1, p2, t1);
             if (problem != 0)
             {
-                if (problem == 1)
+                if (problem == 2)
                 {
                     plr = t2.GoalieList.Where(x => p2.Contains(x) == false && x.Value <= FIX_MAX_VALUE && x.Contract != null && x.Contract.Salary <= TradeAI.GetCapSpaceFromAssets(p1, p2, t1)).OrderBy(x => x.Value).FirstOrDefault();
                     if (plr == null)
@@ -317,7 +317,7 @@ namespace Hockey_Legacy_2.Model
                     else
                         p2.Add(plr);
                 }
-                else if (problem == 2)
+                else if (problem == 3)
                 {
                     plr = t2.SkaterList.Where(x => p2.Contains(x) == false && x.Value <= FIX_MAX_VALUE && x.Position == Position.D && x.Contract != null && x.Contract.Salary <= TradeAI.GetCapSpaceFromAssets(p1, p2, t1)).OrderBy(x => x.Value).FirstOrDefault();
                     if (plr == null)
@@ -325,7 +325,7 @@ namespace Hockey_Legacy_2.Model
                     else
                         p2.Add(plr);
                 }
-                else if (problem == 3)
+                else if (problem == 4)
                 {
                     plr = t2.SkaterList.Where(x => p2.Contains(x) == false && x.Value <= FIX_MAX_VALUE && x.Position != Position.D && x.Contract != null && x.Contract.Salary <= TradeAI.GetCapSpaceFromAssets(p1, p2, t1)).OrderBy(x => x.Value).FirstOrDefault();
                     if (plr == null)
@@ -339,7 +339,7 @@ namespace Hockey_Legacy_2.Model
             problem = VerifyContract(p2, p1, t2);
             if (problem != 0)
             {
-                if (problem == 1)
+                if (problem == 2)
                 {
                     plr = t1.GoalieList.Where(x => p1.Contains(x) == false && x.Value <= FIX_MAX_VALUE && x.Contract != null && x.Contract.Salary <= TradeAI.GetCapSpaceFromAssets(p2, p1, t2)).OrderBy(x => x.Value).FirstOrDefault();
                     if (plr == null)
@@ -347,7 +347,7 @@ namespace Hockey_Legacy_2.Model
                     else
                         p1.Add(plr);
                 }
-                else if (problem == 2)
+                else if (problem == 3)
                 {
                     plr = t1.SkaterList.Where(x => p1.Contains(x) == false && x.Value <= FIX_MAX_VALUE && x.Position == Position.D && x.Contract != null && x.Contract.Salary <= TradeAI.GetCapSpaceFromAssets(p2, p1, t2)).OrderBy(x => x.Value).FirstOrDefault();
                     if (plr == null)
@@ -355,7 +355,7 @@ namespace Hockey_Legacy_2.Model
                     else
                         p1.Add(plr);
                 }
-                else if (problem == 3)
+                else if (problem == 4)
                 {
                     plr = t1.SkaterList.Where(x => p1.Contains(x) == false && x.Value <= FIX_MAX_VALUE && x.Position != Position.D && x.Contract != null && x.Contract.Salary <= TradeAI.GetCapSpaceFromAssets(p2, p1, t2)).OrderBy(x => x.Value).FirstOrDefault();
                     if (plr == null)
@@ -406,10 +406,10 @@ namespace Hockey_Legacy_2.Model
             if ((t1.GoalieList.Where(x => x.Contract != null && x.Contract.IsExpired == false).Count() + p2.Where(x => x.Contract != null && x.Contract.IsExpired == false && x.Position == Position.G).Count() - p1.Where(x => x.Contract != null && x.Contract.IsExpired == false && x.Position == Position.G).Count()) < 2)
                 error = 2;
 
-            if ((t1.SkaterList.Where(x => x.Contract != null && x.Contract.IsExpired == false).Count() + p2.Where(x => x.Contract != null && x.Contract.IsExpired == false && x.Position == Position.D).Count() - p1.Where(x => x.Contract != null && x.Contract.IsExpired == false && x.Position == Position.D).Count()) < 6)
+            if ((t1.SkaterList.Where(x => x.Contract != null && x.Contract.IsExpired == false && x.Position == Position.D).Count() + p2.Where(x => x.Contract != null && x.Contract.IsExpired == false && x.Position == Position.D).Count() - p1.Where(x => x.Contract != null && x.Contract.IsExpired == false && x.Position == Position.D).Count()) < 6)
                 error = 3;
 
-            if ((t1.SkaterList.Where(x => x.Contract != null && x.Contract.IsExpired == false).Count() + p2.Where(x => x.Contract != null && x.Contract.IsExpired == false && x.Position != Position.D && x.Position != Position.G).Count() - p1.Where(x => x.Contract != null && x.Contract.IsExpired == false && x.Position != Position.D && x.Position != Position.G).Count()) < 12)
+            if ((t1.SkaterList.Where(x => x.Contract != null && x.Contract.IsExpired == false && x.Position != Position.D).Count() + p2.Where(x => x.Contract != null && x.Contract.IsExpired == false && x.Position != Position.D && x.Position != Position.G).Count() - p1.Where(x => x.Contract != null && x.Contract.IsExpired == false && x.Position != Position.D && x.Position != Position.G).Count()) < 12)
                 error = 4;
 
 
