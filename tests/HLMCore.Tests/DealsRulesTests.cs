@@ -83,6 +83,10 @@ namespace HLMCore.Tests
             Assert.True(User.CapSpace < second.GetAskContract().Salary);
             Assert.Equal(100, second.TeamID);
             Assert.Empty(second.Offers);
+
+            // A two-way deal above the two-way maximum is cut to it, not left empty.
+            var twoWay = new Contract(User.ID, League.MaxSalary2Way + 100000, 2, false);
+            Assert.Equal((User.ID, League.MaxSalary2Way, 2), (twoWay.TeamID, twoWay.Salary, twoWay.Lenght));
         }
     }
 }

@@ -31,6 +31,11 @@ namespace HLMCore.Tests
             League.Sim(League.DayList.First(d => d.Date == firstGame).ID + 1);
             Assert.Equal(1, scratch.GetThisYearStats().GamePlayed);
             Assert.Equal(0, star.GetThisYearStats().GamePlayed);
+
+            // Moved onto an empty scratch card, he is scratched, not lost.
+            lineup.SwitchSkater(scratch, new[] { 2, 0, 0 });
+            Assert.Contains(scratch, lineup.Scratch);
+            Assert.False(Dressed(lineup, scratch));
         }
 
         [Fact]

@@ -12,6 +12,7 @@ namespace HLMCore.Tests
             var day = League.DayID;
             var roster = League.TeamList.First(t => t.ID == 6).SkaterList.Select(s => s.ID).OrderBy(x => x).ToList();
             var points = League.TeamList.Select(t => t.Stats.Points).ToList();
+            var minor = League.TeamList.First(t => t.ID == 6).LineUp.Minor.Select(p => p.ID).ToList();
 
             League.Save("test");
             League.NewGame(7, SaveUtil.LoadConfig(folder));
@@ -21,6 +22,8 @@ namespace HLMCore.Tests
             Assert.Equal(day, League.DayID);
             Assert.Equal(roster, League.TeamList.First(t => t.ID == 6).SkaterList.Select(s => s.ID).OrderBy(x => x).ToList());
             Assert.Equal(points, League.TeamList.Select(t => t.Stats.Points).ToList());
+            Assert.NotEmpty(minor);
+            Assert.Equal(minor, League.TeamList.First(t => t.ID == 6).LineUp.Minor.Select(p => p?.ID).Cast<int>().ToList());
         }
     }
 }
