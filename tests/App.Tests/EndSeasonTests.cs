@@ -43,6 +43,7 @@ namespace App.Tests
                 var screens = Phone.Run(NewCareer.Concat(new[] {
                     "drawer Options", "tap Notification", "tap Reminder Notification", "tap Injury Notification",
                     "tap Recovery Notification", "tap Champion Notification", "back", "tap Trade", "tap Trade Alert",
+                    "drawer Calendar", "tap insert_invitation", "tap June", "tap RETIREMENT", "tap SIM TO", "tap RETIREMENT", "tap GO TO RETIREMENT", "tap POS",
                     "drawer Calendar", "tap insert_invitation", "tap June", "tap LOTTERY", "tap SIM TO",
                     "drawer Playoffs", "drawer Awards", "drawer Lottery", "drawer Exit", "tap CANCEL", "tap START LOTTERY", "tap REVEAL ALL", "tap CONTINUE",
                     "drawer Calendar", "tap insert_invitation", "tap June", "tap DRAFT", "tap SIM TO",
@@ -50,6 +51,9 @@ namespace App.Tests
                     "tap G #2", "tap CLEAR", "tap G", "tap APPLY FILTERS" }).ToArray());
 
                 var at = screens.Count - 38;
+                // POS sorts the retirees' column that holds goalies' ratings and skaters' positions: goalies by rating first.
+                Assert.StartsWith("== MainActivity: Retirement ==", screens[at + 8]);
+                Assert.Matches(@"^  - \[[^·]+ · \d+ · \d+ · \d+ · \d\.\d\d ·", screens[at + 8].Split('\n').First(l => l.StartsWith("  - [")));
                 Assert.Contains("June 2020", screens[at + 13]);
                 Assert.Contains("Finals", screens[at + 14]);
                 Assert.Contains("Legacy Cup", screens[at + 15]);
