@@ -58,7 +58,9 @@ namespace App.Tests
             var screens = Play("drawer Jerseys and Captains", "tap Captain", "tap Felix Verrcombe", "tap SELECT", "tap Alternate", "tap Alexis Halfield", "tap SELECT",
                 "tap K. Ellingstein", "tap 99", "tap CLOSE", "tap G. Belcdale", "tap 99", "tap CLOSE",
                 "drawer Lineup", "longtap F. Verrcombe", "tap @fav", "back", "longtap G. Belcdale", "tap @fav", "back", "drawer Watchlist",
-                "tap Felix Verrcombe", "tap @fav", "back", "drawer Watchlist");
+                "tap Felix Verrcombe", "tap @fav", "back", "drawer Watchlist",
+                "drawer Jerseys and Captains", "tap Alternate #2", "tap Gabriel Belcdale", "tap SELECT", "drawer Lineup", "drawer Jerseys and Captains",
+                "tap Alternate", "tap Gabriel Belcdale", "tap SELECT");
 
             Assert.Contains("[Captain · Felix Verrcombe]", screens[6]);
             Assert.Contains("[Alternate · Alexis Halfield]", screens[6]);
@@ -72,6 +74,9 @@ namespace App.Tests
             Assert.Contains("toast: Verrcombe removed from your watchlist", screens[22]);
             Assert.DoesNotContain("Verrcombe", screens[24]);
             Assert.Contains("Gabriel Belcdale", screens[24]);
+            // The second alternate keeps his slot when the page is built again, and taking him as the first swaps the two.
+            Assert.True(Before(screens[30], "[Alternate · Alexis Halfield]", "[Alternate · Gabriel Belcdale]"));
+            Assert.True(Before(screens[33], "[Alternate · Gabriel Belcdale]", "[Alternate · Alexis Halfield]"));
         }
 
         [Fact]
