@@ -1,4 +1,5 @@
 using Hockey_Legacy_2.Model;
+using System.Text.RegularExpressions;
 
 namespace App.Tests
 {
@@ -6,6 +7,8 @@ namespace App.Tests
     // reminder and the new-season alert come before the first game, on 4 October against Port Aldine.
     public class SeasonTests
     {
+        static string[] Shots(string screen) => Regex.Matches(screen, @"Shot \d+").Select(m => m.Value).ToArray();
+
         static List<string> ToFirstGame(params string[] commands) => ToFirstGame(5, "tap Accept", commands);
 
         static List<string> ToFirstGame(int seed, string tradeAnswer, params string[] commands)
@@ -54,13 +57,15 @@ namespace App.Tests
         [Fact]
         public void PlayByPlayShowsEveryGoalOfTheLastTickInItsPeriodAndEndsOnTheStoredScore()
         {
-            var s = ToFirstGame(30, "tap DECLINE", "tap PLAY BY PLAY", "tap x1", "tap x2", "tap START", "tap EXIT");
+            var s = ToFirstGame(30, "tap DECLINE", "tap PLAY BY PLAY", "tap x1", "tap x2", "tap START", "tap EXIT", "tap 4", "tap PLAY BY PLAY");
             var n = s.Count;
 
-            Assert.Matches(@"\n    1\n    Shot \d+\n    3rd\n    Ended\n    4\n", s[n - 2]);
-            Assert.Contains("Port Aldine | 2 | 1 | 1\n", s[n - 2]);
-            Assert.Matches(@"  3RD\n(.*\n){2}.*03:46 KES 1 - PAL 3\n(.*\n){2}.*00:53 KES 1 - PAL 4", s[n - 2]);
-            Assert.Contains("[4 · L 4-1]", s[n - 1]);
+            Assert.Matches(@"\n    1\n    Shot \d+\n    3rd\n    Ended\n    4\n", s[n - 4]);
+            Assert.Contains("Port Aldine | 2 | 1 | 1\n", s[n - 4]);
+            Assert.Matches(@"  3RD\n(.*\n){2}.*03:46 KES 1 - PAL 3\n(.*\n){2}.*00:53 KES 1 - PAL 4", s[n - 4]);
+            Assert.Contains("[4 · L 4-1]", s[n - 3]);
+            // Opened again from the calendar, the ended game counts its goals among the shots, as the live game did.
+            Assert.Equal(Shots(s[n - 4]), Shots(s[n - 1]));
         }
 
         // With seed 5 the season's first injury report, in November, is T. Nelsick's; C. Wexcroft's comes in December.
