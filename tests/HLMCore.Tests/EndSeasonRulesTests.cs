@@ -92,6 +92,8 @@ namespace HLMCore.Tests
             Assert.Equal((year + 1).ToString(), champion[0]);
             Assert.Contains(League.TeamList, t => t.OriginalShortCity == champion[1]);
             Assert.DoesNotContain(League.RookieList, r => prospects.Contains(r.ID));
+            // A coin decides a new winger's side: right wings are not left to the few the rest of the generator makes.
+            Assert.True(League.RookieList.Count(r => r.Position == Position.RW) * 2 >= League.RookieList.Count(r => r.Position == Position.LW));
             Assert.Contains(League.SkaterList, s => prospects.Contains(s.ID) && s.TeamID != 100);
             var kept = League.SkaterList.Where(s => s.Contract != null && contracts.ContainsKey(s.Contract)).ToList();
             Assert.NotEmpty(kept);
