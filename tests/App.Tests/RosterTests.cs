@@ -82,21 +82,25 @@ namespace App.Tests
         [Fact]
         public void ThePlayerCardShowsTheContractAndStatsAndTheTeamCardTheRatings()
         {
-            var screens = Play("drawer Lineup", "longtap G. Belcdale", "tap EXTEND", "back", "back", "drawer Player Search", "tap SEARCH", "tap M. Mullwell",
+            var screens = Play("drawer Lineup", "longtap G. Belcdale", "tap EXTEND", "back", "back", "drawer Player Search",
+                "tap Skater", "tap Goaltender", "tap SELECT", "tap Goaltender", "tap Skater", "tap SELECT", "tap SEARCH", "tap M. Mullwell",
                 "tap VIEW PROFILE", "back", "tap CANCEL", "drawer Team Standing", "tap PAL");
 
             Assert.Contains("C | Left | 31 yo | Sniper", screens[1]);
             Assert.Contains("1 year x $7.35M | One-way | UFA next summer", screens[1]);
             Assert.Contains("2018/2019 · KES · 72 · 25 · 57 · 82", screens[1]);
             Assert.Contains("Gabriel Belcdale wants a 4 years contract", screens[2]);
-            Assert.Matches(@"· RW · \d+ · PWF ·", screens[6]);
-            Assert.DoesNotMatch(@"· \d+ · [A-Za-z]{4,} ·", screens[6]);
-            Assert.Contains("Matthew Mullwell", screens[8]);
-            Assert.Contains("3 years x $12.55M", screens[8]);
-            Assert.StartsWith("== TeamCardActivity ==", screens[12]);
-            Assert.Contains("Port Aldine", screens[12]);
-            Assert.Contains("Salary Cap | $68.325M/$81.5M", screens[12]);
-            Assert.Contains("2019/2020", screens[12]);
+            // Skater again after Goaltender brings back the offense and defense filters that goalies don't have.
+            Assert.DoesNotContain("Min Offense", screens[8]);
+            Assert.Contains("Min Offense", screens[11]);
+            Assert.Matches(@"· RW · \d+ · PWF ·", screens[12]);
+            Assert.DoesNotMatch(@"· \d+ · [A-Za-z]{4,} ·", screens[12]);
+            Assert.Contains("Matthew Mullwell", screens[14]);
+            Assert.Contains("3 years x $12.55M", screens[14]);
+            Assert.StartsWith("== TeamCardActivity ==", screens[18]);
+            Assert.Contains("Port Aldine", screens[18]);
+            Assert.Contains("Salary Cap | $68.325M/$81.5M", screens[18]);
+            Assert.Contains("2019/2020", screens[18]);
         }
 
         [Fact]
