@@ -30,22 +30,22 @@ namespace DesignLibrary_Tutorial
     {
         private const string StoreUrl = "market://details?id=com.example.app";
 
-        private sealed partial class ej
+        private sealed partial class QualifyingOfferScope
         {
             internal void OnQualifyingOfferClick(object sender2, EventArgs e2)
             {
-                Player player = Link.SkaterList.FirstOrDefault(x => x.ID == ContractResponsiveDataTable.Holder.Id[bmr.bmi.e]);
+                Player player = Link.SkaterList.FirstOrDefault(x => x.ID == ContractResponsiveDataTable.Holder.Id[contractRow.rowIndex.position]);
                 if (player == null)
                 {
-                    player = Link.GoalieList.FirstOrDefault(x => x.ID == ContractResponsiveDataTable.Holder.Id[bmr.bmi.e]);
+                    player = Link.GoalieList.FirstOrDefault(x => x.ID == ContractResponsiveDataTable.Holder.Id[contractRow.rowIndex.position]);
                 }
                 player.QA = true;
                 player.Contract.SetToRFA();
 
-                int playerId = ContractResponsiveDataTable.Holder.Id[bmr.bmi.e];
+                int playerId = ContractResponsiveDataTable.Holder.Id[contractRow.rowIndex.position];
                 int originalIndex = ContractResponsiveDataTable.Holder.IdOriginal.IndexOf(playerId);
-                ContractResponsiveDataTable.Holder.Items[bmr.bmi.e][1] = "RFA | QO";
-                ((List<Color>)ContractResponsiveDataTable.Holder.ChipFilter[1][1])[bmr.bmi.e] = Color.ParseColor("#FFA726");
+                ContractResponsiveDataTable.Holder.Items[contractRow.rowIndex.position][1] = "RFA | QO";
+                ((List<Color>)ContractResponsiveDataTable.Holder.ChipFilter[1][1])[contractRow.rowIndex.position] = Color.ParseColor("#FFA726");
                 ((List<Color>)ContractResponsiveDataTable.Holder.Chip[1][1])[originalIndex] = Color.ParseColor("#FFA726");
                 ContractResponsiveDataTable.Update();
                 alert.Dismiss();
@@ -166,7 +166,7 @@ namespace DesignLibrary_Tutorial
                 new AlertDialog.Builder(view.Context)
                     .SetTitle("Are you sure?")
                     .SetPositiveButton("YES", OnDeleteAllConfirmed)
-                    .SetNegativeButton("NO", aw.apd ?? (aw.apd = aw.acv.bbr))
+                    .SetNegativeButton("NO", CloseDialogHandler.Handler ?? (CloseDialogHandler.Handler = CloseDialogHandler.Instance.OnNoClick))
                     .Show();
             }
 

@@ -6,30 +6,30 @@ namespace DesignLibrary_Tutorial
 {
     public static partial class LayoutFactory
     {
-        // What the qualifying offer buttons of LayoutFactory.2 see: the contract row they were opened from and their dialog.
-        private sealed partial class ej
+        // What the qualifying offer buttons of LayoutFactory.ClickHandlers see: the contract row they were opened from and their dialog.
+        private sealed partial class QualifyingOfferScope
         {
-            public ContractRowScope bmr;
+            public ContractRowScope contractRow;
             public FlatDialog alert;
         }
 
         private sealed class ContractRowScope
         {
-            public ContractRowIndex bmi;
+            public ContractRowIndex rowIndex;
         }
 
         private sealed class ContractRowIndex
         {
-            public int e;
+            public int position;
         }
 
         // The shared "NO" handler of the custom teams dialog: it only closes the dialog.
-        private sealed class aw
+        private sealed class CloseDialogHandler
         {
-            public static readonly aw acv = new aw();
-            public static EventHandler<DialogClickEventArgs> apd;
+            public static readonly CloseDialogHandler Instance = new CloseDialogHandler();
+            public static EventHandler<DialogClickEventArgs> Handler;
 
-            internal void bbr(object sender, DialogClickEventArgs args)
+            internal void OnNoClick(object sender, DialogClickEventArgs args)
             {
             }
         }
