@@ -155,7 +155,7 @@ namespace DesignLibrary_Tutorial
             if (Player.GetMaxLenght() == 3)
             {
                 MinYear = 3;
-                MaxSalary = 925000;
+                MaxSalary = League.ELC_MAX;
             }
             else
             {

@@ -105,7 +105,7 @@ namespace DesignLibrary_Tutorial
             else if (Link.Today.Date.Month != 6)
             {
                 // FA //
-                foreach (Skater FreeAgent in Link.SkaterList.Where(x => x.TeamID == 100 || (x.Contract != null && x.Contract.Temporary && x.TeamID != 101)).OrderByDescending(x => x.Overall))
+                foreach (Skater FreeAgent in Link.SkaterList.Where(x => x.TeamID == Link.FreeAgentID || (x.Contract != null && x.Contract.Temporary && x.TeamID != 101)).OrderByDescending(x => x.Overall))
                 {
                     FreeAgent.GetAskContract();
 
@@ -126,7 +126,7 @@ namespace DesignLibrary_Tutorial
                 }
 
                 // FA goalie //
-                foreach (Goalie FreeAgent in League.GoalieList.Where(x => x.TeamID == 100 || (x.Contract != null && x.Contract.Temporary && x.TeamID != 101)).OrderByDescending(x => x.Overall))
+                foreach (Goalie FreeAgent in League.GoalieList.Where(x => x.TeamID == Link.FreeAgentID || (x.Contract != null && x.Contract.Temporary && x.TeamID != 101)).OrderByDescending(x => x.Overall))
                 {
                     FreeAgent.GetAskContract();
 

@@ -464,7 +464,7 @@ namespace DesignLibrary_Tutorial
                 if (num == 0)
                 {
                     team = null;
-                    player.TeamID = 100;
+                    player.TeamID = Link.FreeAgentID;
                 }
                 else
                 {

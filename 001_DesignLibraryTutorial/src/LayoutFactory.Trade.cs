@@ -552,7 +552,7 @@ namespace DesignLibrary_Tutorial
                             Player copy = player.Copy();
                             copy.TeamID = cpu;
 
-                            if (player.TeamID == 100)
+                            if (player.TeamID == Link.FreeAgentID)
                             {
                                 player.GetAskContract();
                                 copy.Contract = new Contract(cpu, player.AskingContract.Salary, player.AskingContract.Lenght);
@@ -639,7 +639,7 @@ namespace DesignLibrary_Tutorial
                         {
                             Player copy = player.Copy();
                             copy.TeamID = user;
-                            if (player.TeamID == 100)
+                            if (player.TeamID == Link.FreeAgentID)
                             {
                                 player.GetAskContract();
                                 copy.Contract = new Contract(user, player.AskingContract.Salary, player.AskingContract.Lenght);

@@ -82,7 +82,7 @@ namespace DesignLibrary_Tutorial
 
         public static void TradeUpdateHomeTextViews(LinearLayout container, TextView text, string info, TextView leftArrowText, TextView RightArrowText)
         {
-            if (TopTeam.ID == 100)
+            if (TopTeam.ID == Link.FreeAgentID)
             {
                 container.Visibility = ViewStates.Invisible;
                 leftArrowText.Visibility = ViewStates.Visible;
@@ -105,7 +105,7 @@ namespace DesignLibrary_Tutorial
 
         public static void TradeUpdateOtherTeamTextViews(LinearLayout container, TextView text, string info, TextView leftArrowText, TextView RightArrowText, LinearLayout valueBar, bool rosterEdition = false)
         {
-            if (Team.ID == 100)
+            if (Team.ID == Link.FreeAgentID)
             {
                 container.Visibility = ViewStates.Invisible;
                 valueBar.Visibility = ViewStates.Gone;
@@ -412,12 +412,12 @@ namespace DesignLibrary_Tutorial
         {
             Player copy = player.Copy();
             copy.TeamID = teamID;
-            if (player.TeamID == 100)
+            if (player.TeamID == Link.FreeAgentID)
             {
                 player.GetAskContract();
                 copy.Contract = new Contract(teamID, player.AskingContract.Salary, player.AskingContract.Lenght);
             }
-            if (teamID == 100)
+            if (teamID == Link.FreeAgentID)
             {
                 copy.Contract = new Contract(100, 0, 0);
             }

@@ -71,7 +71,7 @@ namespace DesignLibrary_Tutorial
 
             // Fill the skaterList with Skaters from the chosen team.
             Team team = null;
-            if (teamClickedID != 100)
+            if (teamClickedID != Link.FreeAgentID)
             {
                 team = Link.TeamList.FirstOrDefault(x => x.ID == teamClickedID);
                 if(team is null)
@@ -96,7 +96,7 @@ namespace DesignLibrary_Tutorial
                 skaterList = League.GetCustomSkaterList().Where(x => x.TeamID == team.ID).OrderByDescending(x => x.Value).ToList();
                 goalieList = League.GetCustomGoalieList().Where(x => x.TeamID == team.ID).OrderByDescending(x => x.Value).ToList();
 
-                if(teamClickedID != 100)
+                if(teamClickedID != Link.FreeAgentID)
                 {
                     pickList = League.GetCustomPickList().Where(x => x.Owner == team.ID).OrderBy(x => x.Year).ThenBy(x => x.Round).ThenByDescending(x => x.Value).ToList();
                 }

@@ -145,7 +145,7 @@ namespace DesignLibrary_Tutorial.Views
             DraftLayout.Visibility = ViewStates.Gone;
             DraftBlock.SetVisibility(ViewStates.Gone);
             FreeAgent.Enabled = false;
-            if (Player.TeamID == 100)
+            if (Player.TeamID == Link.FreeAgentID)
             {
                 FreeAgent.Checked = true;
                 Qualified.Visibility = ViewStates.Gone;
