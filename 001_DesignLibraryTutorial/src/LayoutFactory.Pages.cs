@@ -434,7 +434,7 @@ namespace DesignLibrary_Tutorial
             MainActivity.SecondaryPageOpen = false;
             MainActivity.SetSearchBarVisibility(false);
             MainActivity.FAB.Animate().ScaleX(1).ScaleY(1).SetDuration(0).Start();
-            var fragmentLayout = view.FindViewById<LinearLayout>(2131493060);
+            var fragmentLayout = view.FindViewById<LinearLayout>(Resource.Id.fragment1);
             ClearFragment1(view);
 
             if (League.WatchList.Count == 0)

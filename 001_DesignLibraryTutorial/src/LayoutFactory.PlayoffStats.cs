@@ -37,7 +37,7 @@ namespace DesignLibrary_Tutorial
             MainActivity.SecondaryPageOpen = false;
 
             ClearFragment1(view);
-            LinearLayout PriZone1 = view.FindViewById<LinearLayout>(2131493060);
+            LinearLayout PriZone1 = view.FindViewById<LinearLayout>(Resource.Id.fragment1);
             float dp = view.Context.Resources.DisplayMetrics.Density;
 
             LinearLayout fragment = new LinearLayout(view.Context);
@@ -179,7 +179,7 @@ namespace DesignLibrary_Tutorial
             MainActivity.SecondaryPageOpen = false;
 
             ClearFragment1(view);
-            LinearLayout PriZone1 = view.FindViewById<LinearLayout>(2131493059);
+            LinearLayout PriZone1 = view.FindViewById<LinearLayout>(Resource.Id.linearLayout);
             float dp = view.Context.Resources.DisplayMetrics.Density;
 
             LinearLayout TeamAward = new LinearLayout(view.Context);
