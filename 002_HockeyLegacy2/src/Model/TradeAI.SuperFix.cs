@@ -23,22 +23,22 @@ namespace Hockey_Legacy_2.Model
       List<Skater> defenseTargets = new List<Skater>();
       List<Skater> forwardTargets = new List<Skater>();
       List<Goalie> surplusGoalies = new List<Goalie>();
-      foreach (Team team in League.TeamList.Where<Team>((Func<Team, bool>)(x => x.ID != League.USER_TEAM)))
+      foreach (Team team in League.TeamList.Where<Team>(x => x.ID != League.USER_TEAM))
       {
         team.SetStock();
-        if (team.GoalieList.Count<Goalie>((Func<Goalie, bool>)(x => x.Overall >= 86 && x.Contract != null)) > 1)
+        if (team.GoalieList.Count<Goalie>(x => x.Overall >= 86 && x.Contract != null) > 1)
         {
-          surplusGoalies = Enumerable.OrderBy<Goalie, int>(Enumerable.Skip<Goalie>(Enumerable.OrderByDescending<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)team.GoalieList, (Func<Goalie, bool>)(x => x.Overall >= 86 && x.Contract != null)), (Func<Goalie, int>)(x => x.Value)), 1), (Func<Goalie, int>)(x => x.Value)).ToList<Goalie>();
+          surplusGoalies = Enumerable.OrderBy<Goalie, int>(Enumerable.Skip<Goalie>(Enumerable.OrderByDescending<Goalie, int>(Enumerable.Where<Goalie>(team.GoalieList, x => x.Overall >= 86 && x.Contract != null), x => x.Value), 1), x => x.Value).ToList<Goalie>();
           for (int index = 0; index < surplusGoalies.Count; ++index)
           {
-            foreach (Team teamTwo in Enumerable.OrderByDescending<Team, bool>(Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x =>
+            foreach (Team teamTwo in Enumerable.OrderByDescending<Team, bool>(Enumerable.Where<Team>(League.TeamList, x =>
             {
               if (x.ID != team.ID)
-                return x.GoalieList.Count<Goalie>((Func<Goalie, bool>)(y => y.Overall >= 86)) == 0;
+                return x.GoalieList.Count<Goalie>(y => y.Overall >= 86) == 0;
               return false;
-            })), (Func<Team, bool>)(x => x.Conference != team.Conference)).ToList<Team>())
+            }), x => x.Conference != team.Conference).ToList<Team>())
             {
-              playerListOne.Add((Player)surplusGoalies[index]);
+              playerListOne.Add(surplusGoalies[index]);
               if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, teamTwo, TradeType.Salary) && League.Trade(team, teamTwo, playerListOne, playerListTwo, pickListOne, pickListTwo, null, null))
               {
                 playerListTwo.Clear();
@@ -56,13 +56,13 @@ namespace Hockey_Legacy_2.Model
         }
         if (team.Status == Status.Rebuilding || team.Status == Status.Contender || team.Status == Status.Pretender)
         {
-          Goalie bestGoalie = Enumerable.First<Goalie>(Enumerable.OrderByDescending<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)team.GoalieList, (Func<Goalie, bool>)(x => x.Contract != null)), (Func<Goalie, int>)(x => x.Overall)));
+          Goalie bestGoalie = Enumerable.First<Goalie>(Enumerable.OrderByDescending<Goalie, int>(Enumerable.Where<Goalie>(team.GoalieList, x => x.Contract != null), x => x.Overall));
           if (bestGoalie.Overall < 83)
           {
             List<Goalie> list;
-            if (team.GoalieList.Count<Goalie>((Func<Goalie, bool>)(x => x.Overall >= 83)) > 0)
+            if (team.GoalieList.Count<Goalie>(x => x.Overall >= 83) > 0)
             {
-              Goalie ownGoalie = Enumerable.FirstOrDefault<Goalie>(Enumerable.OrderByDescending<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)League.GoalieList, (Func<Goalie, bool>)(x => x.TeamID == team.ID && x.Contract != null && (x.Contract.Lenght == 0 && x.Overall >= 83))), (Func<Goalie, int>)(x => x.Value)));
+              Goalie ownGoalie = Enumerable.FirstOrDefault<Goalie>(Enumerable.OrderByDescending<Goalie, int>(Enumerable.Where<Goalie>(League.GoalieList, x => x.TeamID == team.ID && x.Contract != null && (x.Contract.Lenght == 0 && x.Overall >= 83)), x => x.Value));
               if (ownGoalie != null)
               {
                 ownGoalie.GetAskContract();
@@ -71,7 +71,7 @@ namespace Hockey_Legacy_2.Model
                   ownGoalie.Contract = new Contract(team.ID, ownGoalie.AskingContract.Salary, ownGoalie.AskingContract.Lenght, ownGoalie.AskingContract.OneWay);
                   ownGoalie.TeamID = team.ID;
                   Console.WriteLine("SUPER FIX OWN GOALIE: " + team.City);
-                  News.AddFA(team, (Player)ownGoalie, ownGoalie.Contract);
+                  News.AddFA(team, ownGoalie, ownGoalie.Contract);
                 }
                 else
                 {
@@ -91,21 +91,21 @@ namespace Hockey_Legacy_2.Model
                   {
                     ownGoalie.Contract = new Contract(team.ID, minMoney, bestLength, false, League.Year);
                     Console.WriteLine("SUPER FIX OWN GOALIE: " + team.City);
-                    News.AddFA(team, (Player)ownGoalie, ownGoalie.Contract);
+                    News.AddFA(team, ownGoalie, ownGoalie.Contract);
                   }
                   else
                   {
-                    Skater skater = Enumerable.FirstOrDefault<Skater>(Enumerable.OrderBy<Skater, int>(Enumerable.Where<Skater>((IEnumerable<Skater>)team.SkaterList, (Func<Skater, bool>)(x =>
+                    Skater skater = Enumerable.FirstOrDefault<Skater>(Enumerable.OrderBy<Skater, int>(Enumerable.Where<Skater>(team.SkaterList, x =>
                     {
                       if (x.Contract != null)
                         return x.Contract.Salary >= minMoney;
                       return false;
-                    })), (Func<Skater, int>)(x => x.Value)));
+                    }), x => x.Value));
                     if (skater != null)
                     {
-                      foreach (Team TeamTwo in Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x => x.CapSpace > 0 && x.CapSpace >= minMoney)).ToList<Team>())
+                      foreach (Team TeamTwo in Enumerable.Where<Team>(League.TeamList, x => x.CapSpace > 0 && x.CapSpace >= minMoney).ToList<Team>())
                       {
-                        playerListOne.Add((Player)skater);
+                        playerListOne.Add(skater);
                         if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, TeamTwo, TradeType.Salary) && League.Trade(team, TeamTwo, playerListOne, playerListTwo, pickListOne, pickListTwo, null, null))
                         {
                           playerListTwo.Clear();
@@ -119,7 +119,7 @@ namespace Hockey_Legacy_2.Model
                       if (team.CapSpace > 0 && team.CapSpace >= minMoney)
                       {
                         ownGoalie.Contract = new Contract(team.ID, minMoney, bestLength, false, League.Year);
-                        News.AddFA(team, (Player)ownGoalie, ownGoalie.Contract);
+                        News.AddFA(team, ownGoalie, ownGoalie.Contract);
                       }
                     }
                   }
@@ -128,27 +128,27 @@ namespace Hockey_Legacy_2.Model
             }
             else
             {
-              foreach (Team Team in Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x =>
+              foreach (Team Team in Enumerable.Where<Team>(League.TeamList, x =>
               {
-                if (Enumerable.Count<Goalie>((IEnumerable<Goalie>)x.GoalieList, (Func<Goalie, bool>)(y =>
+                if (Enumerable.Count<Goalie>(x.GoalieList, y =>
                 {
                   if (y.Contract != null && y.Contract.Salary > 0)
                     return y.Overall >= 83;
                   return false;
-                })) <= 1)
+                }) <= 1)
                   return false;
                 return true;
-              })))
+              }))
               {
-                list = Enumerable.ToList<Goalie>(Enumerable.OrderBy<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)Team.GoalieList, (Func<Goalie, bool>)(y =>
+                list = Enumerable.ToList<Goalie>(Enumerable.OrderBy<Goalie, int>(Enumerable.Where<Goalie>(Team.GoalieList, y =>
                 {
                   if (y.Contract != null && y.Contract.Salary > 0)
                     return y.Overall >= 83;
                   return false;
-                })), (Func<Goalie, int>)(x => x.Overall)));
+                }), x => x.Overall));
                 if (list.Count > 0)
                 {
-                  playerListTwo.Add((Player)list[0]);
+                  playerListTwo.Add(list[0]);
                   if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, Team, TradeType.Minor) && League.Trade(team, Team, playerListOne, playerListTwo, pickListOne, pickListTwo, null, null))
                   {
                     playerListTwo.Clear();
@@ -171,32 +171,32 @@ namespace Hockey_Legacy_2.Model
         if (team.NbAHLDefense > 0)
         {
           signedCount = 0;
-          Skater signing = (Skater)null;
+          Skater signing = null;
           int defenseNeeded = team.NbAHLDefense;
           for (int index = 0; index < defenseNeeded; ++index)
           {
             if (!Verification.MaxContract(team, 1))
               break;
-            foreach (Skater freeAgent in Enumerable.ToList<Skater>(Enumerable.Where<Skater>((IEnumerable<Skater>)League.SkaterList, (Func<Skater, bool>)(x =>
+            foreach (Skater freeAgent in Enumerable.ToList<Skater>(Enumerable.Where<Skater>(League.SkaterList, x =>
             {
               if (x.TeamID == 100 && x.Position == Position.D)
                 return x.AskingContract == null;
               return false;
-            }))))
+            })))
               freeAgent.GetAskContract();
-            signing = Enumerable.FirstOrDefault<Skater>(Enumerable.OrderBy<Skater, int>((IEnumerable<Skater>)Enumerable.Where<Skater>((IEnumerable<Skater>)League.SkaterList, (Func<Skater, bool>)(x =>
+            signing = Enumerable.FirstOrDefault<Skater>(Enumerable.OrderBy<Skater, int>(Enumerable.Where<Skater>(League.SkaterList, x =>
             {
               if (x.TeamID == 100 && x.Position == Position.D && x.Overall >= 77)
                 return x.AskingContract.Salary * 0.9f <= team.CapSpace;
               return false;
-            })), (Func<Skater, int>)(x => x.Value)));
+            }), x => x.Value));
             if (signing != null)
             {
               signing.Contract = new Contract(team.ID, signing.AskingContract.Salary, 1, true, League.Year);
               signing.TeamID = team.ID;
-              team.Add((Player)signing, true);
+              team.Add(signing, true);
               ++signedCount;
-              News.AddFA(team, (Player)signing, signing.Contract);
+              News.AddFA(team, signing, signing.Contract);
             }
             else
               break;
@@ -205,43 +205,43 @@ namespace Hockey_Legacy_2.Model
           if (defenseLeft - signedCount > 0)
           {
             cap = (team.NbAHLGoalie + team.NbAHLFoward + team.NbAHLDefense) * 1000000;
-            Skater tradeChip = Enumerable.FirstOrDefault<Skater>(Enumerable.Where<Skater>((IEnumerable<Skater>)Enumerable.OrderBy<Skater, int>((IEnumerable<Skater>)team.SkaterList, (Func<Skater, int>)(x => x.Value)), (Func<Skater, bool>)(x =>
+            Skater tradeChip = Enumerable.FirstOrDefault<Skater>(Enumerable.Where<Skater>(Enumerable.OrderBy<Skater, int>(team.SkaterList, x => x.Value), x =>
             {
               if (x.Contract != null && x.Position != Position.D)
                 return x.Contract.Salary >= cap;
               return false;
-            })));
+            }));
             List<Team> list = new List<Team>();
             if (tradeChip != null)
-              list = Enumerable.ToList<Team>(Enumerable.ThenBy<Team, bool>(Enumerable.OrderBy<Team, int>(Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x =>
+              list = Enumerable.ToList<Team>(Enumerable.ThenBy<Team, bool>(Enumerable.OrderBy<Team, int>(Enumerable.Where<Team>(League.TeamList, x =>
               {
                 if (x.CapSpace >= tradeChip.Contract.Salary)
-                  return Enumerable.Count<Skater>((IEnumerable<Skater>)x.SkaterList, (Func<Skater, bool>)(y =>
+                  return Enumerable.Count<Skater>(x.SkaterList, y =>
                   {
                     if (y.Overall >= 77 && y.Position == Position.D && y.Contract != null)
                       return y.Contract.Salary > 0;
                     return false;
-                  })) > 6;
+                  }) > 6;
                 return false;
-              })), (Func<Team, int>)(x => x.RosterValue)), (Func<Team, bool>)(x => x.Conference == team.Conference)));
+              }), x => x.RosterValue), x => x.Conference == team.Conference));
             if (tradeChip != null && list.Count > 0)
             {
-              for (int index1 = 0; index1 < Enumerable.Count<Team>((IEnumerable<Team>)list) && team.NbAHLDefense > 0; ++index1)
+              for (int index1 = 0; index1 < Enumerable.Count<Team>(list) && team.NbAHLDefense > 0; ++index1)
               {
                 if (cap >= team.CapSpace)
-                  playerListOne.Add((Player)tradeChip);
-                defenseTargets = Enumerable.ToList<Skater>(Enumerable.OrderBy<Skater, int>(Enumerable.Where<Skater>((IEnumerable<Skater>)list[index1].SkaterList, (Func<Skater, bool>)(x =>
+                  playerListOne.Add(tradeChip);
+                defenseTargets = Enumerable.ToList<Skater>(Enumerable.OrderBy<Skater, int>(Enumerable.Where<Skater>(list[index1].SkaterList, x =>
                 {
                   if (x.Overall >= 77 && x.Position == Position.D && x.Contract != null)
                     return x.Contract.Salary <= team.CapSpace + tradeChip.Contract.Salary;
                   return false;
-                })), (Func<Skater, int>)(x => x.Value)));
+                }), x => x.Value));
                 for (int index2 = 0; index2 < defenseTargets.Count; ++index2)
                 {
-                  playerListTwo.Add((Player)defenseTargets[index2]);
+                  playerListTwo.Add(defenseTargets[index2]);
                   if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
                   {
-                    TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
+                    TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, null);
                     if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, null, null))
                     {
                       playerListTwo.Clear();
@@ -253,7 +253,7 @@ namespace Hockey_Legacy_2.Model
                     playerListTwo.Clear();
                     if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
                     {
-                      TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
+                      TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, null);
                       if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, null, null))
                       {
                         playerListTwo.Clear();
@@ -276,32 +276,32 @@ namespace Hockey_Legacy_2.Model
         if (team.NbAHLFoward > 0)
         {
           signedCount = 0;
-          Skater signing = (Skater)null;
+          Skater signing = null;
           int forwardNeeded = team.NbAHLFoward;
           for (int index = 0; index < forwardNeeded; ++index)
           {
             if (!Verification.MaxContract(team, 1))
               break;
-            foreach (Skater freeAgent in Enumerable.ToList<Skater>(Enumerable.Where<Skater>((IEnumerable<Skater>)League.SkaterList, (Func<Skater, bool>)(x =>
+            foreach (Skater freeAgent in Enumerable.ToList<Skater>(Enumerable.Where<Skater>(League.SkaterList, x =>
             {
               if (x.TeamID == 100 && x.Position != Position.D)
                 return x.AskingContract == null;
               return false;
-            }))))
+            })))
               freeAgent.GetAskContract();
-            signing = Enumerable.FirstOrDefault<Skater>(Enumerable.OrderBy<Skater, int>((IEnumerable<Skater>)Enumerable.Where<Skater>((IEnumerable<Skater>)League.SkaterList, (Func<Skater, bool>)(x =>
+            signing = Enumerable.FirstOrDefault<Skater>(Enumerable.OrderBy<Skater, int>(Enumerable.Where<Skater>(League.SkaterList, x =>
             {
               if (x.TeamID == 100 && x.Position != Position.D && x.Overall >= 77)
                 return x.AskingContract.Salary * 0.9f <= team.CapSpace;
               return false;
-            })), (Func<Skater, int>)(x => x.Value)));
+            }), x => x.Value));
             if (signing != null)
             {
               signing.Contract = new Contract(team.ID, signing.AskingContract.Salary, 1, true, League.Year);
               signing.TeamID = team.ID;
-              team.Add((Player)signing, true);
+              team.Add(signing, true);
               ++signedCount;
-              News.AddFA(team, (Player)signing, signing.Contract);
+              News.AddFA(team, signing, signing.Contract);
             }
             else
               break;
@@ -310,43 +310,43 @@ namespace Hockey_Legacy_2.Model
           if (forwardLeft - signedCount > 0)
           {
             cap = (team.NbAHLGoalie + team.NbAHLFoward + team.NbAHLDefense) * 1000000;
-            Skater tradeChip = Enumerable.FirstOrDefault<Skater>(Enumerable.Where<Skater>((IEnumerable<Skater>)Enumerable.OrderBy<Skater, int>((IEnumerable<Skater>)team.SkaterList, (Func<Skater, int>)(x => x.Value)), (Func<Skater, bool>)(x =>
+            Skater tradeChip = Enumerable.FirstOrDefault<Skater>(Enumerable.Where<Skater>(Enumerable.OrderBy<Skater, int>(team.SkaterList, x => x.Value), x =>
             {
               if (x.Contract != null && x.Position == Position.D)
                 return x.Contract.Salary >= cap;
               return false;
-            })));
+            }));
             List<Team> list = new List<Team>();
             if (tradeChip != null)
-              list = Enumerable.ToList<Team>(Enumerable.ThenBy<Team, bool>(Enumerable.OrderBy<Team, int>(Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x =>
+              list = Enumerable.ToList<Team>(Enumerable.ThenBy<Team, bool>(Enumerable.OrderBy<Team, int>(Enumerable.Where<Team>(League.TeamList, x =>
               {
                 if (x.CapSpace >= tradeChip.Contract.Salary)
-                  return Enumerable.Count<Skater>((IEnumerable<Skater>)x.SkaterList, (Func<Skater, bool>)(y =>
+                  return Enumerable.Count<Skater>(x.SkaterList, y =>
                   {
                     if (y.Overall >= 77 && y.Position != Position.D && y.Contract != null)
                       return y.Contract.Salary > 0;
                     return false;
-                  })) > 6;
+                  }) > 6;
                 return false;
-              })), (Func<Team, int>)(x => x.RosterValue)), (Func<Team, bool>)(x => x.Conference == team.Conference)));
+              }), x => x.RosterValue), x => x.Conference == team.Conference));
             if (tradeChip != null && list.Count > 0)
             {
-              for (int index1 = 0; index1 < Enumerable.Count<Team>((IEnumerable<Team>)list) && team.NbAHLFoward > 0; ++index1)
+              for (int index1 = 0; index1 < Enumerable.Count<Team>(list) && team.NbAHLFoward > 0; ++index1)
               {
                 if (cap >= team.CapSpace)
-                  playerListOne.Add((Player)tradeChip);
-                forwardTargets = Enumerable.ToList<Skater>(Enumerable.OrderBy<Skater, int>(Enumerable.Where<Skater>((IEnumerable<Skater>)list[index1].SkaterList, (Func<Skater, bool>)(x =>
+                  playerListOne.Add(tradeChip);
+                forwardTargets = Enumerable.ToList<Skater>(Enumerable.OrderBy<Skater, int>(Enumerable.Where<Skater>(list[index1].SkaterList, x =>
                 {
                   if (x.Overall >= 77 && x.Position != Position.D && x.Contract != null)
                     return x.Contract.Salary <= team.CapSpace + tradeChip.Contract.Salary;
                   return false;
-                })), (Func<Skater, int>)(x => x.Value)));
+                }), x => x.Value));
                 for (int index2 = 0; index2 < forwardTargets.Count; ++index2)
                 {
-                  playerListTwo.Add((Player)forwardTargets[index2]);
+                  playerListTwo.Add(forwardTargets[index2]);
                   if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
                   {
-                    TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
+                    TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, null);
                     if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, null, null))
                     {
                       playerListTwo.Clear();
@@ -358,7 +358,7 @@ namespace Hockey_Legacy_2.Model
                     playerListTwo.Clear();
                     if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
                     {
-                      TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
+                      TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, null);
                       if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, null, null))
                       {
                         playerListTwo.Clear();
@@ -382,32 +382,32 @@ namespace Hockey_Legacy_2.Model
         if (goalieNeeded > 0)
         {
           signedCount = 0;
-          Goalie signing = (Goalie)null;
+          Goalie signing = null;
           int index = 0;
           while (index < goalieNeeded)
           {
             if (!Verification.MaxContract(team, 1))
               break;
-            foreach (Goalie freeAgent in League.GoalieList.Where<Goalie>((Func<Goalie, bool>)(x =>
+            foreach (Goalie freeAgent in League.GoalieList.Where<Goalie>(x =>
             {
               if (x.TeamID == 100)
                 return x.AskingContract == null;
               return false;
-            })).ToList<Goalie>())
+            }).ToList<Goalie>())
               freeAgent.GetAskContract();
-            signing = Enumerable.FirstOrDefault<Goalie>(Enumerable.OrderBy<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)League.GoalieList, (Func<Goalie, bool>)(x =>
+            signing = Enumerable.FirstOrDefault<Goalie>(Enumerable.OrderBy<Goalie, int>(Enumerable.Where<Goalie>(League.GoalieList, x =>
             {
               if (x.TeamID == 100 && x.Overall >= 77)
                 return x.AskingContract.Salary * 0.9f <= team.CapSpace;
               return false;
-            })), (Func<Goalie, int>)(x => x.Value)));
+            }), x => x.Value));
             if (signing != null)
             {
               signing.Contract = new Contract(team.ID, signing.AskingContract.Salary, 1, true, League.Year);
               signing.TeamID = team.ID;
-              team.Add((Player)signing, true);
+              team.Add(signing, true);
               ++signedCount;
-              News.AddFA(team, (Player)signing, signing.Contract);
+              News.AddFA(team, signing, signing.Contract);
               ++index;
             }
             else
@@ -417,38 +417,38 @@ namespace Hockey_Legacy_2.Model
           if (goalieLeft - signedCount > 0)
           {
             cap = (team.NbAHLGoalie + team.NbAHLFoward + team.NbAHLDefense) * 1000000;
-            Skater skater = Enumerable.FirstOrDefault<Skater>(Enumerable.Where<Skater>((IEnumerable<Skater>)Enumerable.OrderBy<Skater, int>((IEnumerable<Skater>)team.SkaterList, (Func<Skater, int>)(x => x.Value)), (Func<Skater, bool>)(x =>
+            Skater skater = Enumerable.FirstOrDefault<Skater>(Enumerable.Where<Skater>(Enumerable.OrderBy<Skater, int>(team.SkaterList, x => x.Value), x =>
             {
               if (x.Contract != null)
                 return x.Contract.Salary >= cap;
               return false;
-            })));
+            }));
             List<Team> list = new List<Team>();
             if (skater != null)
-              list = Enumerable.ToList<Team>(Enumerable.ThenBy<Team, bool>(Enumerable.OrderBy<Team, int>(Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x =>
+              list = Enumerable.ToList<Team>(Enumerable.ThenBy<Team, bool>(Enumerable.OrderBy<Team, int>(Enumerable.Where<Team>(League.TeamList, x =>
               {
                 if (x.CapSpace >= skater.Contract.Salary)
-                  return Enumerable.Count<Goalie>((IEnumerable<Goalie>)x.GoalieList, (Func<Goalie, bool>)(y => y.Overall >= 76)) > 2;
+                  return Enumerable.Count<Goalie>(x.GoalieList, y => y.Overall >= 76) > 2;
                 return false;
-              })), (Func<Team, int>)(x => x.RosterValue)), (Func<Team, bool>)(x => x.Conference == team.Conference)));
+              }), x => x.RosterValue), x => x.Conference == team.Conference));
             if (skater != null && list.Count > 0)
             {
-              for (int index1 = 0; index1 < Enumerable.Count<Team>((IEnumerable<Team>)list) && team.NbAHLGoalie > 0; ++index1)
+              for (int index1 = 0; index1 < Enumerable.Count<Team>(list) && team.NbAHLGoalie > 0; ++index1)
               {
                 if (cap >= team.CapSpace)
-                  playerListOne.Add((Player)skater);
-                goalieTargets = Enumerable.ToList<Goalie>(Enumerable.OrderBy<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)list[index1].GoalieList, (Func<Goalie, bool>)(x =>
+                  playerListOne.Add(skater);
+                goalieTargets = Enumerable.ToList<Goalie>(Enumerable.OrderBy<Goalie, int>(Enumerable.Where<Goalie>(list[index1].GoalieList, x =>
                 {
                   if (x.Overall >= 76 && x.Contract != null)
                     return x.Contract.Salary <= team.CapSpace + skater.Contract.Salary;
                   return false;
-                })), (Func<Goalie, int>)(x => x.Value)));
+                }), x => x.Value));
                 for (int index2 = 0; index2 < goalieTargets.Count; ++index2)
                 {
-                  playerListTwo.Add((Player)goalieTargets[index2]);
+                  playerListTwo.Add(goalieTargets[index2]);
                   if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
                   {
-                    TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
+                    TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, null);
                     if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, null, null))
                     {
                       playerListTwo.Clear();
@@ -460,7 +460,7 @@ namespace Hockey_Legacy_2.Model
                     playerListTwo.Clear();
                     if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], TradeType.Minor))
                     {
-                      TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, (TradeItem[])null);
+                      TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, list[index1], 2, null);
                       if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, null, null))
                       {
                         playerListTwo.Clear();
@@ -490,25 +490,25 @@ namespace Hockey_Legacy_2.Model
         for (int index = 0; index < forwardCount; ++index)
           League.GeneratePlayerForce(team.ID, Position.C, PlayerType.TWF);
       }
-      foreach (Team team in Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x =>
+      foreach (Team team in Enumerable.Where<Team>(League.TeamList, x =>
       {
-        if (Enumerable.Count<Goalie>((IEnumerable<Goalie>)x.GoalieList, (Func<Goalie, bool>)(y => y.Contract != null)) <= 8)
+        if (Enumerable.Count<Goalie>(x.GoalieList, y => y.Contract != null) <= 8)
           return false;
         return x.ID != League.USER_TEAM;
-      })))
+      }))
       {
-        Goalie extraGoalie = Enumerable.FirstOrDefault<Goalie>(Enumerable.OrderBy<Goalie, int>(Enumerable.Where<Goalie>((IEnumerable<Goalie>)team.GoalieList, (Func<Goalie, bool>)(x =>
+        Goalie extraGoalie = Enumerable.FirstOrDefault<Goalie>(Enumerable.OrderBy<Goalie, int>(Enumerable.Where<Goalie>(team.GoalieList, x =>
         {
           if (x.Contract != null && x.Value >= 0)
             return x.Overall <= 77;
           return false;
-        })), (Func<Goalie, int>)(x => x.Value)));
-        List<Team> list = Enumerable.ToList<Team>(Enumerable.OrderBy<Team, int>(Enumerable.Where<Team>((IEnumerable<Team>)League.TeamList, (Func<Team, bool>)(x =>
+        }), x => x.Value));
+        List<Team> list = Enumerable.ToList<Team>(Enumerable.OrderBy<Team, int>(Enumerable.Where<Team>(League.TeamList, x =>
         {
           if (x.ID != team.ID)
-            return Enumerable.Count<Goalie>((IEnumerable<Goalie>)x.GoalieList, (Func<Goalie, bool>)(y => y.Contract != null)) + 2 < 8;
+            return Enumerable.Count<Goalie>(x.GoalieList, y => y.Contract != null) + 2 < 8;
           return false;
-        })), (Func<Team, int>)(x => x.Random)));
+        }), x => x.Random));
         if (extraGoalie != null)
         {
           foreach (Team teamTwo in list)
@@ -517,10 +517,10 @@ namespace Hockey_Legacy_2.Model
             playerListOne.Clear();
             pickListTwo.Clear();
             pickListOne.Clear();
-            playerListOne.Add((Player)extraGoalie);
+            playerListOne.Add(extraGoalie);
             if (Equalize(playerListOne, playerListTwo, pickListOne, pickListTwo, team, teamTwo, TradeType.Minor))
             {
-              TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, teamTwo, 2, (TradeItem[])null);
+              TradeOffer trade = new TradeOffer(playerListOne, playerListTwo, pickListOne, pickListTwo, team, teamTwo, 2, null);
               if (League.Trade(trade.TeamOne, trade.TeamTwo, trade.PlayerOne, trade.PlayerTwo, trade.PickOne, trade.PickTwo, null, null))
               {
                 playerListTwo.Clear();
