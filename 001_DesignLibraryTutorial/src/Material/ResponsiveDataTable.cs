@@ -449,23 +449,23 @@ namespace DesignLibrary_Tutorial.Material
             if (order == Enum.Order.Name)
                 condition = x => x[index].Contains(".") ? x[index].Split(".")[1] : x[index];
             else if (order == Enum.Order.SalaryYear)
-                condition = (Func<string[], object>)(x => x[index] == "$M" || x[index] == "Unsigned" || x[index] == "UFA" || x[index] == "RFA" || x[index] == "RFA | QO" || x[index] == "1 x $M"
+                condition = (x => x[index] == "$M" || x[index] == "Unsigned" || x[index] == "UFA" || x[index] == "RFA" || x[index] == "RFA | QO" || x[index] == "1 x $M"
                    ? 0.0f
-                   : (object)float.Parse(x[index].Remove(x[index].Length - 1).Split('$')[1], (IFormatProvider)CultureInfo.InvariantCulture));
+                   : (object)float.Parse(x[index].Remove(x[index].Length - 1).Split('$')[1], CultureInfo.InvariantCulture));
             else if (order == Enum.Order.String)
                 condition = x => x[index];
             else if (order == Enum.Order.Number)
-                condition = (Func<string[], object>)(x => x[index] == "" || x[index] == "R" ? (object)0 : (object)Convert.ToInt32(x[index]));
+                condition = (x => x[index] == "" || x[index] == "R" ? (object)0 : (object)Convert.ToInt32(x[index]));
             else if (order == Enum.Order.Potential)
                 condition = (x => Link.GetPotentialOrder(x[index]).ToString());
             else if (order == Enum.Order.Salary)
-                condition = (Func<string[], object>)(x =>
+                condition = (x =>
                     (x[index] == "$M" ? (object)0.0f : (object)float.Parse(x[index].Substring(1, x[index].Length - 2),
-                        (IFormatProvider)CultureInfo.InvariantCulture)));
+                        CultureInfo.InvariantCulture)));
             else if (order == Enum.Order.PlusMinus)
-                condition = (Func<string[], object>)(x => Link.GetPlusMinus(x[index]));
+                condition = (x => Link.GetPlusMinus(x[index]));
             else if (order == Enum.Order.Projection)
-                condition = (Func<string[], object>)(x => Link.GetTierOrder(x[index]));
+                condition = (x => Link.GetTierOrder(x[index]));
             else if (order == Enum.Order.Motivation)
                 condition = (x => Link.GetMotivationOrder(x[index]).ToString()); 
             else if (order == Enum.Order.Overall)
