@@ -196,10 +196,10 @@ namespace Hockey_Legacy_2.Model
                 if (finalGood[0] != 0)
                 {
                     bias = new int[] { 15, 30, 45, 60 };
-                    float[] gdff = new float[] { 1.3f, 1.2f, 1f, 0.6f, 0.35f };
+                    float[] motivationFactors = new float[] { 1.3f, 1.2f, 1f, 0.6f, 0.35f };
                     for (int i = 0; i < bias.Length; i++)
                     {
-                        bias[i] = Convert.ToInt32(bias[i] * gdff[Conv.ToInt(p.Motivation) - 1]);
+                        bias[i] = Convert.ToInt32(bias[i] * motivationFactors[Conv.ToInt(p.Motivation) - 1]);
                     }
                     if (Generator.Next(0, 100) <= bias[age - 1])
                     {

@@ -221,13 +221,13 @@ namespace Hockey_Legacy_2.Model
                 this.Plus.Add(s.ID);
             }
 
-            int lineidplubeninplay = GetLineID(lst.First(x => x.Position != Position.D), t.ID != Home.ID ? Away : Home);
-            int defensepairidplubeninplay = GetLineID(lst.First(x => x.Position == Position.D), t.ID != Home.ID ? Away : Home);
+            int scoringLineIndex = GetLineID(lst.First(x => x.Position != Position.D), t.ID != Home.ID ? Away : Home);
+            int scoringPairIndex = GetLineID(lst.First(x => x.Position == Position.D), t.ID != Home.ID ? Away : Home);
 
-            List<Skater> lsttomalus = GetLineFromId(lineidplubeninplay, t.ID == Home.ID ? Away : Home);
-            lsttomalus.AddRange(GetLineFromId(defensepairidplubeninplay, t.ID == Home.ID ? Away : Home));
+            List<Skater> minusSkaters = GetLineFromId(scoringLineIndex, t.ID == Home.ID ? Away : Home);
+            minusSkaters.AddRange(GetLineFromId(scoringPairIndex, t.ID == Home.ID ? Away : Home));
 
-            foreach (Skater s in lsttomalus)
+            foreach (Skater s in minusSkaters)
             {
                 this.Minus.Add(s.ID);
             }
@@ -442,8 +442,6 @@ namespace Hockey_Legacy_2.Model
             //Attribute odds for each pair
             for (int i = 0; i < 3; i++)
             {
-                int asdsd = GetLineOffensiveWeight(t, i + linestart);
-                float d = GetLineFactor(i, false);
                 oddsShot[linestart + i] = Convert.ToInt32(GetLineOffensiveWeight(t, i + linestart) * GetLineFactor(i, false));
             }
 
@@ -537,8 +535,6 @@ namespace Hockey_Legacy_2.Model
             //Attribute odds for each pair
             for (int i = 0; i < 3; i++)
             {
-                int asdsd = GetLineOffensiveWeight(t, i + linestart);
-                float d = GetLineFactor(i, false);
                 oddsShot[linestart + i] = Convert.ToInt32(GetLineOffensiveWeight(t, i + linestart) * GetLineFactor(i, false));
             }
 
