@@ -37,7 +37,7 @@ namespace DesignLibrary_Tutorial
             MainActivity.SecondaryPageOpen = false;
 
             ClearFragment1(view);
-            LinearLayout PriZone1 = view.FindViewById<LinearLayout>(Resource.Id.fragment1);
+            LinearLayout pageContent = view.FindViewById<LinearLayout>(Resource.Id.fragment1);
             float dp = view.Context.Resources.DisplayMetrics.Density;
 
             LinearLayout fragment = new LinearLayout(view.Context);
@@ -46,7 +46,7 @@ namespace DesignLibrary_Tutorial
             PlayerStatsActiveTeam = Link.UserTeam.City + " " + Link.UserTeam.Name;
             Team team = Link.TeamList.FirstOrDefault(x => x.City + " " + x.Name == PlayerStatsActiveTeam);
 
-            List<string[]> PrestempledPlayerStats = new List<string[]>();
+            List<string[]> playoffStatsRows = new List<string[]>();
             List<int> Ids = new List<int>();
             List<Android.Net.Uri> Uris = new List<Android.Net.Uri>();
             PlayerStatsDataTable = new ResponsiveDataTable(view.Context);
@@ -60,7 +60,7 @@ namespace DesignLibrary_Tutorial
                 var stats = player.YearPOStats;
                 var team1 = Link.TeamList.FirstOrDefault(x => x.ID == player.TeamID);
 
-                PrestempledPlayerStats.Add(new string[]
+                playoffStatsRows.Add(new string[]
                 {
                     " " + ++rank,
                     player.ShortFirstName + player.LastName,
@@ -86,7 +86,7 @@ namespace DesignLibrary_Tutorial
                 var stats = player.YearPOStats;
                 var team1 = Link.TeamList.FirstOrDefault(x => x.ID == player.TeamID);
 
-                PrestempledPlayerStats.Add(new string[]
+                playoffStatsRows.Add(new string[]
                 {
                     " " + ++rank,
                     player.ShortFirstName + player.LastName,
@@ -106,7 +106,7 @@ namespace DesignLibrary_Tutorial
                 Uris.Add((team1 == null) ? null : Link.GetSmallUriFromShortCity(team1.ID));
             }
 
-            StringList PlayerStatsList = new Helpers.StringList(PrestempledPlayerStats);
+            StringList PlayerStatsList = new Helpers.StringList(playoffStatsRows);
             PlayerStatsList.SetId(Ids);
             PlayerStatsDataTable.Holder = PlayerStatsList;
 
@@ -160,10 +160,10 @@ namespace DesignLibrary_Tutorial
             PlayerStatsBackdrop.FrontTitle.SetTextColor(Color.White);
             PlayerStatsBackdrop.FrontTitle.SetTypeface(PlayerStatsBackdrop.FrontTitle.Typeface, TypefaceStyle.Bold);
 
-            if (PrestempledPlayerStats.Count() == 0)
-                GetNothingYet(PriZone1, view);
+            if (playoffStatsRows.Count() == 0)
+                GetNothingYet(pageContent, view);
             else
-                PlayerStatsBackdrop.Build(PriZone1);
+                PlayerStatsBackdrop.Build(pageContent);
         }
 
         public static void GetTrophy(View view)
@@ -179,35 +179,35 @@ namespace DesignLibrary_Tutorial
             MainActivity.SecondaryPageOpen = false;
 
             ClearFragment1(view);
-            LinearLayout PriZone1 = view.FindViewById<LinearLayout>(Resource.Id.linearLayout);
+            LinearLayout awardsContainer = view.FindViewById<LinearLayout>(Resource.Id.linearLayout);
             float dp = view.Context.Resources.DisplayMetrics.Density;
 
             LinearLayout TeamAward = new LinearLayout(view.Context);
             TeamAward.SetPadding(Convert.ToInt32(15 * dp), 0, 0, 0);
             Block Block4 = new Block(view.Context, TeamAward, "Team Awards");
-            PriZone1.AddView(TeamAward);
+            awardsContainer.AddView(TeamAward);
 
-            TrophyCard Lord = new TrophyCard(view.Context, PriZone1, TrophyManagement.LC);
-            GetBanner(view.Context, PriZone1);
-            TrophyCard President = new TrophyCard(view.Context, PriZone1, TrophyManagement.P);
-            TrophyCard AC = new TrophyCard(view.Context, PriZone1, TrophyManagement.ESC);
-            TrophyCard BC = new TrophyCard(view.Context, PriZone1, TrophyManagement.WSC);
+            TrophyCard Lord = new TrophyCard(view.Context, awardsContainer, TrophyManagement.LC);
+            GetBanner(view.Context, awardsContainer);
+            TrophyCard President = new TrophyCard(view.Context, awardsContainer, TrophyManagement.P);
+            TrophyCard AC = new TrophyCard(view.Context, awardsContainer, TrophyManagement.ESC);
+            TrophyCard BC = new TrophyCard(view.Context, awardsContainer, TrophyManagement.WSC);
 
             TeamAward = new LinearLayout(view.Context);
             TeamAward.SetPadding(Convert.ToInt32(15 * dp), 0, 0, 0);
             Block Block5 = new Block(view.Context, TeamAward, "Player Awards");
-            PriZone1.AddView(TeamAward);
+            awardsContainer.AddView(TeamAward);
 
-            TrophyCard DF = new TrophyCard(view.Context, PriZone1, TrophyManagement.DFA);
-            TrophyCard GS = new TrophyCard(view.Context, PriZone1, TrophyManagement.GSA);
-            TrophyCard Mvp = new TrophyCard(view.Context, PriZone1, TrophyManagement.MVP);
-            TrophyCard RMvp = new TrophyCard(view.Context, PriZone1, TrophyManagement.PMVP);
-            TrophyCard Os = new TrophyCard(view.Context, PriZone1, TrophyManagement.ODA);
-            TrophyCard Ds = new TrophyCard(view.Context, PriZone1, TrophyManagement.DDA);
-            TrophyCard Op = new TrophyCard(view.Context, PriZone1, TrophyManagement.OPA);
-            TrophyCard Pa = new TrophyCard(view.Context, PriZone1, TrophyManagement.PA);
-            TrophyCard Ry = new TrophyCard(view.Context, PriZone1, TrophyManagement.RYA);
-            TrophyCard Gy = new TrophyCard(view.Context, PriZone1, TrophyManagement.GYA);
+            TrophyCard DF = new TrophyCard(view.Context, awardsContainer, TrophyManagement.DFA);
+            TrophyCard GS = new TrophyCard(view.Context, awardsContainer, TrophyManagement.GSA);
+            TrophyCard Mvp = new TrophyCard(view.Context, awardsContainer, TrophyManagement.MVP);
+            TrophyCard RMvp = new TrophyCard(view.Context, awardsContainer, TrophyManagement.PMVP);
+            TrophyCard Os = new TrophyCard(view.Context, awardsContainer, TrophyManagement.ODA);
+            TrophyCard Ds = new TrophyCard(view.Context, awardsContainer, TrophyManagement.DDA);
+            TrophyCard Op = new TrophyCard(view.Context, awardsContainer, TrophyManagement.OPA);
+            TrophyCard Pa = new TrophyCard(view.Context, awardsContainer, TrophyManagement.PA);
+            TrophyCard Ry = new TrophyCard(view.Context, awardsContainer, TrophyManagement.RYA);
+            TrophyCard Gy = new TrophyCard(view.Context, awardsContainer, TrophyManagement.GYA);
         }
 
         public static Material.ResponsiveDataTable ContractResponsiveDataTable { get; set; }

@@ -13,7 +13,7 @@ namespace DesignLibrary_Tutorial
 {
 	public static partial class LayoutFactory
 	{
-        #region rosterMove bufor
+        #region rosterMove filter
         private static void GetRosterMoveFilter(LinearLayout layout, View view)
         {
             var Density = view.Context.Resources.DisplayMetrics.Density;
@@ -31,19 +31,19 @@ namespace DesignLibrary_Tutorial
             {
                 LayoutParameters = new LinearLayout.LayoutParams(0, LinearLayout.LayoutParams.WrapContent, 0.5f)
             };
-            Material.MaterialButton layoutLinearLayoutClearButton = new Material.MaterialButton("rosterMoveSheetClear", view.Context);
-            layoutLinearLayoutClearButton.SetText("CLEAR");
-            layoutLinearLayoutClearButton.SetBackgroundColor(Link.ComplementaryColor);
-            layoutLinearLayoutClearButton.Build(layoutLinearLayout1);
+            Material.MaterialButton clearButton = new Material.MaterialButton("rosterMoveSheetClear", view.Context);
+            clearButton.SetText("CLEAR");
+            clearButton.SetBackgroundColor(Link.ComplementaryColor);
+            clearButton.Build(layoutLinearLayout1);
             LinearLayout layoutLinearLayout2 = new LinearLayout(view.Context)
             {
                 LayoutParameters = new LinearLayout.LayoutParams(0, LinearLayout.LayoutParams.WrapContent, 0.5f)
             };
             layoutLinearLayout2.SetGravity(GravityFlags.Right);
-            Material.MaterialButton layoutLikienLayoutApplyButton = new Material.MaterialButton("rosterMoveSheetApply", view.Context);
-            layoutLikienLayoutApplyButton.SetText("APPLY FILTERS");
-            layoutLikienLayoutApplyButton.SetBackgroundColor(Link.ComplementaryColor);
-            layoutLikienLayoutApplyButton.Build(layoutLinearLayout2);
+            Material.MaterialButton applyButton = new Material.MaterialButton("rosterMoveSheetApply", view.Context);
+            applyButton.SetText("APPLY FILTERS");
+            applyButton.SetBackgroundColor(Link.ComplementaryColor);
+            applyButton.Build(layoutLinearLayout2);
             layoutLinearLayout.AddView(layoutLinearLayout1);
             layoutLinearLayout.AddView(layoutLinearLayout2);
             LinearLayout layoutPositionContent = new LinearLayout(view.Context)
@@ -189,7 +189,7 @@ namespace DesignLibrary_Tutorial
             layout.AddView(layoutLinearLayout);
             layout.AddView(GetDivider(view, false, Link.ComplementaryColor));
             layout.AddView(layoutPositionContent);
-            layoutLinearLayoutClearButton.Button.Click += delegate
+            clearButton.Button.Click += delegate
             {
                 all.SetActive(true);
                 lw.SetActive(false);
@@ -200,7 +200,7 @@ namespace DesignLibrary_Tutorial
                 RosterMoveActivePosition = new bool[] { true, false, false, false, false, false };
             };
 
-            layoutLikienLayoutApplyButton.Button.Click += delegate
+            applyButton.Button.Click += delegate
             {
                 if (!IsNoItemSelected(RosterMoveActivePosition))
                 {

@@ -250,14 +250,14 @@ namespace DesignLibrary_Tutorial.Material
 
                 if (tableType == DataTableType.Trade)
                 {
-                    float ddd = 55 * Component.DP + 10;
-                    TextViewList[0].SetWidth((int)(Convert.ToInt16(ddd)));
-                    TextViewList[1].SetWidth((int)(Convert.ToInt16((width - ddd) * 0.1f)));
-                    TextViewList[2].SetWidth((int)(Convert.ToInt16((width - ddd) * 0.1f)));
-                    TextViewList[3].SetWidth((int)(Convert.ToInt16((width - ddd) * 0.1f)));
-                    TextViewList[4].SetWidth((int)(Convert.ToInt16((width - ddd) * 0.3f)));
-                    TextViewList[5].SetWidth((int)(Convert.ToInt16((width - ddd) * 0.1f)));
-                    TextViewList[6].SetWidth((int)(Convert.ToInt16((width - ddd) * 0.3f)));
+                    float firstColumnWidth = 55 * Component.DP + 10;
+                    TextViewList[0].SetWidth((int)(Convert.ToInt16(firstColumnWidth)));
+                    TextViewList[1].SetWidth((int)(Convert.ToInt16((width - firstColumnWidth) * 0.1f)));
+                    TextViewList[2].SetWidth((int)(Convert.ToInt16((width - firstColumnWidth) * 0.1f)));
+                    TextViewList[3].SetWidth((int)(Convert.ToInt16((width - firstColumnWidth) * 0.1f)));
+                    TextViewList[4].SetWidth((int)(Convert.ToInt16((width - firstColumnWidth) * 0.3f)));
+                    TextViewList[5].SetWidth((int)(Convert.ToInt16((width - firstColumnWidth) * 0.1f)));
+                    TextViewList[6].SetWidth((int)(Convert.ToInt16((width - firstColumnWidth) * 0.3f)));
                     for (int i = 1; i < 7; i++)
                     {
                         TextViewList[i].Gravity = GravityFlags.Center | GravityFlags.CenterVertical;
@@ -279,9 +279,9 @@ namespace DesignLibrary_Tutorial.Material
                     TextViewList[4].Gravity = GravityFlags.Center | GravityFlags.CenterVertical;
                 }
                 list.SetPadding(list.PaddingLeft, TextViewList[0].Height +list.PaddingTop, list.PaddingRight, headerHeight);
-                foreach (TextView tttt in TextViewList)
+                foreach (TextView headerCell in TextViewList)
                 {
-                    tableName.AddView(tttt);
+                    tableName.AddView(headerCell);
                 }
             }
 

@@ -1175,9 +1175,9 @@ namespace DesignLibrary_Tutorial.Views
             LinearLayout temp = new LinearLayout(Context);
             temp.LayoutParameters = new LinearLayout.LayoutParams(-1, -2);
             temp.WeightSum = 1;
-            LinearLayout surlylay1 = new LinearLayout(Context);
-            surlylay1.Orientation = Android.Widget.Orientation.Vertical;
-            surlylay1.LayoutParameters = new LinearLayout.LayoutParams(0, -2, .30f);
+            LinearLayout draftYearColumn = new LinearLayout(Context);
+            draftYearColumn.Orientation = Android.Widget.Orientation.Vertical;
+            draftYearColumn.LayoutParameters = new LinearLayout.LayoutParams(0, -2, .30f);
             List<string> years = new List<string>();
             for (int i = 1909; i < 2020; i++)
             {
@@ -1187,16 +1187,16 @@ namespace DesignLibrary_Tutorial.Views
             YearDraft = new TextMenu(View, "Year", DEFAULT, "Draft Year");
             YearDraft.SetItemList(years);
             YearDraft.Dialog.Positive.Click += YearDraftItems_MenuItemClick;
-            YearDraft.Build(surlylay1);
-            temp.AddView(surlylay1);
+            YearDraft.Build(draftYearColumn);
+            temp.AddView(draftYearColumn);
 
             LinearLayout spacer1 = new LinearLayout(Context);
             spacer1.LayoutParameters = new LinearLayout.LayoutParams(0, -1, 0.05f);
             temp.AddView(spacer1);
 
-            LinearLayout surlylay2 = new LinearLayout(Context);
-            surlylay2.Orientation = Android.Widget.Orientation.Vertical;
-            surlylay2.LayoutParameters = new LinearLayout.LayoutParams(0, -2, .30f);
+            LinearLayout draftRoundColumn = new LinearLayout(Context);
+            draftRoundColumn.Orientation = Android.Widget.Orientation.Vertical;
+            draftRoundColumn.LayoutParameters = new LinearLayout.LayoutParams(0, -2, .30f);
             List<string> rounds = new List<string>();
             rounds.Add("1");
             rounds.Add("2");
@@ -1208,16 +1208,16 @@ namespace DesignLibrary_Tutorial.Views
             Round = new TextMenu(View, "Round", DEFAULT, "Draft Round");
             Round.SetItemList(rounds);
             Round.Dialog.Positive.Click += RoundItems_MenuItemClick;
-            Round.Build(surlylay2);
-            temp.AddView(surlylay2);
+            Round.Build(draftRoundColumn);
+            temp.AddView(draftRoundColumn);
 
             LinearLayout spacer2 = new LinearLayout(Context);
             spacer2.LayoutParameters = new LinearLayout.LayoutParams(0, -1, 0.05f);
             temp.AddView(spacer2);
 
-            LinearLayout surlylay3 = new LinearLayout(Context);
-            surlylay3.Orientation = Android.Widget.Orientation.Vertical;
-            surlylay3.LayoutParameters = new LinearLayout.LayoutParams(0, -2, .30f);
+            LinearLayout draftPickColumn = new LinearLayout(Context);
+            draftPickColumn.Orientation = Android.Widget.Orientation.Vertical;
+            draftPickColumn.LayoutParameters = new LinearLayout.LayoutParams(0, -2, .30f);
             List<string> picks = new List<string>();
             for (int i = 0; i < League.TeamList.Count; i++)
             {
@@ -1226,8 +1226,8 @@ namespace DesignLibrary_Tutorial.Views
             Pick = new TextMenu(View, "Pick", DEFAULT, "Draft Pick");
             Pick.SetItemList(picks);
             Pick.Dialog.Positive.Click += PickItems_MenuItemClick;
-            Pick.Build(surlylay3);
-            temp.AddView(surlylay3);
+            Pick.Build(draftPickColumn);
+            temp.AddView(draftPickColumn);
 
             DraftInfo.AddView(temp);
             DraftInfo.AddView(GetSpacer());
@@ -1416,10 +1416,10 @@ namespace DesignLibrary_Tutorial.Views
                 LL1.LayoutParameters = new LinearLayout.LayoutParams(-1, -2);
                 LL1.WeightSum = 1f;
 
-                LinearLayout surlylay1 = new LinearLayout(Context);
-                surlylay1.Orientation = Android.Widget.Orientation.Vertical;
-                surlylay1.LayoutParameters = new LinearLayout.LayoutParams(0, -2, 0.475f);
-                if (InGame) { surlylay1.Visibility = ViewStates.Gone; }
+                LinearLayout offenseColumn = new LinearLayout(Context);
+                offenseColumn.Orientation = Android.Widget.Orientation.Vertical;
+                offenseColumn.LayoutParameters = new LinearLayout.LayoutParams(0, -2, 0.475f);
+                if (InGame) { offenseColumn.Visibility = ViewStates.Gone; }
 
                 List<string> offense = new List<string>();
                 for (int i = 40; i < 100; i++)
@@ -1430,23 +1430,23 @@ namespace DesignLibrary_Tutorial.Views
                 Offense = new TextMenu(View, "Offense", DEFAULT, "Offense");
                 Offense.SetItemList(offense);
                 Offense.Dialog.Positive.Click += OffenseItems_MenuItemClick;
-                Offense.Build(surlylay1);
-                LL1.AddView(surlylay1);
+                Offense.Build(offenseColumn);
+                LL1.AddView(offenseColumn);
 
                 LinearLayout spacer1 = new LinearLayout(Context);
                 spacer1.LayoutParameters = new LinearLayout.LayoutParams(0, -1, 0.05f);
                 LL1.AddView(spacer1);
 
-                LinearLayout surlylay2 = new LinearLayout(Context);
-                surlylay2.Orientation = Android.Widget.Orientation.Vertical;
-                surlylay2.LayoutParameters = new LinearLayout.LayoutParams(0, -2, .475f);
-                if (InGame) { surlylay2.Visibility = ViewStates.Gone; }
+                LinearLayout defenseColumn = new LinearLayout(Context);
+                defenseColumn.Orientation = Android.Widget.Orientation.Vertical;
+                defenseColumn.LayoutParameters = new LinearLayout.LayoutParams(0, -2, .475f);
+                if (InGame) { defenseColumn.Visibility = ViewStates.Gone; }
 
                 Defense = new TextMenu(View, "Defense", DEFAULT, "Defense");
                 Defense.SetItemList(offense);
                 Defense.Dialog.Positive.Click += Items_MenuItemClick;
-                Defense.Build(surlylay2);
-                LL1.AddView(surlylay2);
+                Defense.Build(defenseColumn);
+                LL1.AddView(defenseColumn);
 
 
                 NotPositionLayout.AddView(LL1);
@@ -1640,9 +1640,9 @@ namespace DesignLibrary_Tutorial.Views
             nameDim.WeightSum = 1f;
             if (InGame) { nameDim.Visibility = ViewStates.Gone; }
 
-            LinearLayout surlylay1 = new LinearLayout(Context);
-            surlylay1.Orientation = Android.Widget.Orientation.Vertical;
-            surlylay1.LayoutParameters = new LinearLayout.LayoutParams(0, -2, .30f);
+            LinearLayout birthYearColumn = new LinearLayout(Context);
+            birthYearColumn.Orientation = Android.Widget.Orientation.Vertical;
+            birthYearColumn.LayoutParameters = new LinearLayout.LayoutParams(0, -2, .30f);
             int s = Player != null || Rookie != null ? 2005 : YEAR;
             List<string> years = new List<string>();
             for (int i = 1975; i < s; i++)
@@ -1653,16 +1653,16 @@ namespace DesignLibrary_Tutorial.Views
             Year = new TextMenu(View, "Year", "", "Birth Year");
             Year.SetItemList(years);
             Year.Dialog.Positive.Click += YearItems_MenuItemClick;
-            Year.Build(surlylay1);
-            nameDim.AddView(surlylay1);
+            Year.Build(birthYearColumn);
+            nameDim.AddView(birthYearColumn);
 
             LinearLayout spacer1 = new LinearLayout(Context);
             spacer1.LayoutParameters = new LinearLayout.LayoutParams(0, -1, 0.05f);
             nameDim.AddView(spacer1);
 
-            LinearLayout surlylay2 = new LinearLayout(Context);
-            surlylay2.Orientation = Android.Widget.Orientation.Vertical;
-            surlylay2.LayoutParameters = new LinearLayout.LayoutParams(0, -2, .40f);
+            LinearLayout birthMonthColumn = new LinearLayout(Context);
+            birthMonthColumn.Orientation = Android.Widget.Orientation.Vertical;
+            birthMonthColumn.LayoutParameters = new LinearLayout.LayoutParams(0, -2, .40f);
             List<string> months = new List<string>();
             months.Add("January");
             months.Add("February");
@@ -1679,23 +1679,23 @@ namespace DesignLibrary_Tutorial.Views
             Month = new TextMenu(View, "Month", "", "Birth Month");
             Month.SetItemList(months);
             Month.Dialog.Positive.Click += MonthItems_MenuItemClick;
-            Month.Build(surlylay2);
-            nameDim.AddView(surlylay2);
+            Month.Build(birthMonthColumn);
+            nameDim.AddView(birthMonthColumn);
 
             LinearLayout spacer2 = new LinearLayout(Context);
             spacer2.LayoutParameters = new LinearLayout.LayoutParams(0, -1, 0.05f);
             nameDim.AddView(spacer2);
 
-            LinearLayout surlylay3 = new LinearLayout(Context);
-            surlylay3.Orientation = Android.Widget.Orientation.Vertical;
-            surlylay3.LayoutParameters = new LinearLayout.LayoutParams(0, -2, .20f);
+            LinearLayout birthDayColumn = new LinearLayout(Context);
+            birthDayColumn.Orientation = Android.Widget.Orientation.Vertical;
+            birthDayColumn.LayoutParameters = new LinearLayout.LayoutParams(0, -2, .20f);
             List<string> days = new List<string>();
             Day = new TextMenu(View, "Day", "", "Birth Day");
             Day.Disable();
             Day.SetItemList(days);
             Day.Dialog.Positive.Click += DayItems_MenuItemClick;
-            Day.Build(surlylay3);
-            nameDim.AddView(surlylay3);
+            Day.Build(birthDayColumn);
+            nameDim.AddView(birthDayColumn);
 
             layout.AddView(nameDim);
             layout.AddView(GetSpacer());
@@ -1725,10 +1725,10 @@ namespace DesignLibrary_Tutorial.Views
             LinearLayout heightdim = new LinearLayout(Context);
             heightdim.LayoutParameters = new LinearLayout.LayoutParams(-1, -2);
             heightdim.Orientation = Android.Widget.Orientation.Vertical;
-            LinearLayout surlypayer = new LinearLayout(Context);
-            surlypayer.Orientation = Android.Widget.Orientation.Vertical;
-            surlypayer.LayoutParameters = new LinearLayout.LayoutParams(-1, -2);
-            surlypayer.SetGravity(GravityFlags.Bottom);
+            LinearLayout heightColumn = new LinearLayout(Context);
+            heightColumn.Orientation = Android.Widget.Orientation.Vertical;
+            heightColumn.LayoutParameters = new LinearLayout.LayoutParams(-1, -2);
+            heightColumn.SetGravity(GravityFlags.Bottom);
             List<string> heights = new List<string>();
             for (int j = 4; j < 7; j++)
             {
@@ -1741,14 +1741,14 @@ namespace DesignLibrary_Tutorial.Views
             Height = new TextMenu(View, "Height", DEFAULT, "Height");
             Height.SetItemList(heights);
             Height.Dialog.Positive.Click += HeightItems_MenuItemClick;
-            Height.Build(surlypayer);
+            Height.Build(heightColumn);
 
-            heightdim.AddView(surlypayer);
+            heightdim.AddView(heightColumn);
 
-            LinearLayout surlypeter = new LinearLayout(Context);
-            surlypeter.Orientation = Android.Widget.Orientation.Vertical;
-            surlypeter.LayoutParameters = new LinearLayout.LayoutParams(-1, -2);
-            surlypeter.SetGravity(GravityFlags.Bottom);
+            LinearLayout weightColumn = new LinearLayout(Context);
+            weightColumn.Orientation = Android.Widget.Orientation.Vertical;
+            weightColumn.LayoutParameters = new LinearLayout.LayoutParams(-1, -2);
+            weightColumn.SetGravity(GravityFlags.Bottom);
             WeightTIL = new TextInputLayout(Context);
             Weight = new EditText(Context);
             Weight.LayoutParameters = new LinearLayout.LayoutParams(-1, -2);
@@ -1760,8 +1760,8 @@ namespace DesignLibrary_Tutorial.Views
             Weight.InputType = Android.Text.InputTypes.ClassNumber;
             Weight.ClearFocus();
             WeightTIL.AddView(Weight);
-            surlypeter.AddView(WeightTIL);
-            heightdim.AddView(surlypeter);
+            weightColumn.AddView(WeightTIL);
+            heightdim.AddView(weightColumn);
             layout.AddView(heightdim);
             layout.AddView(GetSpacer());
             List<string> stats = new List<string>();

@@ -1563,15 +1563,15 @@ namespace DesignLibrary_Tutorial.Views
 
             Team team = homeTeam ? Game.Home : Game.Away;
 
-            LinearLayout torpedo = new LinearLayout(Context);
+            LinearLayout teamScoreRow = new LinearLayout(Context);
 
-            torpedo.Orientation = Orientation.Horizontal;
+            teamScoreRow.Orientation = Orientation.Horizontal;
 
-            torpedo.SetPadding(0, 20, 0, 20);
+            teamScoreRow.SetPadding(0, 20, 0, 20);
 
-            torpedo.WeightSum = 100;
+            teamScoreRow.WeightSum = 100;
 
-            torpedo.SetGravity(GravityFlags.Left | GravityFlags.CenterVertical);
+            teamScoreRow.SetGravity(GravityFlags.Left | GravityFlags.CenterVertical);
 
             LinearLayout teamWrapper = new LinearLayout(Context);
 
@@ -1603,7 +1603,7 @@ namespace DesignLibrary_Tutorial.Views
 
             teamWrapper.AddView(name);
 
-            torpedo.AddView(teamWrapper);
+            teamScoreRow.AddView(teamWrapper);
 
             for (int i = 1; i < periodWeight.Length; i++)
             {
@@ -1621,7 +1621,7 @@ namespace DesignLibrary_Tutorial.Views
 
                         OTPeriodHome.Visibility = ViewStates.Gone;
 
-                        torpedo.AddView(OTPeriodHome);
+                        teamScoreRow.AddView(OTPeriodHome);
 
                         if (GameEnded)
                         {
@@ -1653,7 +1653,7 @@ namespace DesignLibrary_Tutorial.Views
 
                         OTPeriodAway.Visibility = ViewStates.Gone;
 
-                        torpedo.AddView(OTPeriodAway);
+                        teamScoreRow.AddView(OTPeriodAway);
 
                         if (GameEnded)
                         {
@@ -1701,18 +1701,18 @@ namespace DesignLibrary_Tutorial.Views
                     {
                         HomeTeamBoxPeriodText.Add(gameText);
 
-                        torpedo.AddView(HomeTeamBoxPeriodText[i - 1]);
+                        teamScoreRow.AddView(HomeTeamBoxPeriodText[i - 1]);
                     }
                     else
                     {
                         AwayTeamBoxPeriodText.Add(gameText);
 
-                        torpedo.AddView(AwayTeamBoxPeriodText[i - 1]);
+                        teamScoreRow.AddView(AwayTeamBoxPeriodText[i - 1]);
                     }
                 }
             }
 
-            layout.AddView(torpedo);
+            layout.AddView(teamScoreRow);
         }
 
         List<object[]> StatsTextViewsHome { get; set; }
