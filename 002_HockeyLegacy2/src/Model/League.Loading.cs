@@ -11,50 +11,50 @@ namespace Hockey_Legacy_2.Model
 	{
         public static Player GetCustomPlayerFromString(string content)
 		{
-			char[] chArray = new char[1];
-			chArray[0] = ';';
-			string[] strArray = content.Split(chArray);
-			var custom = strArray[0];
-			int id = Convert.ToInt32(strArray[1]);
-			string strFirstName = strArray[2];
-			string strLastName = strArray[3];
-			int height = Convert.ToInt16(strArray[4]);
-			int weight = Convert.ToInt32(strArray[5]);
-			int num2 = Convert.ToInt32(strArray[6]);
-			int num3 = Convert.ToInt32(strArray[7]);
-			int num4 = Convert.ToInt32(strArray[8]);
-			int skating = Convert.ToInt32(strArray[9]);
-			int scoring = Convert.ToInt32(strArray[10]);
-			int checking = Convert.ToInt32(strArray[11]);
-			Position enumerable = League.GetPositionFromString(strArray[12]);
-			Handed handed = League.GetHandedFromChar(Convert.ToChar(strArray[13]));
-			Potential potFromInt = League.GetPotFromInt(Convert.ToInt32(strArray[19]));
-			Motivation motivation = League.GetMotFromInt(Convert.ToInt32(strArray[20]));
-			int overall = Convert.ToInt16(strArray[14]);
-			int teamid = Convert.ToInt16(strArray[15]);
-			string country = strArray[16];
-			int ratEndurance = Convert.ToInt16(strArray[17]);
-			int ratPenalty = enumerable != Position.G ? Convert.ToInt16(strArray[18]) : ratEndurance;
-			int askingContract = Convert.ToInt16(strArray[21]);
-			int contractLength = Convert.ToInt16(strArray[22]);
-			int contractYearlyPay = Convert.ToInt32(strArray[23]);
-			PlayerType playerType = League.GetTypeFromInt(Convert.ToInt32(strArray[24]));
-			float playerHotStreak = strArray.Length >= 26 ? (float)Convert.ToInt32(strArray[25]) : 1f;
+			char[] separator = new char[1];
+			separator[0] = ';';
+			string[] parts = content.Split(separator);
+			var custom = parts[0];
+			int id = Convert.ToInt32(parts[1]);
+			string strFirstName = parts[2];
+			string strLastName = parts[3];
+			int height = Convert.ToInt16(parts[4]);
+			int weight = Convert.ToInt32(parts[5]);
+			int birthYear = Convert.ToInt32(parts[6]);
+			int birthMonth = Convert.ToInt32(parts[7]);
+			int birthDay = Convert.ToInt32(parts[8]);
+			int draftYear = Convert.ToInt32(parts[9]);
+			int draftRound = Convert.ToInt32(parts[10]);
+			int draftPick = Convert.ToInt32(parts[11]);
+			Position position = League.GetPositionFromString(parts[12]);
+			Handed handed = League.GetHandedFromChar(Convert.ToChar(parts[13]));
+			Potential potential = League.GetPotFromInt(Convert.ToInt32(parts[19]));
+			Motivation motivation = League.GetMotFromInt(Convert.ToInt32(parts[20]));
+			int draftTeamId = Convert.ToInt16(parts[14]);
+			int teamid = Convert.ToInt16(parts[15]);
+			string country = parts[16];
+			int offense = Convert.ToInt16(parts[17]);
+			int defense = position != Position.G ? Convert.ToInt16(parts[18]) : offense;
+			int yearSigned = Convert.ToInt16(parts[21]);
+			int contractLength = Convert.ToInt16(parts[22]);
+			int contractYearlyPay = Convert.ToInt32(parts[23]);
+			PlayerType playerType = League.GetTypeFromInt(Convert.ToInt32(parts[24]));
+			float injuryResistance = parts.Length >= 26 ? (float)Convert.ToInt32(parts[25]) : 1f;
 			Contract contract;
 			Skater skater;
-			if (enumerable != Position.G)
+			if (position != Position.G)
 			{
-				contract = YEAR - num2 >= 21 || contractYearlyPay != 0 || contractLength != 0 ? new Contract(teamid, contractYearlyPay, contractLength) : (Contract)null;
-				skater = new Skater(id, teamid, strFirstName, strLastName, enumerable, handed, potFromInt, motivation, playerType, ratEndurance, ratPenalty, 0, contract, new DateTime(num2, num3, num4), new int[4]
+				contract = YEAR - birthYear >= 21 || contractYearlyPay != 0 || contractLength != 0 ? new Contract(teamid, contractYearlyPay, contractLength) : (Contract)null;
+				skater = new Skater(id, teamid, strFirstName, strLastName, position, handed, potential, motivation, playerType, offense, defense, 0, contract, new DateTime(birthYear, birthMonth, birthDay), new int[4]
 				{
-					skating,
-					scoring,
-					checking,
-					overall
-				}, new List<Trophy>(), height, weight, country, playerHotStreak, 0);
+					draftYear,
+					draftRound,
+					draftPick,
+					draftTeamId
+				}, new List<Trophy>(), height, weight, country, injuryResistance, 0);
 				if (contract != null)
 				{
-					skater.Contract.YearSigned = askingContract;
+					skater.Contract.YearSigned = yearSigned;
 					if (contractYearlyPay == 0 && contractLength == 0 && teamid != 100)
 					{
 						skater.QA = true;
@@ -72,17 +72,17 @@ namespace Hockey_Legacy_2.Model
 				}
 				return (Player)skater;
 			}
-			contract = YEAR - num2 >= 21 || contractYearlyPay != 0 || contractLength != 0 ? new Contract(teamid, contractYearlyPay, contractLength) : (Contract)null;
-			Goalie goalie = new Goalie(id, teamid, strFirstName, strLastName, Position.G, Handed.L, potFromInt, motivation, ratEndurance, 0, contract, new DateTime(num2, num3, num4), new int[4]
+			contract = YEAR - birthYear >= 21 || contractYearlyPay != 0 || contractLength != 0 ? new Contract(teamid, contractYearlyPay, contractLength) : (Contract)null;
+			Goalie goalie = new Goalie(id, teamid, strFirstName, strLastName, Position.G, Handed.L, potential, motivation, offense, 0, contract, new DateTime(birthYear, birthMonth, birthDay), new int[4]
 			{
-				skating,
-				scoring,
-				checking,
-				overall
-			}, new List<Trophy>(), height, weight, country, playerHotStreak, 0);
+				draftYear,
+				draftRound,
+				draftPick,
+				draftTeamId
+			}, new List<Trophy>(), height, weight, country, injuryResistance, 0);
 			if (contract != null)
 			{
-				goalie.Contract.YearSigned = askingContract;
+				goalie.Contract.YearSigned = yearSigned;
 				if (contractYearlyPay == 0 && contractLength == 0 && teamid != 100)
 				{
 					goalie.QA = true;
@@ -269,7 +269,7 @@ namespace Hockey_Legacy_2.Model
 				string[] parts = playerString.Split(separator);
 				var firstName = parts[0];
 				var lastName = parts[1];
-				var overall = Convert.ToInt16(parts[2]);
+				var offense = Convert.ToInt16(parts[2]);
 				var year = Convert.ToInt32(parts[4]);
 				var month = Convert.ToInt32(parts[5]);
 				var day = Convert.ToInt32(parts[6]);
@@ -283,11 +283,11 @@ namespace Hockey_Legacy_2.Model
 				Motivation motivation = GetMotFromInt(Convert.ToInt32(parts[13]));
 				PlayerType playerType = GetTypeFromInt(Convert.ToInt32(parts[14]));
 				DraftClass draftClass = (DraftClass)Convert.ToInt32(parts[15]);
-				var ratTrophy = Convert.ToInt32(parts[16]);
-				var ratFraction = Convert.ToInt32(parts[17]);
+				var defense = Convert.ToInt32(parts[16]);
+				var injuryResistance = Convert.ToInt32(parts[17]);
 				if (position == Position.G)
 					playerType = PlayerType.HYB;
-				Rookie rookie = new Rookie(-(index + 1), firstName, lastName, position, handed, potential, motivation, playerType, height, weight, overall, generatedDraftYear, country, draftClass, new DateTime(year, month, day), ratTrophy, ratFraction, Generator.Next(1, 100));
+				Rookie rookie = new Rookie(-(index + 1), firstName, lastName, position, handed, potential, motivation, playerType, height, weight, offense, generatedDraftYear, country, draftClass, new DateTime(year, month, day), defense, injuryResistance, Generator.Next(1, 100));
 				GeneratedRookieList.Add(rookie);
 				index++;
 			}
@@ -315,26 +315,26 @@ namespace Hockey_Legacy_2.Model
 				var year = Convert.ToInt32(parts[5]);
 				var month = Convert.ToInt32(parts[6]);
 				var day = Convert.ToInt32(parts[7]);
-				var skating = Convert.ToInt32(parts[8]);
-				var scoring = Convert.ToInt32(parts[9]);
-				var checking = Convert.ToInt32(parts[10]);
+				var draftYear = Convert.ToInt32(parts[8]);
+				var draftRound = Convert.ToInt32(parts[9]);
+				var draftPick = Convert.ToInt32(parts[10]);
 				Position position = GetPositionFromString(parts[11]);
 				Handed handed = GetHandedFromChar(Convert.ToChar(parts[12]));
-				var goaltending = Convert.ToInt16(parts[13]);
+				var draftTeamId = Convert.ToInt16(parts[13]);
 				var teamid = Convert.ToInt16(parts[14]);
 				var country = parts[15];
-				var ratEnd = Convert.ToInt16(parts[16]);
-				var ratPen = Convert.ToInt16(parts[17]);
+				var offense = Convert.ToInt16(parts[16]);
+				var defense = Convert.ToInt16(parts[17]);
 				Potential potential = GetPotFromInt(Convert.ToInt32(parts[18]));
 				Motivation motivation = GetMotFromInt(Convert.ToInt32(parts[19]));
-				var askingContract = Convert.ToInt16(parts[20]);
-				var contractLength = Convert.ToInt32(parts[22]);
-				var contractYearlyPay = Convert.ToInt16(parts[21]);
+				var yearSigned = Convert.ToInt16(parts[20]);
+				var salary = Convert.ToInt32(parts[22]);
+				var length = Convert.ToInt16(parts[21]);
 				PlayerType playerType = GetTypeFromInt(Convert.ToInt32(parts[23]));
-				var hotStreak = Convert.ToInt16(parts[24]);
-				int playerHotStreak = 1;
-				if (hotStreak == 0) playerHotStreak = 3;
-				else if (hotStreak == 1) playerHotStreak = 2;
+				var injuryResistanceCode = Convert.ToInt16(parts[24]);
+				int injuryResistance = 1;
+				if (injuryResistanceCode == 0) injuryResistance = 3;
+				else if (injuryResistanceCode == 1) injuryResistance = 2;
 
 				int edited = 0;
 				if (parts.Count() > 25)
@@ -342,10 +342,10 @@ namespace Hockey_Legacy_2.Model
 
 				if (position != Position.G)
 				{
-					var c = new Contract(teamid, contractLength, contractYearlyPay, true, askingContract);
-					var skater = new Skater(id, teamid, firstName, lastName, position, handed, potential, motivation, playerType, ratEnd, ratPen, 0, c, new DateTime(year, month, day), new int[4] { skating, scoring, checking, goaltending }, new List<Trophy>(), height, weight, country, playerHotStreak, edited);
+					var c = new Contract(teamid, salary, length, true, yearSigned);
+					var skater = new Skater(id, teamid, firstName, lastName, position, handed, potential, motivation, playerType, offense, defense, 0, c, new DateTime(year, month, day), new int[4] { draftYear, draftRound, draftPick, draftTeamId }, new List<Trophy>(), height, weight, country, injuryResistance, edited);
 					SkaterList.Add(skater);
-					if (contractLength == 0 && contractYearlyPay == 0)
+					if (salary == 0 && length == 0)
 					{
 						if (skater.Age >= 21)
 						{
@@ -362,10 +362,10 @@ namespace Hockey_Legacy_2.Model
 				}
 				else
 				{
-					var c = new Contract(teamid, contractLength, contractYearlyPay, true, askingContract);
-					var goalie = new Goalie(id, teamid, firstName, lastName, Position.G, Handed.L, potential, motivation, ratEnd, 0, c, new DateTime(year, month, day), new int[4] { skating, scoring, checking, goaltending }, new List<Trophy>(), height, weight, country, playerHotStreak, edited);
+					var c = new Contract(teamid, salary, length, true, yearSigned);
+					var goalie = new Goalie(id, teamid, firstName, lastName, Position.G, Handed.L, potential, motivation, offense, 0, c, new DateTime(year, month, day), new int[4] { draftYear, draftRound, draftPick, draftTeamId }, new List<Trophy>(), height, weight, country, injuryResistance, edited);
 					GoalieList.Add(goalie);
-					if (contractLength == 0 && contractYearlyPay == 0)
+					if (salary == 0 && length == 0)
 					{
 						if (goalie.Age >= 21)
 						{
