@@ -1898,13 +1898,13 @@ namespace Hockey_Legacy_2.Model
             Team team = (from Team target in League.TeamList
                          where target.ID == TeamID
                          select target).First();
-            int overSalaryCap2 = team.CapSpace;
-            if (overSalaryCap2 < 0)
+            int capSpace = team.CapSpace;
+            if (capSpace < 0)
             {
-                int Value_moved = 0;
+                int salaryCleared = 0;
                 List<Player> sendDown = new List<Player>();
                 List<Player> callUp = new List<Player>();
-                List<Skater> SalaryGlut = team.SkaterList.Where(x => x.OnLineUp && x.Contract != null && x.Contract.Salary * 0.5f > Math.Abs(overSalaryCap2) && x.POverall <= 85).OrderBy(x => x.Overall).ToList();
+                List<Skater> SalaryGlut = team.SkaterList.Where(x => x.OnLineUp && x.Contract != null && x.Contract.Salary * 0.5f > Math.Abs(capSpace) && x.POverall <= 85).OrderBy(x => x.Overall).ToList();
                 int fowards = 0;
                 int defenses = 0;
                 foreach (Skater player in SalaryGlut)
@@ -1915,41 +1915,41 @@ namespace Hockey_Legacy_2.Model
                     else
                         defenses++;
                     if (player.Contract.Salary >= 1075000)
-                        Value_moved -= Math.Max(Convert.ToInt32(player.Contract.Salary * 0.5f), 325000);
-                    Value_moved += player.Contract.Salary;
-                    if (Value_moved >= Math.Abs(overSalaryCap2))
+                        salaryCleared -= Math.Max(Convert.ToInt32(player.Contract.Salary * 0.5f), 325000);
+                    salaryCleared += player.Contract.Salary;
+                    if (salaryCleared >= Math.Abs(capSpace))
                         break;
                 }
                 Mouvement(callUp, sendDown);
                 sendDown.Clear();
-                int overSalaryCap3 = team.CapSpace;
+                int capSpaceLeft = team.CapSpace;
                 int scratchFowards = Scratch.Count(x => x.Position != Position.D);
                 int scratchDefense = Scratch.Count(x => x.Position == Position.D);
                 int Defenses = scratchDefense - defenses;
                 for (int count = Defenses; count < 1; count++)
                 {
                     List<Skater> potenCallUp = (from x in team.SkaterList
-                                                where x.Position == Position.D && x.OnRoster && !x.OnLineUp && x.Contract != null && x.Contract.Salary > 0 && x.Contract.Salary <= overSalaryCap3
+                                                where x.Position == Position.D && x.OnRoster && !x.OnLineUp && x.Contract != null && x.Contract.Salary > 0 && x.Contract.Salary <= capSpaceLeft
                                                 orderby x.Overall
                                                 select x).ToList();
                     potenCallUp.RemoveAll((Skater y) => callUp.Count((Player x) => x.ID == y.ID) > 0);
                     if (potenCallUp.Count <= 0)
                         break;
                     callUp.Add(potenCallUp.First());
-                    overSalaryCap3 -= potenCallUp.First().Contract.Salary;
+                    capSpaceLeft -= potenCallUp.First().Contract.Salary;
                 }
                 int Fowards = scratchFowards - fowards;
                 for (int count = Fowards; count < 2; count++)
                 {
                     List<Skater> potenCallUp = (from x in team.SkaterList
-                                                where x.Position != Position.D && x.OnRoster && !x.OnLineUp && x.Contract != null && x.Contract.Salary > 0 && x.Contract.Salary <= overSalaryCap3
+                                                where x.Position != Position.D && x.OnRoster && !x.OnLineUp && x.Contract != null && x.Contract.Salary > 0 && x.Contract.Salary <= capSpaceLeft
                                                 orderby x.Overall
                                                 select x).ToList();
                     potenCallUp.RemoveAll((Skater y) => callUp.Count((Player x) => x.ID == y.ID) > 0);
                     if (potenCallUp.Count <= 0)
                         break;
                     callUp.Add(potenCallUp.First());
-                    overSalaryCap3 -= potenCallUp.First().Contract.Salary;
+                    capSpaceLeft -= potenCallUp.First().Contract.Salary;
                 }
                 if (callUp.Count > 0)
                     Mouvement(callUp, sendDown);
