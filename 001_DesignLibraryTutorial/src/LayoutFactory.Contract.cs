@@ -169,7 +169,7 @@ namespace DesignLibrary_Tutorial
 
                     if (Sk != null)
                     {
-                        if (MainActivity.Pro && Sk.TeamID != FragmentManagement.PUBLIC_ID) InitialiseFive(Sk, view);
+                        if (MainActivity.Pro && Sk.TeamID != FragmentManagement.PUBLIC_ID) OpenContractCard(Sk, view);
                         else Roster.InitialisePlayerCard(view, Sk);
 
                     }
@@ -179,7 +179,7 @@ namespace DesignLibrary_Tutorial
 
                         if (Gk != null)
                         {
-                            if (MainActivity.Pro && Gk.TeamID != FragmentManagement.PUBLIC_ID) InitialiseFive(Gk, view);
+                            if (MainActivity.Pro && Gk.TeamID != FragmentManagement.PUBLIC_ID) OpenContractCard(Gk, view);
                             else Roster.InitialisePlayerCard(view, Gk);
                         }
                     }

@@ -122,7 +122,7 @@ namespace DesignLibrary_Tutorial
         }
 
         //Pro: a touched player of the contract list opens his negotiation
-        public static void InitialiseFive(Player player, View view)
+        public static void OpenContractCard(Player player, View view)
         {
             Intent intent = new Intent(view.Context, typeof(ContractCardActivity));
             intent.PutExtra(ContractCardActivity.ID, player.ID.ToString());
@@ -141,7 +141,7 @@ namespace DesignLibrary_Tutorial
                 string item = e.Item.TitleFormatted.ToString();
                 if (item == "Contract")
                 {
-                    InitialiseFive(skater, view);
+                    OpenContractCard(skater, view);
                 }
                 else if (item == "Lineup")
                 {
