@@ -64,14 +64,7 @@ namespace Hockey_Legacy_2.Model
                                 a++;
                             }
                         }
-                        if (t.CapSpace >= p.AskingContract.Salary * 0.93f)
-                        {
-                            pContract = p.AskingContract;
-                            pContract = new Contract(t.ID, Convert.ToInt32(pContract.Salary * 0.93f),
-                                pContract.Lenght, pContract.OneWay);
-                        }
-                        p.ContractOffer(new Contract(t.ID, Convert.ToInt32(pContract.Salary),
-                            pContract.Lenght, pContract.OneWay), t);
+                        OfferRFA(p, t, pContract);
                     }
                     else
                     {
@@ -95,14 +88,7 @@ namespace Hockey_Legacy_2.Model
                             }
                             if (sellFATeam)
                             {
-                                if (t.CapSpace >= p.AskingContract.Salary * 0.93f)
-                                {
-                                    pContract = p.AskingContract;
-                                    pContract = new Contract(t.ID, Convert.ToInt32(pContract.Salary * 0.93f),
-                                        pContract.Lenght, pContract.OneWay);
-                                }
-                                p.ContractOffer(new Contract(t.ID, Convert.ToInt32(pContract.Salary),
-                                    pContract.Lenght, pContract.OneWay), t);
+                                OfferRFA(p, t, pContract);
                             }
                         }
                         if (!sellFATeam)
@@ -136,14 +122,7 @@ namespace Hockey_Legacy_2.Model
                                 }
                                 if (sellFATeam)
                                 {
-                                    if (t.CapSpace >= p.AskingContract.Salary * 0.93f)
-                                    {
-                                        pContract = p.AskingContract;
-                                        pContract = new Contract(t.ID, Convert.ToInt32(pContract.Salary * 0.93f),
-                                            pContract.Lenght, pContract.OneWay);
-                                    }
-                                    p.ContractOffer(new Contract(t.ID, Convert.ToInt32(pContract.Salary),
-                                        pContract.Lenght, pContract.OneWay), t);
+                                    OfferRFA(p, t, pContract);
                                 }
                             }
                             else if (third.Count >= 2)
@@ -153,14 +132,7 @@ namespace Hockey_Legacy_2.Model
                                 {
                                     if (Sell(potential, t, PlayerTrade.Salary, tl))
                                     {
-                                        if (t.CapSpace >= p.AskingContract.Salary * 0.93f)
-                                        {
-                                            pContract = p.AskingContract;
-                                            pContract = new Contract(t.ID, Convert.ToInt32(pContract.Salary * 0.93f),
-                                                pContract.Lenght, pContract.OneWay);
-                                        }
-                                        p.ContractOffer(new Contract(t.ID, Convert.ToInt32(pContract.Salary),
-                                        pContract.Lenght, pContract.OneWay), t);
+                                        OfferRFA(p, t, pContract);
                                     }
                                 }
                                 else
@@ -170,14 +142,7 @@ namespace Hockey_Legacy_2.Model
                                     {
                                         if (Sell(potential, t, PlayerTrade.Salary, tl) && Sell(other, t, PlayerTrade.Salary, tl))
                                         {
-                                            if (t.CapSpace >= p.AskingContract.Salary * 0.93f)
-                                            {
-                                                pContract = p.AskingContract;
-                                                pContract = new Contract(t.ID, Convert.ToInt32(pContract.Salary * 0.93f),
-                                                    pContract.Lenght, pContract.OneWay);
-                                            }
-                                            p.ContractOffer(new Contract(t.ID, Convert.ToInt32(pContract.Salary),
-                                                pContract.Lenght, pContract.OneWay), t);
+                                            OfferRFA(p, t, pContract);
                                         }
                                     }
                                 }
@@ -195,6 +160,18 @@ namespace Hockey_Legacy_2.Model
                 s.Start();
             }
             League.FAChooseContract(true);
+        }
+        // The RFA's offer once his team has made room: 93% of his ask if that fits now, else the contract worked out before.
+        private static void OfferRFA(Player p, Team t, Contract pContract)
+        {
+            if (t.CapSpace >= p.AskingContract.Salary * 0.93f)
+            {
+                pContract = p.AskingContract;
+                pContract = new Contract(t.ID, Convert.ToInt32(pContract.Salary * 0.93f),
+                    pContract.Lenght, pContract.OneWay);
+            }
+            p.ContractOffer(new Contract(t.ID, Convert.ToInt32(pContract.Salary),
+                pContract.Lenght, pContract.OneWay), t);
         }
         public static List<Team> RemoveUserTeam(List<Team> tl)
         {
