@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Hockey_Legacy_2.Model
@@ -202,7 +203,7 @@ namespace Hockey_Legacy_2.Model
             {
                 using (Stream stream = File.Open(path + "/config.chlm", FileMode.Open))
                 {
-                    var binaryFormatter = new BinaryFormatter();
+                    var binaryFormatter = new BinaryFormatter { Binder = new SaveBinder() };
 
                     config = (Config)binaryFormatter.Deserialize(stream);
                     stream.Close();
@@ -278,7 +279,7 @@ namespace Hockey_Legacy_2.Model
 
                 using (var stream = File.Open(filename, FileMode.Open))
                 {
-                    var binaryFormatter = new BinaryFormatter();
+                    var binaryFormatter = new BinaryFormatter { Binder = new SaveBinder() };
 
                     errorPosition = "position";
                     stream.Position = 0;
@@ -793,5 +794,26 @@ namespace Hockey_Legacy_2.Model
             }
         }
 
+    }
+
+    // A save may come from anywhere: it is read back only into the game's own types and the plain values and collections that hold them.
+    sealed class SaveBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            var type = Type.GetType(typeName + ", " + assemblyName, true);
+            if (!Allowed(type))
+                throw new SerializationException("Not a save type: " + typeName);
+            return type;
+        }
+
+        static bool Allowed(Type type)
+        {
+            if (type.IsArray)
+                return Allowed(type.GetElementType());
+            if (type.IsGenericType)
+                return type.Namespace == "System.Collections.Generic" && type.GetGenericArguments().All(Allowed);
+            return type.Assembly == typeof(SaveUtil).Assembly || type.IsPrimitive || type == typeof(string);
+        }
     }
 }
