@@ -57,7 +57,6 @@ namespace DesignLibrary_Tutorial
 
                 using (MemoryStream ms = new MemoryStream())
                 {
-                    imageStream.CopyTo(ms);
                     bm.Compress(Bitmap.CompressFormat.Png, 0, ms);
                     buffer = ms.ToArray();
                 }
@@ -90,7 +89,6 @@ namespace DesignLibrary_Tutorial
                 }
                 using (MemoryStream ms = new MemoryStream())
                 {
-                    imageStream.CopyTo(ms);
                     bm.Compress(Bitmap.CompressFormat.Png, 0, ms);
                     buffer = ms.ToArray();
                 }
