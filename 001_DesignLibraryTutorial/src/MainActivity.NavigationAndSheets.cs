@@ -137,12 +137,19 @@ namespace DesignLibrary_Tutorial
                 if (File.Exists(System.Environment.GetFolderPath(
                                         Environment.SpecialFolder.Personal) + "/name/namepack-2.txt"))
                 {
-                    File.Delete(System.Environment.GetFolderPath(
+                    if (NamePackLoaded)
+                        File.Delete(System.Environment.GetFolderPath(
                                         Environment.SpecialFolder.Personal) + "/name/namepack-2.txt");
+                    else
+                        File.Move(System.Environment.GetFolderPath(
+                                        Environment.SpecialFolder.Personal) + "/name/namepack-2.txt",
+                                        System.Environment.GetFolderPath(
+                                        Environment.SpecialFolder.Personal) + "/name/namepack.txt");
                 }
 
                 Frag1.Push();
-                Toast.MakeText(Context, "Namepack loaded!", ToastLength.Long).Show();
+                if (NamePackLoaded)
+                    Toast.MakeText(Context, "Namepack loaded!", ToastLength.Long).Show();
             }
             else
             {

@@ -76,13 +76,18 @@ namespace App.Tests
         {
             var pack = Path.Combine(Directory.CreateTempSubdirectory("pack").FullName, "names.txt");
             File.WriteAllText(pack, "100302;Tim;Testman\n");
+            var malformed = Path.Combine(Path.GetDirectoryName(pack), "malformed.txt");
+            File.WriteAllText(malformed, "100302;Tim\n");
 
-            var screens = RunPaid("tap CONTINUE", "tap ROSTER", "tap IMPORT", "pick " + pack, "tap EDIT", "tap filter_list", "tap Ashford", "tap SELECT");
+            var screens = RunPaid("tap CONTINUE", "tap ROSTER", "tap IMPORT", "pick " + malformed, "tap IMPORT", "pick " + pack, "tap EDIT", "tap filter_list", "tap Ashford", "tap SELECT");
 
-            Assert.Contains("toast: Namepack loaded!", screens[4]);
-            Assert.Contains("Name pack loaded", screens[4]);
-            Assert.Contains("[T. Testman · 26 · RW", screens[8]);
-            Assert.DoesNotContain("Belcmere", screens[8]);
+            Assert.Contains("toast: Can't load namepack", screens[4]);
+            Assert.DoesNotContain("Namepack loaded!", screens[4]);
+            Assert.Contains("[IMPORT] | [EXPORT]", screens[4]);
+            Assert.Contains("toast: Namepack loaded!", screens[6]);
+            Assert.Contains("Name pack loaded", screens[6]);
+            Assert.Contains("[T. Testman · 26 · RW", screens[10]);
+            Assert.DoesNotContain("Belcmere", screens[10]);
         }
 
         [Fact]
