@@ -712,6 +712,7 @@ namespace DesignLibrary_Tutorial
             if (Tabs.Visibility != ViewStates.Gone)
             {
                 DisplayMetrics displayMetrics = new DisplayMetrics();
+                Android.App.Application.Context.GetSystemService("window").JavaCast<IWindowManager>().DefaultDisplay.GetMetrics(displayMetrics);
                 var densityDpi = IsVertical() ? displayMetrics.Xdpi : displayMetrics.Ydpi;
                 var density = densityDpi / 160f;
                 ScreenHeight -= (int)System.Math.Round(48 * density);
