@@ -532,7 +532,7 @@ namespace Hockey_Legacy_2.Model
                 listeValeur.Add(h - pa.Value);
             }
 
-            listeValeur = listeValeur.OrderByDescending(x => x).ToList();
+            listeValeur = listeValeur.OrderBy(x => Math.Abs(x)).ToList();
 
 
             return list2.Where(x => x.Value == (h - listeValeur[0])).ToList()[0];
@@ -550,7 +550,7 @@ namespace Hockey_Legacy_2.Model
                 listeValeur.Add(h - pa.Value);
             }
 
-            listeValeur = listeValeur.OrderByDescending(x => x).ToList();
+            listeValeur = listeValeur.OrderBy(x => Math.Abs(x)).ToList();
 
 
             return list2.Where(x => x.Value == (h - listeValeur[0])).ToList()[0];
